@@ -1,0 +1,12 @@
+using System.Data.Common;
+
+namespace RENBEDOR.Service.DataAccess
+{
+    /// <summary>
+    /// 是否存在操作实现对象
+    /// <para>日期：2021-04-30</para>
+    /// </summary>
+    internal class AccessExist : IExistImp
+    {
+    }
+}

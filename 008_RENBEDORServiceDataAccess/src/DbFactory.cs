@@ -1,0 +1,347 @@
+using System;
+using System.Configuration;
+using RENBEDOR.Core.Common;
+using RENBEDOR.Service.CommonUtil;
+
+namespace RENBEDOR.Service.DataAccess
+{
+    internal class DbFactory
+    {
+        /// <summary>
+        /// 获取DBHelper实例
+        /// </summary>
+        /// <param name="connName"></param>
+        /// <returns></returns>
+        public static IDbHelper GetDBHelper(string connName = "")
+        {
+            connName = GetConnName(connName);
+            var dType = GetDatabaseType(connName);
+            if (dType == DatabaseType.SQLITE)
+            {
+                return new SQLiteDbHelper();
+            }
+            if (dType == DatabaseType.SQLSERVER)
+            {
+                return new SqlServerDbHelper();
+            }
+            if (dType == DatabaseType.ORACLE)
+            {
+                return new OracleDbHelper();
+            }
+            if (dType == DatabaseType.MYSQL)
+            {
+                return new MySqlDbHelper();
+            }
+            if (dType == DatabaseType.ACCESS)
+            {
+                return new AccessDbHelper();
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// 获取TOP实例
+        /// </summary>
+        /// <param name="connName"></param>
+        /// <returns></returns>
+        public static ITopImp GetTopInstance(string connName = "")
+        {
+            connName = GetConnName(connName);
+            var dType = GetDatabaseType(connName);
+            if (dType == DatabaseType.SQLITE)
+            {
+                return new SQLiteTop();
+            }
+            if (dType == DatabaseType.SQLSERVER)
+            {
+                return new SqlServerTop();
+            }
+            if (dType == DatabaseType.ORACLE)
+            {
+                return new OracleTop();
+            }
+            if (dType == DatabaseType.MYSQL)
+            {
+                return new MysqlTop();
+            }
+            if (dType == DatabaseType.ACCESS)
+            {
+                return new AccessTop();
+            }
+            return ITopImp.GetInstance();
+        }
+
+        /// <summary>
+        /// 获取Exist实例
+        /// </summary>
+        /// <param name="connName"></param>
+        /// <returns></returns>
+        public static IExistImp GetExistInstance(string connName = "")
+        {
+            connName = GetConnName(connName);
+            var dType = GetDatabaseType(connName);
+            if (dType == DatabaseType.SQLITE)
+            {
+                return new SQLiteExist();
+            }
+            if (dType == DatabaseType.SQLSERVER)
+            {
+                return new SqlServerExist();
+            }
+            if (dType == DatabaseType.ORACLE)
+            {
+                return new OracleExist();
+            }
+            if (dType == DatabaseType.MYSQL)
+            {
+                return new MysqlExist();
+            }
+            if (dType == DatabaseType.ACCESS)
+            {
+                return new AccessExist();
+            }
+            return IExistImp.GetInstance();
+        }
+
+        /// <summary>
+        /// 获取数据结构实例
+        /// </summary>
+        /// <param name="connName"></param>
+        /// <returns></returns>
+        public static IStructImp GetStructInstance(string connName = "")
+        {
+            connName = GetConnName(connName);
+            var dType = GetDatabaseType(connName);
+            if (dType == DatabaseType.SQLITE)
+            {
+                return new SQLiteStruct();
+            }
+            if (dType == DatabaseType.SQLSERVER)
+            {
+                return new SqlServerStruct();
+            }
+            if (dType == DatabaseType.ORACLE)
+            {
+                return new OracleStruct();
+            }
+            if (dType == DatabaseType.MYSQL)
+            {
+                return new MysqlStruct();
+            }
+            if (dType == DatabaseType.ACCESS)
+            {
+                return new AccessStruct();
+            }
+            return IStructImp.GetInstance();
+        }
+
+        /// <summary>
+        /// 获取数据结构SQL实例
+        /// </summary>
+        /// <param name="connName"></param>
+        /// <returns></returns>
+        public static IStructSqlImp GetStructSqlInstance(string connName = "")
+        {
+            connName = GetConnName(connName);
+            var dType = GetDatabaseType(connName);
+            if (dType == DatabaseType.SQLITE)
+            {
+                return new SQLiteStructSql();
+            }
+            if (dType == DatabaseType.SQLSERVER)
+            {
+                return new SqlServerStructSql();
+            }
+            if (dType == DatabaseType.ORACLE)
+            {
+                return new OracleStructSql();
+            }
+            if (dType == DatabaseType.MYSQL)
+            {
+                return new MysqlStructSql();
+            }
+            if (dType == DatabaseType.ACCESS)
+            {
+                return new AccessStructSql();
+            }
+            return IStructSqlImp.GetInstance();
+        }
+
+        /// <summary>
+        /// 获取CreateTableSql操作对象实例
+        /// </summary>
+        /// <param name="connName"></param>
+        /// <returns></returns>
+        public static ICreateTableSqlImp GetCreateTableSqlInstance(string connName = "")
+        {
+            connName = GetConnName(connName);
+            var dType = GetDatabaseType(connName);
+            if (dType == DatabaseType.SQLITE)
+            {
+                return new SQLiteCreateTableSql();
+            }
+            if (dType == DatabaseType.SQLSERVER)
+            {
+                return new SqlServerCreateTableSql();
+            }
+            if (dType == DatabaseType.ORACLE)
+            {
+                return new OracleCreateTableSql();
+            }
+            if (dType == DatabaseType.MYSQL)
+            {
+                return new MysqlCreateTableSql();
+            }
+            if (dType == DatabaseType.ACCESS)
+            {
+                return new AccessCreateTableSql();
+            }
+            return ICreateTableSqlImp.GetInstance();
+        }
+
+        /// <summary>
+        /// 获取AlterColumn操作对象实例
+        /// </summary>
+        /// <param name="connName"></param>
+        /// <returns></returns>
+        public static IAlterColumnImp GetAlterColumnInstance(string connName = "")
+        {
+            connName = GetConnName(connName);
+            var dType = GetDatabaseType(connName);
+            if (dType == DatabaseType.SQLITE)
+            {
+                return new SQLiteAlterColumn();
+            }
+            if (dType == DatabaseType.SQLSERVER)
+            {
+                return new SqlServerAlterColumn();
+            }
+            if (dType == DatabaseType.ORACLE)
+            {
+                return new OracleAlterColumn();
+            }
+            if (dType == DatabaseType.MYSQL)
+            {
+                return new MysqlAlterColumn();
+            }
+            if (dType == DatabaseType.ACCESS)
+            {
+                return new AccessAlterColumn();
+            }
+            return IAlterColumnImp.GetInstance();
+        }
+
+        /// <summary>
+        /// 获取ColumnTypeMap操作对象实例
+        /// </summary>
+        /// <param name="connName"></param>
+        /// <returns></returns>
+        public static IColumnTypeMapImp GetColumnTypeMapInstance(string connName = "")
+        {
+            connName = GetConnName(connName);
+            var dType = GetDatabaseType(connName);
+            if (dType == DatabaseType.SQLITE)
+            {
+                return new SQLiteColumnTypeMap();
+            }
+            if (dType == DatabaseType.SQLSERVER)
+            {
+                return new SqlServerColumnTypeMap();
+            }
+            if (dType == DatabaseType.ORACLE)
+            {
+                return new OracleColumnTypeMap();
+            }
+            if (dType == DatabaseType.MYSQL)
+            {
+                return new MysqlColumnTypeMap();
+            }
+            if (dType == DatabaseType.ACCESS)
+            {
+                return new AccessColumnTypeMap();
+            }
+            return IColumnTypeMapImp.GetInstance();
+        }
+
+        /// <summary>
+        /// 获取数据连接名
+        /// </summary>
+        /// <returns></returns>
+        public static string GetConnName(string connName = "")
+        {
+            if (string.IsNullOrEmpty(connName))
+            {
+                connName = UtilForAppConfig.GetAppSettingVal("DefaultDbName", "");
+            }
+            return connName;
+        }
+
+        /// <summary>
+        /// 根据连接名connName，获取数据库类型 
+        /// </summary>
+        /// <param name="connName"></param>
+        /// <returns></returns>
+        public static DatabaseType GetDatabaseType(string connName = "")
+        {
+            connName = GetConnName(connName);
+            var providerName = GetProviderName(connName).ToUpper();
+            if (providerName.Equals("SQLSERVER"))
+            {
+                return DatabaseType.SQLSERVER;
+            }
+
+            if (providerName.Equals("ORACLE"))
+            {
+                return DatabaseType.ORACLE;
+            }
+
+            if (providerName.Equals("SQLITE"))
+            {
+                return DatabaseType.SQLITE;
+            }
+
+            if (providerName.Equals("MYSQL"))
+            {
+                return DatabaseType.MYSQL;
+            }
+
+            if (providerName.Equals("ACCESS"))
+            {
+                return DatabaseType.ACCESS;
+            }
+
+            if (providerName.Equals("GBASE"))
+            {
+                return DatabaseType.GBASE;
+            }
+
+            return DatabaseType.SQLSERVER;
+        }
+
+        /// <summary>
+        /// 获取DataProvider
+        /// </summary>
+        /// <returns></returns>
+        private static string GetProviderName(string connName = "")
+        {
+            connName = GetConnName(connName);
+
+            if (UtilForAppConfig.GetAppSettingVal("DbConnSource", "").Equals("appConfig") || connName.Equals("MainDB"))
+            {
+                return ConfigurationManager.ConnectionStrings[connName].ProviderName;
+            }
+
+            var AppDatabaseList = CommonStatic.appDatabaseList;
+            if (AppDatabaseList == null || AppDatabaseList.Count == 0)
+            {
+                return "SQLITE";
+            }
+            var appDB = AppDatabaseList.Find(c => c.ConnectionName.Equals(connName));
+            if (appDB == null)
+            {
+                return string.Empty;
+            }
+            return appDB.ProviderName;
+        }
+    }
+}

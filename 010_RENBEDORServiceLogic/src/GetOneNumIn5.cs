@@ -1,0 +1,66 @@
+using RENBEDOR.Core.Entity;
+using RENBEDOR.Service.CommonUtil;
+using System.Text;
+
+namespace RENBEDOR.Service.Logic
+{
+    public class GetOneNumIn5
+    {
+        private static GetOneNumIn5 instance;
+        public static GetOneNumIn5 GetInstance()
+        {
+            if (instance == null)
+                instance = new GetOneNumIn5();
+            return instance;
+        }
+
+        public string GetDetails(NoticeInfoEx info, System.Collections.Generic.List<NumberInfo> numberList,
+            bool showMTNormal = false, bool showMTBetter = false, bool showMTBest = false,
+            bool showDetailsTitle = false, bool showShortDetails = false)
+        {
+            if (info == null)
+                return string.Empty;
+
+            // When no draw list is given, the full list for the type is loaded; if that is also
+            // empty the report is an empty string.
+            if (numberList == null || numberList.Count == 0)
+            {
+                var cpTypeObj = CpTypeService.GetInstance().GetObjByCpType(info.CpTypeObj.Type);
+                numberList = NumberBaseDAL.GetInstance().GetNumberList(cpTypeObj);
+                if (numberList == null || numberList.Count == 0)
+                    return string.Empty;
+            }
+
+            StringBuilder sb = new StringBuilder();
+            if (showDetailsTitle)
+            {
+                // The title is taken from the first draw's TypeText, so the list must not be empty
+                // here.
+                var title = DetailsElseLogicService.GetInstance().GetDetailsStr_Title(info.CpTypeObj.Type, numberList[0].TypeText, info.Details);
+                sb.Append(title);
+            }
+            // Only positions All and In5 produce the In5 block; any other position yields just the
+            // title or an empty string.
+            if (info.PositionObj.Type == PositionType.All || info.PositionObj.Type == PositionType.In5)
+            {
+                sb.Append(DetailsElseLogicService.GetInstance().GetDetailsStr(info, PositionType.In5, numberList, 
+                    showMTNormal, showMTBetter, showMTBest, showShortDetails));
+                sb.Append("\r\n");
+            }
+
+            return sb.ToString();
+        }
+
+        public NoticeInfoEx GetNoticeInfoEx(CpType cpType, string singleNumber)
+        {
+            var noticeInfoEx = new NoticeInfoEx();
+            // The notice is always built as a TouZhu purchase fixed to position In5, with the
+            // single number as its details.
+            noticeInfoEx.BuyKindObj = BuyKindObjService.GetInstance().GetObjByType(BuyKind.TouZhu);
+            noticeInfoEx.PositionObj = new PositionObj() { Type = PositionType.In5 };
+            noticeInfoEx.CpTypeObj = CpTypeObjService.GetInstance().GetObjByType(cpType);
+            noticeInfoEx.Details = singleNumber;
+            return noticeInfoEx;
+        }
+    }
+}
