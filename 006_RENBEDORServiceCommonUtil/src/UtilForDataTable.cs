@@ -400,7 +400,7 @@ namespace RENBEDOR.Service.CommonUtil
         /// <param name="sortColumn"></param>
         /// <param name="sortType"></param>
         /// <returns></returns>
-        public static DataTable GetDataTableSort(DataTable dt, string filterStr, string sortColumn, SortType? sortType = SortType.DESC)
+        public static DataTable GetDataTableSort(DataTable dt, string filterStr, string sortColumn, SortType? sortType = SortType.Desc)
         { 
 
             // GetDataView returns null both for an empty table and for a bad filter or sort.
@@ -411,7 +411,7 @@ namespace RENBEDOR.Service.CommonUtil
             return dv.ToTable();
         }
 
-        public static DataTable GetDataTableSort(DataTable dt, string sortColumn, SortType? sortType = SortType.DESC)
+        public static DataTable GetDataTableSort(DataTable dt, string sortColumn, SortType? sortType = SortType.Desc)
         {
             // An empty table makes CopyToDataTable throw InvalidOperationException, and a null
             // table throws before this point.
@@ -419,7 +419,7 @@ namespace RENBEDOR.Service.CommonUtil
 
             // Only ACS sorts ascending; DESC and null both sort descending. Raw column values are
             // compared, so DBNull mixed with other values can make the comparison throw.
-            if (sortType == SortType.ACS)
+            if (sortType == SortType.Asc)
                 dtRet = dt.Rows.Cast<DataRow>().OrderBy(r => r[sortColumn]).CopyToDataTable();
             else
                 dtRet = dt.Rows.Cast<DataRow>().OrderByDescending(r => r[sortColumn]).CopyToDataTable();
@@ -597,7 +597,7 @@ namespace RENBEDOR.Service.CommonUtil
         /// <param name="sortType"></param>
         /// <param name="columnNameList"></param>
         /// <returns></returns>
-        public static DataTable GetDataTable(DataTable dt, string filterStr, string sortColumn, List<string> columnNameList, SortType? sortType = SortType.DESC)
+        public static DataTable GetDataTable(DataTable dt, string filterStr, string sortColumn, List<string> columnNameList, SortType? sortType = SortType.Desc)
         {
             try
             {

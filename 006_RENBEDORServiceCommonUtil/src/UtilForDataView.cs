@@ -46,7 +46,7 @@ namespace RENBEDOR.Service.CommonUtil
         /// <param name="sortColumn"></param>
         /// <param name="sortType"></param>
         /// <returns></returns>
-        public static DataView GetDataView(string xmlFilePath, string rowFilter, string sortColumn, SortType? sortType = SortType.DESC)
+        public static DataView GetDataView(string xmlFilePath, string rowFilter, string sortColumn, SortType? sortType = SortType.Desc)
         {
             // Any failure while reading the file or building the view returns null.
             try
@@ -65,7 +65,7 @@ namespace RENBEDOR.Service.CommonUtil
         public static DataView GetDataView(DataTable dt)
         {
             // No filter and no sort; the sort type has no effect without a sort column.
-            return GetDataView(dt, null, null, SortType.ACS);
+            return GetDataView(dt, null, null, SortType.Asc);
         }
 
         /// <summary>
@@ -76,7 +76,7 @@ namespace RENBEDOR.Service.CommonUtil
         /// <param name="sortColumn"></param>
         /// <param name="sortType"></param>
         /// <returns></returns>
-        public static DataView GetDataView(DataTable dt, string rowFilter, string sortColumn, SortType? sortType = SortType.DESC)
+        public static DataView GetDataView(DataTable dt, string rowFilter, string sortColumn, SortType? sortType = SortType.Desc)
         {
             try
             {
@@ -93,7 +93,7 @@ namespace RENBEDOR.Service.CommonUtil
                 {
                     string sortStr = "asc";
                     // A null sortType sorts ascending; only DESC sorts descending.
-                    if (sortType != null && sortType == SortType.DESC)
+                    if (sortType != null && sortType == SortType.Desc)
                         sortStr = "desc";
 
                     dv.Sort = " " + sortColumn + " " + sortStr;

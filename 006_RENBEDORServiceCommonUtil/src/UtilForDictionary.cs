@@ -198,17 +198,17 @@ namespace RENBEDOR.Service.CommonUtil
         /// The result is a new Dictionary built in sorted order. Its enumeration order follows
         /// insertion but is not guaranteed once entries are removed.
         /// </summary>
-        public static Dictionary<TKey, TValue> OrderByKey<TKey, TValue>(this Dictionary<TKey, TValue> dic, SortType sortType = SortType.ASCEND)
+        public static Dictionary<TKey, TValue> OrderByKey<TKey, TValue>(this Dictionary<TKey, TValue> dic, SortType sortType = SortType.Asc)
         {
-            if (sortType == SortType.ASCEND) dic = dic.OrderBy(c => c.Key).ToDictionary(c => c.Key, c => c.Value);
+            if (sortType == SortType.Asc) dic = dic.OrderBy(c => c.Key).ToDictionary(c => c.Key, c => c.Value);
             else dic = dic.OrderByDescending(c => c.Key).ToDictionary(c => c.Key, c => c.Value);
             return dic;
         }
         #endregion
         #region OrderByValue
-        public static Dictionary<TKey, TValue> OrderByValue<TKey, TValue>(this Dictionary<TKey, TValue> dic, SortType sortType = SortType.ASCEND)
+        public static Dictionary<TKey, TValue> OrderByValue<TKey, TValue>(this Dictionary<TKey, TValue> dic, SortType sortType = SortType.Asc)
         {
-            if (sortType == SortType.ASCEND) dic = dic.OrderBy(c => c.Value).ToDictionary(c => c.Key, c => c.Value);
+            if (sortType == SortType.Asc) dic = dic.OrderBy(c => c.Value).ToDictionary(c => c.Key, c => c.Value);
             else dic = dic.OrderByDescending(c => c.Value).ToDictionary(c => c.Key, c => c.Value);
             return dic;
         }

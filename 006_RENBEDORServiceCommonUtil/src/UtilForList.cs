@@ -260,11 +260,11 @@ namespace RENBEDOR.Service.CommonUtil
         /// <summary>
         /// 排序 - 适合 简单 类型
         /// </summary>
-        public static List<T> SortBy<T>(this List<T> list, SortType sortType = SortType.ASC)
+        public static List<T> SortBy<T>(this List<T> list, SortType sortType = SortType.Asc)
         {
             // Sorting is by text, not value. Example: 10 sorts before 9. The caller's list is left
             // unchanged and a new one is returned.
-            if (sortType == SortType.ASC) list = list.OrderBy(c => c.ToString()).ToList();
+            if (sortType == SortType.Asc) list = list.OrderBy(c => c.ToString()).ToList();
             else list = list.OrderByDescending(c => c.ToString()).ToList();
             return list;
         }

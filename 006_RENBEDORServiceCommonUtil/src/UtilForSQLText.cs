@@ -80,7 +80,7 @@ namespace RENBEDOR.Service.CommonUtil
         /// <param name="str"></param>
         /// <param name="defaultType"></param>
         /// <returns></returns>
-        public static OperateType GetSqlOperateType(string str, OperateType defaultType = OperateType.Query)
+        public static OperateType GetSqlOperateType(string str, OperateType defaultType = OperateType.Search)
         {
             if (string.IsNullOrEmpty(str))
             {
@@ -91,11 +91,11 @@ namespace RENBEDOR.Service.CommonUtil
             temp = temp.TrimStart();
             if (temp.StartsWith("insert"))
             {
-                return OperateType.Add;
+                return OperateType.Insert;
             }
             else if (temp.StartsWith("update"))
             {
-                return OperateType.Edit;
+                return OperateType.Update;
             }
             else if (temp.StartsWith("delete"))
             {
@@ -103,7 +103,7 @@ namespace RENBEDOR.Service.CommonUtil
             }
             else if (temp.StartsWith("select"))
             {
-                return OperateType.Query;
+                return OperateType.Search;
             }
             else
             {

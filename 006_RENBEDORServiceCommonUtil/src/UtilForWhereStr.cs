@@ -311,16 +311,16 @@ namespace RENBEDOR.Service.CommonUtil
                     else
                         whereStr += string.Format(" {0} <> '{1}'", keyColumnName, literalVal);
                     break;
-                case SqlCompareType.GreaterThan: // 大于
+                case SqlCompareType.MoreThan: // 大于
                     whereStr += string.Format(" {0} > '{1}'", keyColumnName, literalVal);
                     break;
-                case SqlCompareType.GreaterOrEqual: // 大于等于
+                case SqlCompareType.MoreThanOrEqual: // 大于等于
                     whereStr += string.Format(" {0} >= '{1}'", keyColumnName, literalVal);
                     break;
-                case SqlCompareType.SmallThan: // 小于
+                case SqlCompareType.LessThan: // 小于
                     whereStr += string.Format(" {0} < '{1}'", keyColumnName, literalVal);
                     break;
-                case SqlCompareType.SmallOrEqual: // 小于等于
+                case SqlCompareType.LessThanOrEqual: // 小于等于
                     whereStr += string.Format(" {0} <= '{1}'", keyColumnName, literalVal);
                     break;
                 case SqlCompareType.Like: // like
@@ -386,19 +386,19 @@ namespace RENBEDOR.Service.CommonUtil
             }
             else if (str2.Equals(">="))
             {
-                return SqlCompareType.GreaterOrEqual;
+                return SqlCompareType.MoreThanOrEqual;
             }
             else if (str2.Equals(">"))
             {
-                return SqlCompareType.GreaterThan;
+                return SqlCompareType.MoreThan;
             }
             else if (str2.Equals("<="))
             {
-                return SqlCompareType.SmallOrEqual;
+                return SqlCompareType.LessThanOrEqual;
             }
             else if (str2.Equals("<"))
             {
-                return SqlCompareType.SmallThan;
+                return SqlCompareType.LessThan;
             }
             else if (str2.Equals("LIKE"))
             {

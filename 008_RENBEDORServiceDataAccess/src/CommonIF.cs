@@ -152,7 +152,7 @@ namespace RENBEDOR.Service.DataAccess
         /// default.
         /// </summary>
         string GetDeleteSQLByKey(string tableName, string keyColumnName, string keyColumnValue,
-            SqlCompareType compareType = SqlCompareType.equal);
+            SqlCompareType compareType = SqlCompareType.Equal);
 
         /// <summary>
         /// Builds a delete whose condition uses the map values of the listed key columns.

@@ -16,23 +16,23 @@ namespace RENBEDOR.Service.DataAccess
         {
             connName = GetConnName(connName);
             var dType = GetDatabaseType(connName);
-            if (dType == DatabaseType.SQLITE)
+            if (dType == DatabaseType.SQLite)
             {
                 return new SQLiteDbHelper();
             }
-            if (dType == DatabaseType.SQLSERVER)
+            if (dType == DatabaseType.Sqlserver)
             {
                 return new SqlServerDbHelper();
             }
-            if (dType == DatabaseType.ORACLE)
+            if (dType == DatabaseType.Oracle)
             {
                 return new OracleDbHelper();
             }
-            if (dType == DatabaseType.MYSQL)
+            if (dType == DatabaseType.MySql)
             {
                 return new MySqlDbHelper();
             }
-            if (dType == DatabaseType.ACCESS)
+            if (dType == DatabaseType.Access)
             {
                 return new AccessDbHelper();
             }
@@ -48,23 +48,23 @@ namespace RENBEDOR.Service.DataAccess
         {
             connName = GetConnName(connName);
             var dType = GetDatabaseType(connName);
-            if (dType == DatabaseType.SQLITE)
+            if (dType == DatabaseType.SQLite)
             {
                 return new SQLiteTop();
             }
-            if (dType == DatabaseType.SQLSERVER)
+            if (dType == DatabaseType.Sqlserver)
             {
                 return new SqlServerTop();
             }
-            if (dType == DatabaseType.ORACLE)
+            if (dType == DatabaseType.Oracle)
             {
                 return new OracleTop();
             }
-            if (dType == DatabaseType.MYSQL)
+            if (dType == DatabaseType.MySql)
             {
                 return new MysqlTop();
             }
-            if (dType == DatabaseType.ACCESS)
+            if (dType == DatabaseType.Access)
             {
                 return new AccessTop();
             }
@@ -80,23 +80,23 @@ namespace RENBEDOR.Service.DataAccess
         {
             connName = GetConnName(connName);
             var dType = GetDatabaseType(connName);
-            if (dType == DatabaseType.SQLITE)
+            if (dType == DatabaseType.SQLite)
             {
                 return new SQLiteExist();
             }
-            if (dType == DatabaseType.SQLSERVER)
+            if (dType == DatabaseType.Sqlserver)
             {
                 return new SqlServerExist();
             }
-            if (dType == DatabaseType.ORACLE)
+            if (dType == DatabaseType.Oracle)
             {
                 return new OracleExist();
             }
-            if (dType == DatabaseType.MYSQL)
+            if (dType == DatabaseType.MySql)
             {
                 return new MysqlExist();
             }
-            if (dType == DatabaseType.ACCESS)
+            if (dType == DatabaseType.Access)
             {
                 return new AccessExist();
             }
@@ -112,23 +112,23 @@ namespace RENBEDOR.Service.DataAccess
         {
             connName = GetConnName(connName);
             var dType = GetDatabaseType(connName);
-            if (dType == DatabaseType.SQLITE)
+            if (dType == DatabaseType.SQLite)
             {
                 return new SQLiteStruct();
             }
-            if (dType == DatabaseType.SQLSERVER)
+            if (dType == DatabaseType.Sqlserver)
             {
                 return new SqlServerStruct();
             }
-            if (dType == DatabaseType.ORACLE)
+            if (dType == DatabaseType.Oracle)
             {
                 return new OracleStruct();
             }
-            if (dType == DatabaseType.MYSQL)
+            if (dType == DatabaseType.MySql)
             {
                 return new MysqlStruct();
             }
-            if (dType == DatabaseType.ACCESS)
+            if (dType == DatabaseType.Access)
             {
                 return new AccessStruct();
             }
@@ -144,23 +144,23 @@ namespace RENBEDOR.Service.DataAccess
         {
             connName = GetConnName(connName);
             var dType = GetDatabaseType(connName);
-            if (dType == DatabaseType.SQLITE)
+            if (dType == DatabaseType.SQLite)
             {
                 return new SQLiteStructSql();
             }
-            if (dType == DatabaseType.SQLSERVER)
+            if (dType == DatabaseType.Sqlserver)
             {
                 return new SqlServerStructSql();
             }
-            if (dType == DatabaseType.ORACLE)
+            if (dType == DatabaseType.Oracle)
             {
                 return new OracleStructSql();
             }
-            if (dType == DatabaseType.MYSQL)
+            if (dType == DatabaseType.MySql)
             {
                 return new MysqlStructSql();
             }
-            if (dType == DatabaseType.ACCESS)
+            if (dType == DatabaseType.Access)
             {
                 return new AccessStructSql();
             }
@@ -176,23 +176,23 @@ namespace RENBEDOR.Service.DataAccess
         {
             connName = GetConnName(connName);
             var dType = GetDatabaseType(connName);
-            if (dType == DatabaseType.SQLITE)
+            if (dType == DatabaseType.SQLite)
             {
                 return new SQLiteCreateTableSql();
             }
-            if (dType == DatabaseType.SQLSERVER)
+            if (dType == DatabaseType.Sqlserver)
             {
                 return new SqlServerCreateTableSql();
             }
-            if (dType == DatabaseType.ORACLE)
+            if (dType == DatabaseType.Oracle)
             {
                 return new OracleCreateTableSql();
             }
-            if (dType == DatabaseType.MYSQL)
+            if (dType == DatabaseType.MySql)
             {
                 return new MysqlCreateTableSql();
             }
-            if (dType == DatabaseType.ACCESS)
+            if (dType == DatabaseType.Access)
             {
                 return new AccessCreateTableSql();
             }
@@ -208,23 +208,23 @@ namespace RENBEDOR.Service.DataAccess
         {
             connName = GetConnName(connName);
             var dType = GetDatabaseType(connName);
-            if (dType == DatabaseType.SQLITE)
+            if (dType == DatabaseType.SQLite)
             {
                 return new SQLiteAlterColumn();
             }
-            if (dType == DatabaseType.SQLSERVER)
+            if (dType == DatabaseType.Sqlserver)
             {
                 return new SqlServerAlterColumn();
             }
-            if (dType == DatabaseType.ORACLE)
+            if (dType == DatabaseType.Oracle)
             {
                 return new OracleAlterColumn();
             }
-            if (dType == DatabaseType.MYSQL)
+            if (dType == DatabaseType.MySql)
             {
                 return new MysqlAlterColumn();
             }
-            if (dType == DatabaseType.ACCESS)
+            if (dType == DatabaseType.Access)
             {
                 return new AccessAlterColumn();
             }
@@ -240,23 +240,23 @@ namespace RENBEDOR.Service.DataAccess
         {
             connName = GetConnName(connName);
             var dType = GetDatabaseType(connName);
-            if (dType == DatabaseType.SQLITE)
+            if (dType == DatabaseType.SQLite)
             {
                 return new SQLiteColumnTypeMap();
             }
-            if (dType == DatabaseType.SQLSERVER)
+            if (dType == DatabaseType.Sqlserver)
             {
                 return new SqlServerColumnTypeMap();
             }
-            if (dType == DatabaseType.ORACLE)
+            if (dType == DatabaseType.Oracle)
             {
                 return new OracleColumnTypeMap();
             }
-            if (dType == DatabaseType.MYSQL)
+            if (dType == DatabaseType.MySql)
             {
                 return new MysqlColumnTypeMap();
             }
-            if (dType == DatabaseType.ACCESS)
+            if (dType == DatabaseType.Access)
             {
                 return new AccessColumnTypeMap();
             }
@@ -287,35 +287,35 @@ namespace RENBEDOR.Service.DataAccess
             var providerName = GetProviderName(connName).ToUpper();
             if (providerName.Equals("SQLSERVER"))
             {
-                return DatabaseType.SQLSERVER;
+                return DatabaseType.Sqlserver;
             }
 
             if (providerName.Equals("ORACLE"))
             {
-                return DatabaseType.ORACLE;
+                return DatabaseType.Oracle;
             }
 
             if (providerName.Equals("SQLITE"))
             {
-                return DatabaseType.SQLITE;
+                return DatabaseType.SQLite;
             }
 
             if (providerName.Equals("MYSQL"))
             {
-                return DatabaseType.MYSQL;
+                return DatabaseType.MySql;
             }
 
             if (providerName.Equals("ACCESS"))
             {
-                return DatabaseType.ACCESS;
+                return DatabaseType.Access;
             }
 
             if (providerName.Equals("GBASE"))
             {
-                return DatabaseType.GBASE;
+                return DatabaseType.GBase;
             }
 
-            return DatabaseType.SQLSERVER;
+            return DatabaseType.Sqlserver;
         }
 
         /// <summary>

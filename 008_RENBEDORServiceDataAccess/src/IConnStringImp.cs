@@ -32,7 +32,7 @@ namespace RENBEDOR.Service.DataAccess
             var v = "";
             if (connString.Contains(".db") || connString.Contains(".DB"))
             {
-                int index = connString.LastIndexOf("\\");
+                int index = Math.Max(connString.LastIndexOf("\\"), connString.LastIndexOf("/"));
                 v = connString.Remove(0, index + 1);
                 v = v.Replace(".db", "");
                 v = v.Replace(".DB", "");

@@ -15,7 +15,7 @@ namespace RENBEDOR.Service.DataAccess
             {
                 return "";
             }
-            return "select count(*) as Count from " + tableName + " where 1=1 and ( " + whereStr + " )";
+            return "select count(*) as Count from " + tableName + " where " + UtilForWhereStr.GetWhereStr(whereStr, false);
         }
 
         public int GetCount(string tableName, string whereStr, string connName, string connString)

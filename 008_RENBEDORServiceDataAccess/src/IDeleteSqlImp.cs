@@ -19,7 +19,7 @@ namespace RENBEDOR.Service.DataAccess
         {
             return UtilForDeleteSQL.GetDeleteSQLAll(tableName);
         }
-        public string GetDeleteSQLByKey(string tableName, string keyColumnName, string keyColumnValue, SqlCompareType compareType = SqlCompareType.EQUAL)
+        public string GetDeleteSQLByKey(string tableName, string keyColumnName, string keyColumnValue, SqlCompareType compareType = SqlCompareType.Equal)
         {
             return UtilForDeleteSQL.GetDeleteSQLByKey(tableName, keyColumnName, keyColumnValue, compareType);
         }

@@ -43,7 +43,11 @@ namespace RENBEDOR.Service.DataAccess
                 }
                 DatabaseType databaseType = DbFactory.GetDatabaseType(connName);
                 string tableOrViewNameWithLable = tableOrViewName;
-                if (databaseType != DatabaseType.Oracle)
+                if (databaseType == DatabaseType.MySql)
+                {
+                    tableOrViewNameWithLable = $"`{tableOrViewName}`";
+                }
+                else if (databaseType != DatabaseType.Oracle)
                 {
                     tableOrViewNameWithLable = $"[{tableOrViewName}]";
                 }

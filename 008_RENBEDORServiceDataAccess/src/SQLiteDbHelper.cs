@@ -27,7 +27,7 @@ namespace RENBEDOR.Service.DataAccess
             if (string.IsNullOrEmpty(connName)) { return string.Empty; }
 
             string temp = string.Empty;
-            if (connName.Equals("MainDB"))
+            if (RENBEDOR.Service.CommonUtil.UtilForAppConfig.GetAppSettingVal("DbConnSource", "").Equals("appConfig") || connName.Equals("MainDB"))
             {
                 temp = RENBEDOR.Service.CommonUtil.UtilForAppConfig.GetConnectionVal(connName);
             }
