@@ -1,5 +1,4 @@
 using RENBEDOR.Service.CommonUtil;
-using RENBEDOR.Service.WELREDEX;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Linq;

@@ -1,6 +1,5 @@
 using RENBEDOR.Service.CommonUtil;
 using RENBEDOR.Service.DataAccess;
-using RENBEDOR.Service.WELREDEX;
 using System;
 using System.Collections.Generic;
 using System.Data;
