@@ -1,4 +1,3 @@
-using RENBEDOR.Service.Logic;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -61,7 +60,7 @@ namespace WebApi_Ashx
                     //如果函数名称为空,则从json对象中获取
                     if (string.IsNullOrEmpty(functionName))
                     {
-                        functionName = reqJson[defaultActionName].ToString();
+                        functionName = reqJson[defaultActionName]?.ToString();
                     }
                 }
                 if (string.IsNullOrEmpty(functionName))
@@ -297,9 +296,9 @@ namespace WebApi_Ashx
         {
             return BaseService.CreateInstance().GetRowCountBy(dt, filterStr);
         }
-        public int GetRowCountBy(System.Data.DataTable dt, string filterStr, out System.Data.DataRow[] rows)
+        public int GetRowCountBy(System.Data.DataTable dt, string filterStr, ref System.Data.DataRow[] rows)
         {
-            return BaseService.CreateInstance().GetRowCountBy(dt, filterStr, out rows);
+            return BaseService.CreateInstance().GetRowCountBy(dt, filterStr, ref rows);
         }
         public string GetRowCountStrBy(System.Data.DataTable dt, string filterStr, out System.Data.DataRow[] rows)
         {
