@@ -134,7 +134,7 @@ namespace RENBEDOR.Service.CommonUtil
         /// <param name="dt"></param>
         /// <param name="columnName"></param>
         /// <returns></returns>
-        public static double GetSumColumnValDouble(DataTable dt, string columnName)
+        public static double GetSumColumnValDouble(this DataTable dt, string columnName)
         {
             if (dt == null || dt.Rows.Count == 0)
                 return 0;
@@ -195,7 +195,7 @@ namespace RENBEDOR.Service.CommonUtil
             }
         }
 
-        public static string GetColumnVal(DataRow row, string columnName)
+        public static string GetColumnVal(this DataRow row, string columnName)
         {
             var obj = GetColumnValObj(row, columnName);
             return UtilForParse.ToString(obj);

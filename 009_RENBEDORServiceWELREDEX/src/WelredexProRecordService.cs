@@ -433,7 +433,7 @@ namespace RENBEDOR.Service.WELREDEX
                 if (dt != null && dt.Rows.Count > 0)
                 {
                     talkDate = GetColumnVal(dt.Rows[0], "talkDate");
-                    talkDate = UtilForDateTime.FormatTime(talkDate, DateType.DAY, talkDate);
+                    talkDate = UtilForDateTime.FormatTime(talkDate, DateType._Date_YearMonthDay, talkDate);
                 }
 
                 sql = "update proRecord set lastTalkTime = '" + talkDate + "' where keyId = '" + EscapeSql(proId) + "'";

@@ -61,7 +61,7 @@ namespace RENBEDOR.Service.WELREDEX
 
                 //anchor 目标通知数量
                 exWhere = string.Format("1=1 and s.MessageType = '{0}' and s.recUserId = '{1}' and m.recTargetTime >= '{2}'"
-                    , (int)MessageTypeEnum.TargetNotice, userId, DateTime.Now.ToString("yyyy-MM-dd 00:00:00"));
+                    , (int)MessageTypeEnum.TargetTimeSend, userId, DateTime.Now.ToString("yyyy-MM-dd 00:00:00"));
                 sql = string.Format(@"select count(*) as count from proMessageSend s
                         right join proMessage m on s.proMessageId = m.keyId
                         where {0} and s.proId in ({1})", exWhere, proSql);
@@ -69,7 +69,7 @@ namespace RENBEDOR.Service.WELREDEX
 
                 //anchor 项目总数量
                 string whereStr = "1=1 and isDelete = '0'";
-                string exWhere1 = string.Format(" and proUserId like '%,{0},%'", EscapeSqlValue(user.UserId));
+                string exWhere1 = string.Format(" and proUserId like '%,{0},%'", EscapeSqlValue(user.UserId.ToString()));
                 sql = string.Format(@"select count(*) as count from proRecord where {0}", whereStr);
                 string allCount = GetCountBy(sql);
 

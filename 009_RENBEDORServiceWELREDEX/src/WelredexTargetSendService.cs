@@ -102,7 +102,7 @@ namespace RENBEDOR.Service.WELREDEX
                 }
 
                 //同步消息通知
-                string timeStr = UtilForDateTime.FormatTime(sendDate, DateType.DateStr);
+                string timeStr = UtilForDateTime.FormatTime(sendDate, DateType._Date_YearMonthDay);
                 WelredexMessageEntity messageEntity = new WelredexMessageEntity();
                 messageEntity.ProId = proId;
                 messageEntity.MessageTitle = isAdd ? "添加定时提醒" : "编辑定时提醒";

@@ -92,6 +92,10 @@ namespace RENBEDOR.Service.WeiXin
         public static string mini_AppId_Device = "YOUR_MINI_APPID_DEVICE";
         //小程序 密钥_Device
         public static string mini_AppSecret_Device = "YOUR_MINI_APPSECRET_DEVICE";
+        //小程序 AppId_GalreRo
+        public static string mini_AppId_GalreRo = "YOUR_MINI_APPID_GALRERO";
+        //小程序 密钥_GalreRo
+        public static string mini_AppSecret_GalreRo = "YOUR_MINI_APPSECRET_GALRERO";
         #endregion
     }
 }
