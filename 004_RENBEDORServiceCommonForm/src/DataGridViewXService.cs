@@ -72,12 +72,12 @@ namespace RENBEDOR.Service.CommonForm
             }
 
             //设置颜色
-            gridView.BackgroundColor = SkinMain.GetInstance().GetColor(CtrlColorType.巨_网格背景, null);
+            gridView.BackgroundColor = SkinMain.GetInstance().GetColor(CtrlColorType.GridView, null);
             // Colours come from the current skin at call time; a later theme change needs this
             // method called again.
-            gridView.GridColor = SkinMain.GetInstance().GetColor(CtrlColorType.巨_网格线, null);
-            gridView.AlternatingRowsDefaultCellStyle.BackColor = SkinMain.GetInstance().GetColor(CtrlColorType.巨_网格背景交替, null);
-            gridView.RowsDefaultCellStyle.BackColor = SkinMain.GetInstance().GetColor(CtrlColorType.巨_网格行背景, null);
+            gridView.GridColor = SkinMain.GetInstance().GetColor(CtrlColorType.Border, null);
+            gridView.AlternatingRowsDefaultCellStyle.BackColor = SkinMain.GetInstance().GetColor(CtrlColorType.EvenRow, null);
+            gridView.RowsDefaultCellStyle.BackColor = SkinMain.GetInstance().GetColor(CtrlColorType.DefaultRow, null);
         }
     }
 }

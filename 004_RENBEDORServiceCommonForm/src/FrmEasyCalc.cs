@@ -212,6 +212,22 @@ namespace RENBEDOR.Service.CommonForm
         }
 
         /// <summary>
+        /// 快捷键F1-F4：交给快捷菜单项(Mono不处理ContextMenuStrip菜单项的快捷键)
+        /// </summary>
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            foreach (ToolStripMenuItem item in this.contextMenuStrip1.Items)
+            {
+                if (item.ShortcutKeys == keyData)
+                {
+                    item.PerformClick();
+                    return true;
+                }
+            }
+            return base.ProcessCmdKey(ref msg, keyData);
+        }
+
+        /// <summary>
         /// 窗体加载
         /// </summary>
         private void FrmEasyCalc_Load(object sender, EventArgs e)
