@@ -62,6 +62,18 @@ namespace RENBEDOR.Core.Entity
         /// <summary>
         /// 特殊规则.无本
         /// </summary>
-        AllPositionSingle
+        AllPositionSingle,
+        /// <summary>
+        /// 全部位置
+        /// </summary>
+        Num_All,
+        /// <summary>
+        /// 连续相同
+        /// </summary>
+        ContinuousSame,
+        /// <summary>
+        /// 按操作(号牌)
+        /// </summary>
+        dByOperate
     }
 }

@@ -13,6 +13,14 @@ namespace RENBEDOR.Core.Entity
         /// <summary>
         /// 用于获取历史时,最小单位为分钟
         /// </summary>
-        ForHistory
+        ForHistory,
+        /// <summary>
+        /// 良久2
+        /// </summary>
+        良久2,
+        /// <summary>
+        /// 当天
+        /// </summary>
+        当天
     }
 }

@@ -12,6 +12,7 @@ namespace RENBEDOR.Core.Entity
         Mix_Single_Single,
         Mix_Single_Double,
         Mix_Big_Big,
-        Mix_Big_Small
+        Mix_Big_Small,
+        BigSmlDouble
     }
 }

@@ -18,6 +18,16 @@ namespace RENBEDOR.Core.Entity
         _7,
         _8,
         _9,
-        _Mix
+        _Mix,
+        一群,
+        二群,
+        三群,
+        四群,
+        五群,
+        六群,
+        七群,
+        八群,
+        二全中,
+        Group
     }
 }

@@ -12,6 +12,10 @@ namespace RENBEDOR.Core.Entity
         /// <summary>
         /// Val1 < Val2 返回 Val1
         /// </summary>
-        MaxRank
+        MaxRank,
+        /// <summary>
+        /// 当前期
+        /// </summary>
+        Current
     }
 }

@@ -28,6 +28,26 @@ namespace RENBEDOR.Core.Entity
         /// <summary>
         /// 全部
         /// </summary>
-        Same_mix
+        Same_mix,
+        /// <summary>
+        /// 对子
+        /// </summary>
+        对子,
+        /// <summary>
+        /// 豹子
+        /// </summary>
+        豹子,
+        /// <summary>
+        /// 组六
+        /// </summary>
+        组六,
+        /// <summary>
+        /// 半顺
+        /// </summary>
+        半顺,
+        /// <summary>
+        /// 全顺
+        /// </summary>
+        全顺
     }
 }

@@ -16,6 +16,18 @@ namespace RENBEDOR.Core.Entity
         /// <summary>
         /// 去掉中间连续的0,只保留1个
         /// </summary>
-        NumInMiddle
+        NumInMiddle,
+        /// <summary>
+        /// 在头部补齐到5位
+        /// </summary>
+        HeadTrim,
+        /// <summary>
+        /// 在尾部补齐到5位
+        /// </summary>
+        TailTrim,
+        /// <summary>
+        /// 3位时头尾各补1位
+        /// </summary>
+        HeadTailTrim
     }
 }

@@ -115,7 +115,7 @@ namespace RENBEDOR.Service.CommonUtil
         /// <param name="row"></param>
         /// <param name="openCustomAttribute">是否启用自定义特性设置（通过Table 和  Column 特性，进行的设置）</param>
         /// <returns></returns>
-        public static T ToEntity<T>(DataRow row, bool openCustomAttribute = true) where T : class, new()
+        public static T ToEntity<T>(this DataRow row, bool openCustomAttribute = true) where T : class, new()
         {
             if (row == null) { return null; }
 
@@ -136,7 +136,7 @@ namespace RENBEDOR.Service.CommonUtil
         /// <param name="dt"></param>
         /// <param name="openCustomAttribute">是否启用自定义特性设置（通过Table 和  Column 特性，进行的设置）</param>
         /// <returns></returns>
-        public static List<T> ToList<T>(DataTable dt, bool openCustomAttribute = true) where T : class, new()
+        public static List<T> ToList<T>(this DataTable dt, bool openCustomAttribute = true) where T : class, new()
         {
             if (dt == null || dt.Rows.Count == 0)
             { return null; }

@@ -73,7 +73,7 @@ namespace RENBEDOR.Service.Logic
                 tmpInfo.RankIdStr = NumberService.GetInstance().HandleRankType(tmpInfo.RankId, false);
                 tmpInfo.NumId = NumIdService.GetInstance().GetNumId(tmpInfo.Date + tmpInfo.RankIdStr);
                 // The draw time is computed from the issue schedule, not read from the page.
-                tmpInfo.Time = TimeService.GetInstance().GetOpenTimeBy(cpType, rankId: tmpInfo.RankId);
+                tmpInfo.Time = TimeService.GetInstance().GetOpenTimeBy(cpType, null, tmpInfo.RankId);
                 tmpInfo.Number = timeStr;
                 tmpInfo.TypeIndex = typeIndex;
                 tmpInfo.TypeText = typeText;

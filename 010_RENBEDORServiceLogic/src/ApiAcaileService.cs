@@ -26,13 +26,13 @@ namespace RENBEDOR.Service.Logic
         public override string GetUrlPath(CpType cpType, GrapUrlType urlPathType)
         {
             string urlPath = string.Empty;
-            if (cpType == CpType.重庆时时彩)
+            if (cpType == CpType.ChongQing)
                 urlPath = "http://ssc.icaile.com/cqssc.php";
-            else if (cpType == CpType.天津时时彩)
+            else if (cpType == CpType.TianJin)
                 urlPath = "http://ssc.icaile.com/tjssc.php";
-            else if (cpType == CpType.新疆时时彩)
+            else if (cpType == CpType.XinJiang)
                 urlPath = "http://ssc.icaile.com/xjssc.php";
-            else if (cpType == CpType.内蒙古时时彩)
+            else if (cpType == CpType.NeiMengGu)
                 urlPath = "http://ssc.icaile.com/nmgssc.php";
             return urlPath;
         }
@@ -85,7 +85,7 @@ namespace RENBEDOR.Service.Logic
                 // NumId comes from the full issue text here, unlike the sources that build it from
                 // date plus rank.
                 tmpInfo.NumId = NumIdService.GetInstance().GetNumId(timeStr);
-                tmpInfo.Time = TimeService.GetInstance().GetOpenTimeBy(cpType, rankId: tmpInfo.RankId);
+                tmpInfo.Time = TimeService.GetInstance().GetOpenTimeBy(cpType, null, tmpInfo.RankId);
                 // Concatenates five digit columns; a shorter column throws
                 // ArgumentOutOfRangeException.
                 tmpInfo.Number = wanList[index] + qianList[index] + baiList[index] + shiList[index] + geList[index];

@@ -53,7 +53,7 @@ namespace RENBEDOR.Service.Logic
             else
             {
                 if (urlPathType == GrapUrlType.当天)
-                    curNumId = TimeBaseService.GetInstance().FormatTime(DateTime.Now) + "001";
+                    curNumId = TimeBaseService.GetInstance().FormatTime(DateTime.Now, DateType._Str_YearMonthDay) + "001";
                 else
                 {
                     var appDays = "";
@@ -66,7 +66,7 @@ namespace RENBEDOR.Service.Logic
                     if (startNumId != null && startNumId.HasValue)
                         curNumId = startNumId.Value.ToString();
                     else
-                        curNumId = TimeBaseService.GetInstance().FormatTime(DateTime.Now.AddDays(-ddd2)) + "001";
+                        curNumId = TimeBaseService.GetInstance().FormatTime(DateTime.Now.AddDays(-ddd2), DateType._Str_YearMonthDay) + "001";
                 }
             }
 

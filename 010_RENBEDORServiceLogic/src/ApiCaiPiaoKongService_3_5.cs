@@ -138,12 +138,12 @@ namespace RENBEDOR.Service.Logic
                 //需求3-排列3, 数字是从0开始的
                 case CpType.排列三:
                     return 3;
-                case CpType.重庆时时彩:
-                case CpType.新疆时时彩:
-                case CpType.天津时时彩:
-                case CpType.江西时时彩:
-                case CpType.云南时时彩:
-                case CpType.内蒙古时时彩:
+                case CpType.ChongQing:
+                case CpType.XinJiang:
+                case CpType.TianJin:
+                case CpType.JiangXi:
+                case CpType.YunNan:
+                case CpType.NeiMengGu:
                     return 5;
                 default: return 5;
             }
@@ -162,12 +162,12 @@ namespace RENBEDOR.Service.Logic
             switch (cpType)
             {
                 case CpType.排列三: return "https://www.caipiaokong.com/lottery/3d.html";
-                case CpType.重庆时时彩: return "https://www.caipiaokong.com/lottery/cqssc.html";
-                case CpType.天津时时彩: return "https://www.caipiaokong.com/lottery/tjssc.html";
-                case CpType.新疆时时彩: return "https://www.caipiaokong.com/lottery/xjssc.html";
-                case CpType.江西时时彩: return "https://www.caipiaokong.com/lottery/ynssc.html";
-                case CpType.内蒙古时时彩: return "https://www.caipiaokong.com/lottery/nmbssc.html";
-                case CpType.云南时时彩: return "https://www.caipiaokong.com/lottery/jxssc.html";
+                case CpType.ChongQing: return "https://www.caipiaokong.com/lottery/cqssc.html";
+                case CpType.TianJin: return "https://www.caipiaokong.com/lottery/tjssc.html";
+                case CpType.XinJiang: return "https://www.caipiaokong.com/lottery/xjssc.html";
+                case CpType.JiangXi: return "https://www.caipiaokong.com/lottery/ynssc.html";
+                case CpType.NeiMengGu: return "https://www.caipiaokong.com/lottery/nmbssc.html";
+                case CpType.YunNan: return "https://www.caipiaokong.com/lottery/jxssc.html";
                 default: return null;
             }
         }

@@ -82,7 +82,7 @@ namespace RENBEDOR.Service.Logic
                 // here.
                 number.Number = NumberService20_5.GetInstance().GetNumberForArray(numInfoList[3]," ");
                 var t = HandleTimeStr(numInfoList[1]);
-                number.Time = UtilForDateTime.FormatTime(t, DateType.FullHhMmSs, numInfoList[1]);
+                number.Time = UtilForDateTime.FormatTime(t, DateType._Date_HourMinuteSecond, numInfoList[1]);
                 numberList.Add(number);
             }
             if (numberList.Count > 0)

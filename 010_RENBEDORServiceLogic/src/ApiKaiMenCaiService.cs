@@ -27,7 +27,7 @@ namespace RENBEDOR.Service.Logic
         public override string GetUrlPath(CpType cpType, GrapUrlType urlPathType)
         {
             string urlPath = string.Empty;
-            if (cpType == CpType.云南时时彩)
+            if (cpType == CpType.YunNan)
                 urlPath = "https://www.km28.com/gp_chart/ynssc/0/100.html";
             return urlPath;
         }
@@ -66,7 +66,7 @@ namespace RENBEDOR.Service.Logic
                 tempInfo.RankId = kEY;
                 tempInfo.RankIdStr = numStr;
                 tempInfo.NumId = NumIdService.GetInstance().GetNumId(cnText);
-                tempInfo.Time = TimeService.GetInstance().GetOpenTimeBy(cpType, rankId: tempInfo.RankId);
+                tempInfo.Time = TimeService.GetInstance().GetOpenTimeBy(cpType, null, tempInfo.RankId);
                 // The number text is stored as shown, without removing spaces.
                 tempInfo.Number = peroidStr;
                 tempInfo.TypeIndex = typeIndex;

@@ -29,7 +29,7 @@ namespace RENBEDOR.Service.Logic
 
 
             CpTypeObj sourceObj = CpTypeObjService.GetInstance().GetObjByType(sourceType);
-            List<NumberInfo> sourceList = NumberBaseDAL.GetInstance().GetNumberList(sourceObj, Core.Common.SortType.期次从高到低);
+            List<NumberInfo> sourceList = NumberBaseDAL.GetInstance().GetNumberList(sourceObj, Core.Common.SortType.Desc);
             if (sourceList == null || sourceList.Count == 0) return null;
 
             // Span comes from the first digit 2 to 9 found in the name, else 10, else 1. With span

@@ -37,7 +37,7 @@ namespace RENBEDOR.Service.Logic
             // Yields 1 to 99998; HandleNumTrim with Padding and "0" is relied on to pad it, e.g.
             // 42 to a fixed-width string.
             int n = r.Next(1, 99999);
-            var numStatus =NumberService.GetInstance().HandleNumTrim(n.ToString(), TrimType.Padding, "0");
+            var numStatus =NumberService.GetInstance().HandleNumTrim(n.ToString(), TrimType.HeadTrim, "0");
             List<NumberInfo> numberList = new List<NumberInfo>();
             string typeIndex = ((int)cpType).ToString();
             string typeText = CpTypeService.GetInstance().GetNameForShort(cpType);
@@ -46,7 +46,7 @@ namespace RENBEDOR.Service.Logic
             numberInfo.RankIdStr = NumberService.GetInstance().HandleRankType(startRank,false);
             numberInfo.RankId = (int)startRank;
             numberInfo.NumId = NumIdService.GetInstance().GetNumId(numberInfo.Date + numberInfo.RankIdStr);
-            numberInfo.Time = TimeBaseService.GetInstance().FormatTime(System.DateTime.Now,DateType.FullHhMmSs);
+            numberInfo.Time = TimeBaseService.GetInstance().FormatTime(System.DateTime.Now,DateType._Date_HourMinuteSecond);
             numberInfo.Number = numStatus;
             numberInfo.TypeIndex = typeIndex;
             numberInfo.TypeText = typeText;

@@ -27,7 +27,7 @@ namespace RENBEDOR.Service.Logic
         public override string GetUrlPath(CpType cpType, GrapUrlType urlPathType)
         {
             string urlPath = string.Empty;
-            if (cpType == CpType.重庆时时彩)
+            if (cpType == CpType.ChongQing)
                 urlPath = "http://trend.caipiao.163.com/cqssc/?periodNumber=100";
             return urlPath;
         }
@@ -66,7 +66,7 @@ namespace RENBEDOR.Service.Logic
                 tempInfo.RankId = kEY;
                 tempInfo.RankIdStr = numStr;
                 tempInfo.NumId = NumIdService.GetInstance().GetNumId(cnText);
-                tempInfo.Time = TimeService.GetInstance().GetOpenTimeBy(cpType, rankId: tempInfo.RankId);
+                tempInfo.Time = TimeService.GetInstance().GetOpenTimeBy(cpType, null, tempInfo.RankId);
                 // Award digits are space-separated on the page; removing spaces gives e.g.
                 // "12345".
                 tempInfo.Number = peroidStr.Replace(" ", "");

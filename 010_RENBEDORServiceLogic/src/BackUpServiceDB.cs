@@ -50,7 +50,7 @@ namespace RENBEDOR.Service.Logic
         /// </summary>
         private void CreateBakDBFile()
         {
-            string currTimeStr = UtilForDateTime.FormatTime(DateTime.Now, DateType.yyyyMMdd);
+            string currTimeStr = UtilForDateTime.FormatTime(DateTime.Now, DateType._Str_YearMonthDay);
             // One file per day, e.g. admin_20240315.db; a second run that day overwrites it.
             string fileNameSrc = string.Format("admin_{0}.db", currTimeStr);
 
@@ -67,9 +67,8 @@ namespace RENBEDOR.Service.Logic
         private void DeleteTimeOutFile()
         {
             string currTimeStr = CommonStatic.currentDate;
-            // Yesterday is matched only as MMdd, e.g. 0314, so any file whose path contains those
-            // four digits is kept.
-            string beforeTimeStr = UtilForDateTime.FormatTime(DateTime.Now.AddDays(-1), DateType.MMdd);
+            // Yesterday is matched as yyyyMMdd, e.g. 20240314, the date in the backup file names.
+            string beforeTimeStr = UtilForDateTime.FormatTime(DateTime.Now.AddDays(-1), DateType._Str_YearMonthDay);
             // Deletes any file in the folder, not only backups, unless its path holds today's or
             // yesterday's string.
             string[] files = Directory.GetFiles(dirPath);

@@ -26,28 +26,28 @@ namespace RENBEDOR.Service.Logic
         public string GetNumberCount(BuyKind buyKind, PositionType type, string buyDetails = null)
         {
             int count = 0;
-            if (buyKind == BuyKind.Same)
+            if (buyKind == BuyKind.SameData)
             {
-                if (type == PositionType._2Star)
+                if (type == PositionType._2)
                     return "10";
-                if (type == PositionType._3Star)
+                if (type == PositionType._3)
                     return "280";
-                if (type == PositionType._4Star)
+                if (type == PositionType._4)
                     return "4960";
-                if (type == PositionType._5Star)
+                if (type == PositionType._5)
                     return "68400";
                 // A Same bet with a position type not listed above gets 720.
                 return "720";
             }
             if (buyKind == BuyKind.SingleData)
             {
-                if (type == PositionType._2Star)
+                if (type == PositionType._2)
                     return "19";
-                if (type == PositionType._3Star)
+                if (type == PositionType._3)
                     return "271";
-                if (type == PositionType._4Star)
+                if (type == PositionType._4)
                     return "3439";
-                if (type == PositionType._5Star)
+                if (type == PositionType._5)
                     return "40951";
 
                 // The figures here equal 10 to the power n minus 9 to the power n, the n-digit
@@ -56,13 +56,13 @@ namespace RENBEDOR.Service.Logic
             }
             if (buyKind == BuyKind.SumValueLast)
             {
-                if (type == PositionType._2Star)
+                if (type == PositionType._2)
                     return "10";
-                if (type == PositionType._3Star)
+                if (type == PositionType._3)
                     return "100";
-                if (type == PositionType._4Star)
+                if (type == PositionType._4)
                     return "1000";
-                if (type == PositionType._5Star)
+                if (type == PositionType._5)
                     return "10000";
 
                 return "0";
@@ -74,7 +74,7 @@ namespace RENBEDOR.Service.Logic
                 BuildSumValue.GetInstance().BuildNumber(type, sumValueRange[0], sumValueRange[1], out count);
                 return count.ToString();
             }
-            if (buyKind == BuyKind.Span)
+            if (buyKind == BuyKind.SpanData)
             {
                 BuildSpanData.GetInstance().BuildNumber(buyDetails,out count);
                 return count.ToString();

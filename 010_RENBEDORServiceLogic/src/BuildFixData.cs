@@ -27,7 +27,7 @@ namespace RENBEDOR.Service.Logic
         /// set, each item doubled is added as well. Example: {1,2,3} with a count of 2 gives 12 13
         /// 23, plus 11 22 33 when containRepeat is true.
         /// </summary>
-        public List<string> GetFixListBy(string[] fixArrays, int fixCount, bool containRepeat)
+        public List<string> GetFixListBy(string[] fixArrays, int fixCount, bool containRepeat = false)
         {
             List<string> list = new List<string>();
             list.AddRange(fixArrays);
@@ -103,7 +103,7 @@ namespace RENBEDOR.Service.Logic
             List<string> containList = new List<string>();
             string tempStr = string.Empty;
             StringBuilder builder = new StringBuilder();
-            if (positionType == PositionType._2Star)
+            if (positionType == PositionType._2)
             {
                 for (int i = 0; i < numberOneArray.Length; i++)
                 {
@@ -119,7 +119,7 @@ namespace RENBEDOR.Service.Logic
                     }
                 }
             }
-            else if (positionType == PositionType._3Star)
+            else if (positionType == PositionType._3)
             {
                 for (int i = 0; i < numberOneArray.Length; i++)
                 {
@@ -155,7 +155,7 @@ namespace RENBEDOR.Service.Logic
         {
             string targetStr = string.Empty;
             int posId = TransferService.GetInstance().GetIntForFix(numberCountType);
-            string filePath = PathBaseService.GetFilePath(CommonStatic.exeDirPath, BuyKind.Fix, PositionType._2Star, posId.ToString());
+            string filePath = PathBaseService.GetFilePath(CommonStatic.exeDirPath, BuyKind.FixData, PositionType._2, posId.ToString());
             targetStr = System.IO.File.ReadAllText(filePath);
             return UtilToBaseService.GetInstance().ToStrList(targetStr, " ");
         }

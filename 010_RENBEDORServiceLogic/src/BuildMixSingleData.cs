@@ -25,11 +25,11 @@ namespace RENBEDOR.Service.Logic
         public string BuildNumber(PositionType type, List<int> targetList, out int numberCount)
         {
             numberCount = 0;
-            if (type == PositionType._2Star)
+            if (type == PositionType._2)
                 return GetSingleNumberFromTwoByTarget(targetList,out numberCount);
-            if (type == PositionType._3Star)
+            if (type == PositionType._3)
                 return GetSingleNumberFromThreeByTarget(targetList, out numberCount);
-            if (type == PositionType._4Star)
+            if (type == PositionType._4)
                 return GetSingleNumberFromFourByTarget(targetList,out numberCount);
 
             return null ;

@@ -25,7 +25,7 @@ namespace RENBEDOR.Service.Logic
             numberCount = 0;
             // The whole list is parsed up front, even for kinds that never use it.
             List<int> intNumberList = UtilToBaseService.GetInstance().ToIntList(dataList);
-            if (buyKind == BuyKind.Same)
+            if (buyKind == BuyKind.SameData)
                 return BuildSameData.GetInstance().BuildNumber(positionType,out numberCount);
             else if (buyKind == BuyKind.MixSpecialData)
             {
@@ -55,7 +55,7 @@ namespace RENBEDOR.Service.Logic
                 return BuildSingleData.GetInstance().BuildNumber(positionType, dataList[0], out numberCount);
             else if (buyKind == BuyKind.MixSingleData)
                 return BuildMixSingleData.GetInstance().BuildNumber(positionType, intNumberList,out numberCount);
-            else if (buyKind == BuyKind.Span)
+            else if (buyKind == BuyKind.SpanData)
             {
                 // A single entry is the semicolon-separated span text. Multiple entries are
                 // separate span values.
@@ -64,7 +64,7 @@ namespace RENBEDOR.Service.Logic
                 else
                     return BuildSpanData.GetInstance().BuildNumber(intNumberList,out numberCount);
             }
-            else if (buyKind == BuyKind.Fix || buyKind == BuyKind.FixContainGroupBy || buyKind == BuyKind.FixContain)
+            else if (buyKind == BuyKind.FixData || buyKind == BuyKind.FixContainGroupBy || buyKind == BuyKind.FixContain)
             {
                 // The three fix kinds share one builder. Two entries give two-star pairs from two
                 // digit sets.

@@ -23,18 +23,18 @@ namespace RENBEDOR.Service.Logic
         public string BuildNumber(PositionType positionType, out int numberCount)
         {
             // One and two star are built inline, ten entries each, and need no file.
-            if (positionType == PositionType._1Star)
+            if (positionType == PositionType._1)
             {
                 numberCount = 10;
                 return "000 111 222 333 444 555 666 777 888 999 ";
             }
-            if (positionType == PositionType._2Star)
+            if (positionType == PositionType._2)
             {
                 numberCount = 10;
                 return "00 11 22 33 44 55 66 77 88 99 ";
             }
 
-            string filePath = PathBaseService.GetFilePath(CommonStatic.exeDirPath, BuyKind.Same, positionType);
+            string filePath = PathBaseService.GetFilePath(CommonStatic.exeDirPath, BuyKind.SameData, positionType);
             if (!File.Exists(filePath))
             {
                 numberCount = 0;
@@ -43,7 +43,7 @@ namespace RENBEDOR.Service.Logic
 
             // For files, the count comes from a fixed table, not from counting the file's
             // contents, so the file and the table must agree.
-            string safeCount = BuildElseLogicService.GetInstance().GetNumberCount(BuyKind.Same, positionType);
+            string safeCount = BuildElseLogicService.GetInstance().GetNumberCount(BuyKind.SameData, positionType);
             numberCount = int.Parse(safeCount);
 
             return File.ReadAllText(filePath);

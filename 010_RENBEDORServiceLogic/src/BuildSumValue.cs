@@ -31,7 +31,7 @@ namespace RENBEDOR.Service.Logic
             StringBuilder builder = new StringBuilder();
             // Digits are concatenated in loop order, so output is ascending, and leading zeros are
             // kept, as in "07".
-            if (type == PositionType._2Star)
+            if (type == PositionType._2)
             {
                 for (int one = 0; one < 10; one++)
                 {
@@ -46,7 +46,7 @@ namespace RENBEDOR.Service.Logic
                     }
                 }
             }
-            if (type == PositionType._3Star)
+            if (type == PositionType._3)
             {
                 for (int one = 0; one < 10; one++)
                 {
@@ -64,7 +64,7 @@ namespace RENBEDOR.Service.Logic
                     }
                 }
             }
-            if (type == PositionType._4Star)
+            if (type == PositionType._4)
             {
                 for (int one = 0; one < 10; one++)
                 {
@@ -85,7 +85,7 @@ namespace RENBEDOR.Service.Logic
                     }
                 }
             }
-            if (type == PositionType._5Star)
+            if (type == PositionType._5)
             {
                 for (int one = 0; one < 10; one++)
                 {

@@ -81,13 +81,13 @@ namespace RENBEDOR.Service.Logic
             // Only two to five star have folders. Any other position leaves the path at the
             // directory, and File.Exists then returns false.
             string path = CommonStatic.exeDirPath + @"\txt\和尾\";
-            if (positionType == PositionType._2Star)
+            if (positionType == PositionType._2)
                 path +=@"两星和尾\" + "和尾" + targetStr + ".txt";
-            else if (positionType == PositionType._3Star)
+            else if (positionType == PositionType._3)
                 path += @"三星和尾\" + "和尾" + targetStr + ".txt";
-            else if (positionType == PositionType._4Star)
+            else if (positionType == PositionType._4)
                 path += @"四星和尾\" + "和尾" + targetStr + ".txt";
-            else if (positionType == PositionType._5Star)
+            else if (positionType == PositionType._5)
                 path += @"五星和尾\" + "和尾" + targetStr + ".txt";
 
             if (!File.Exists(path))

@@ -74,33 +74,33 @@ namespace RENBEDOR.Service.Logic
         /// </summary>
         public BuyType GetBuyType(BuyKind buyKind, PositionType positionType, NumberCountType? numberCountType)
         {
-            if (buyKind == BuyKind.跨度)
+            if (buyKind == BuyKind.SpanData)
             {
                 return BuyType.定位跨度;
             }
-            else  if (buyKind == BuyKind.大小单双)
+            else  if (buyKind == BuyKind.SpecialData)
             {
                 return BuyType.总和大小;
             }
 
-            else if (buyKind == BuyKind.混合单双)
+            else if (buyKind == BuyKind.MixSpecialData)
             {
                 return BuyType.竞猜单双_后四;
             }
-            else if (buyKind == BuyKind.组合玩法)
+            else if (buyKind == BuyKind.MixFixData)
             {
-                return BuyType.混合复式;
+                return BuyType.MixData_Fix;
             }
 
-            else if (buyKind == BuyKind.特殊复式)
+            else if (buyKind == BuyKind.SpecialFixData)
             {
-                return BuyType.特殊复式;
+                return BuyType.SpecialFixData;
             }
            
 
             // A position that is not listed under a kind falls through to the 百位对子 fallback at the
             // end.
-            if (buyKind == BuyKind.对子)
+            if (buyKind == BuyKind.SameData)
             {
                 if (positionType == PositionType.千位)
                 {
@@ -119,7 +119,7 @@ namespace RENBEDOR.Service.Logic
                     return BuyType.个位对子;
                 }
             }
-            else if (buyKind == BuyKind.星独胆)
+            else if (buyKind == BuyKind.SingleData)
             {
                 if (positionType == PositionType.万位)
                 {
@@ -142,7 +142,7 @@ namespace RENBEDOR.Service.Logic
                     return BuyType.个位独胆;
                 }
             }
-            else if (buyKind == BuyKind.和值)
+            else if (buyKind == BuyKind.SumValue)
             {
                 if (positionType == PositionType.千位)
                 {
@@ -161,7 +161,7 @@ namespace RENBEDOR.Service.Logic
                     return BuyType.个位和值大小单双;
                 }
             }
-            else if (buyKind == BuyKind.和尾)
+            else if (buyKind == BuyKind.SumValueLast)
             {
                 if (positionType == PositionType.千位)
                 {
@@ -182,7 +182,7 @@ namespace RENBEDOR.Service.Logic
             }
 
       
-            else if (buyKind == BuyKind.混合独胆)
+            else if (buyKind == BuyKind.MixSingleData)
             {
                 // Thousands covers groups one to five, hundreds one to four and tens one to three;
                 // a missing or out-of-range group gets that position's "二" play. Other positions
@@ -251,7 +251,7 @@ namespace RENBEDOR.Service.Logic
                     return BuyType.竞猜独胆_后二;
                 }
             }
-            else if (buyKind == BuyKind.码)
+            else if (buyKind == BuyKind.FixData)
             {
                 // With no group count given, 码 always maps to 千位一码, whatever the position.
                 if (!numberCountType.HasValue)

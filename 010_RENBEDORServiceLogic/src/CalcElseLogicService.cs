@@ -37,7 +37,7 @@ namespace RENBEDOR.Service.Logic
                 for (int index = 0; index < idArray.Length; index++)
                 {
                     //根据 （位置/index/传入的number 计算即可）
-                    currLostVal = CalcLostMainService.GetInstance().GetCurrentLost(BuyKind.Single, numberList, idArray[index], "" + num);
+                    currLostVal = CalcLostMainService.GetInstance().GetCurrentLost(BuyKind.SingleData, numberList, idArray[index], "" + num);
                     // Gaps under the threshold are left out. With the default 5, a digit last seen
                     // 4 draws ago is not listed.
                     if (currLostVal < largeThanVal) continue;

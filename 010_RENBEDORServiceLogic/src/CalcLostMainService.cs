@@ -33,17 +33,17 @@ namespace RENBEDOR.Service.Logic
             // Dispatch is by bet type. Single and ThreeSingle share one calculator, and Fix,
             // FixNum and OtherMix share another.
             if (buyKind == BuyKind.SameData) return CalcSameData.GetInstance().GetCurrLost(numberList, positionId);
-            else if (buyKind == BuyKind.Single || buyKind == BuyKind.ThreeSingle)
+            else if (buyKind == BuyKind.SingleData || buyKind == BuyKind.ThreeSingle)
                 return CalcSingleData.GetInstance().GetCurrLost(numberList, positionId, param1);
-            else if (buyKind == BuyKind.Span)
+            else if (buyKind == BuyKind.SpanData)
                 return CalcSpanData.GetInstance().GetCurrLost(numberList, positionId, param1);
-            else if (new List<BuyKind> { BuyKind.Fix, BuyKind.FixNum, BuyKind.OtherMix }.Contains(buyKind))
+            else if (new List<BuyKind> { BuyKind.FixData, BuyKind.FixNum, BuyKind.OtherMix }.Contains(buyKind))
                 return CalcFixData.GetInstance().GetCurrLost(numberList, positionId, param1, param2);
-            else if (buyKind == BuyKind.Special)
+            else if (buyKind == BuyKind.SpecialData)
                 return CalcSpecialData.GetInstance().GetCurrLost(numberList, positionId, param1);
             else if (buyKind == BuyKind.SumValueLast)
                 return CalcSumValueLast.GetInstance().GetCurrLost(numberList, positionId, param1);
-            else if (buyKind == BuyKind.MixSpecial)
+            else if (buyKind == BuyKind.MixSpecialData)
                 return CalcMixSpecialData.GetInstance().GetCurrLost(numberList, positionId, param1);
             else if (buyKind == BuyKind.ValueRange)
             {

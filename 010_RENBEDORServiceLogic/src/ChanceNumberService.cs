@@ -66,8 +66,8 @@ namespace RENBEDOR.Service.Logic
             if (string.IsNullOrEmpty(singleNumber)) return oldConfigStr;
             List<string> list = ToList(oldConfigStr);
             
-            if (type == OperateType.添加 && !list.Contains(singleNumber)) list.Add(singleNumber);
-            else if (type == OperateType.删除) list.Remove(singleNumber);
+            if (type == OperateType.Insert && !list.Contains(singleNumber)) list.Add(singleNumber);
+            else if (type == OperateType.Delete) list.Remove(singleNumber);
 
             return ToStr(list);
         }

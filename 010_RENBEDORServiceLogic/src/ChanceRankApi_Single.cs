@@ -45,17 +45,17 @@ namespace RENBEDOR.Service.Logic
                 tempDetails.CpTypeText = typeStr;
                 tempDetails.CpTypeIndex = int.Parse(typeIndexStr);
                 tempDetails.CpTypeObj = CpTypeObjService.GetInstance().GetObjByType(cpType);
-                tempList = DetailsElseLogicService.GetInstance().GetDetailsList(tempDetails, PositionType.三星位, tempNumberList);
+                tempList = DetailsElseLogicService.GetInstance().GetDetailsList(tempDetails, PositionType._3, tempNumberList);
                 if (tempList != null && tempList.Count > 0)
                 {
                     tempListAll.AddRange(tempList);
                 }
-                tempList = DetailsElseLogicService.GetInstance().GetDetailsList(tempDetails, PositionType.四星位, tempNumberList);
+                tempList = DetailsElseLogicService.GetInstance().GetDetailsList(tempDetails, PositionType._4, tempNumberList);
                 if (tempList != null && tempList.Count > 0)
                 {
                     tempListAll.AddRange(tempList);
                 }
-                tempList = DetailsElseLogicService.GetInstance().GetDetailsList(tempDetails, PositionType.五星位, tempNumberList);
+                tempList = DetailsElseLogicService.GetInstance().GetDetailsList(tempDetails, PositionType._5, tempNumberList);
                 if (tempList != null && tempList.Count > 0)
                 {
                     tempListAll.AddRange(tempList);

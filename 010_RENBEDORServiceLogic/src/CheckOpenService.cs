@@ -83,13 +83,13 @@ namespace RENBEDOR.Service.Logic
                     hasOpen = CheckSameData.GetInstance().CheckIsOpen(list, info, out openRank);
                 else if (info.BuyKindObj.Type == BuyKind.直选 || info.BuyKindObj.Type == BuyKind.组选)
                     hasOpen = CheckSingleData.GetInstance().CheckIsOpen(list, info, out openRank);
-                else if (info.BuyKindObj.Type == BuyKind.和值)
+                else if (info.BuyKindObj.Type == BuyKind.SumValue)
                     hasOpen = CheckSumValue.GetInstance().CheckIsOpen(list, info, out openRank);
-                else if (info.BuyKindObj.Type == BuyKind.和尾)
+                else if (info.BuyKindObj.Type == BuyKind.SumValueLast)
                     hasOpen = CheckSumValueLast.GetInstance().CheckIsOpen(list, info, out openRank);
-                else if (info.BuyKindObj.Type == BuyKind.跨度)
+                else if (info.BuyKindObj.Type == BuyKind.SpanData)
                     hasOpen = CheckSpanData.GetInstance().CheckIsOpen(list, info, out openRank);
-                else if (info.BuyKindObj.Type == BuyKind.古定包组 || info.BuyKindObj.Type == BuyKind.定位胆 || info.BuyKindObj.Type == BuyKind.龙虎和)
+                else if (info.BuyKindObj.Type == BuyKind.古定包组 || info.BuyKindObj.Type == BuyKind.FixData || info.BuyKindObj.Type == BuyKind.龙虎和)
                     hasOpen = CheckFixData.GetInstance().CheckIsOpen(list, info, out openRank);
                 else if (info.BuyKindObj.Type == BuyKind.特殊玩法)
                     hasOpen = CheckSpecialData.GetInstance().CheckIsOpen(list, info, out openRank);

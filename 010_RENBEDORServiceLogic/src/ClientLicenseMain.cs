@@ -35,7 +35,7 @@ namespace RENBEDOR.Service.Logic
             if (!string.IsNullOrEmpty(msg))
                 return msg;
 
-            RENBEDOR.Core.Common.CommonStatic.licenseDate = UtilForDateTime.FormatTime(date, DateType.Date);
+            RENBEDOR.Core.Common.CommonStatic.licenseDate = UtilForDateTime.FormatTime(date, DateType._Date_YearMonthDay);
             RENBEDOR.Core.Common.CommonStatic.licenseType = type;
 
             // ts.Days truncates toward zero. With 3 days or fewer left, reminder text is returned,
@@ -144,7 +144,7 @@ namespace RENBEDOR.Service.Logic
                                   string computerStr,string remarkStr="无")
         {
             //验证时，直接取天
-            string dateStr = UtilForDateTime.FormatTime(date, DateType.Date);
+            string dateStr = UtilForDateTime.FormatTime(date, DateType._Date_YearMonthDay);
             string content = GetEncryptStr(licenseTypeStr, dateStr, computerStr,remarkStr);
             UtilForIO.WriteToFile(filePath, content, false);
         }

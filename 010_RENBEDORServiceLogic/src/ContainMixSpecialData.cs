@@ -33,28 +33,28 @@ namespace RENBEDOR.Service.Logic
             int num_2 = int.Parse(numberStr[1].ToString());
             // 大小 matches when both digits fall on the same side of 4/5, e.g. "57" or "13"; 小大
             // matches when they fall on opposite sides, e.g. "58" does not match but "38" does.
-            if (type == MixSpecialDataType.大小)
+            if (type == MixSpecialDataType.Mix_Big_Big)
             {
                 if ((num_1 >= 5 && num_2 >= 5) || (num_1 <= 4 && num_2 <= 4))
                     return true;
 
                 return false;
             }
-            else if (type == MixSpecialDataType.小大)
+            else if (type == MixSpecialDataType.Mix_Big_Small)
             {
                 if ((num_1 >= 5 && num_2 <= 4) || (num_2 >= 5 && num_1 <= 4))
                     return true;
 
                 return false;
             }
-            else if (type == MixSpecialDataType.单双)
+            else if (type == MixSpecialDataType.Mix_Single_Single)
             {
                 if ((num_1 % 2 == 0 && num_2 % 2 == 0) || (num_2 % 2 == 1 && num_1 % 2 == 1))
                     return true;
 
                 return false;
             }
-            else if (type == MixSpecialDataType.双单)
+            else if (type == MixSpecialDataType.Mix_Single_Double)
             {
                 if ((num_1 % 2 == 0 && num_2 % 2 == 1) || (num_2 % 2 == 0 && num_1 % 2 == 1))
                     return true;
@@ -72,22 +72,22 @@ namespace RENBEDOR.Service.Logic
         /// </summary>
         public string GetNumberBy(int num_1, int num_2, MixSpecialDataType type)
         {
-            if (type == MixSpecialDataType.大小)
+            if (type == MixSpecialDataType.Mix_Big_Big)
             {
                 if ((num_1 >= 5 && num_2 >= 5) || (num_1 <= 4 && num_2 <= 4))
                     return num_1.ToString() + num_2.ToString();
             }
-            else if (type == MixSpecialDataType.小大)
+            else if (type == MixSpecialDataType.Mix_Big_Small)
             {
                 if ((num_1 >= 5 && num_2 <= 4) || (num_2 >= 5 && num_1 <= 4))
                     return num_1.ToString() + num_2.ToString();
             }
-            else if (type == MixSpecialDataType.单双)
+            else if (type == MixSpecialDataType.Mix_Single_Single)
             {
                 if ((num_1 % 2 == 0 && num_2 % 2 == 0) || (num_2 % 2 == 1 && num_1 % 2 == 1))
                     return num_1.ToString() + num_2.ToString();
             }
-            else if (type == MixSpecialDataType.双单)
+            else if (type == MixSpecialDataType.Mix_Single_Double)
             {
                 if ((num_1 % 2 == 0 && num_2 % 2 == 1) || (num_2 % 2 == 0 && num_1 % 2 == 1))
                     return num_1.ToString() + num_2.ToString();

@@ -24,16 +24,16 @@ namespace RENBEDOR.Service.Logic
         public SameDataType GetNumberSameType(string openNumber, string positionId)
         {
             if (string.IsNullOrEmpty(positionId))
-                return SameDataType.无;
+                return SameDataType.Same_0;
 
             int posInt = positionId.Length;
             int sameNumberCount = 0;
             bool hasSame = ContainData(openNumber, positionId, out sameNumberCount);
 
             if (posInt == 1)
-                return SameDataType.无;
+                return SameDataType.Same_0;
             else if (posInt == 2)
-                return hasSame ? SameDataType.对子 : SameDataType.无;
+                return hasSame ? SameDataType.对子 : SameDataType.Same_0;
             else if (posInt == 3)
             {
                 // sameNumberCount is 0, 2 or 3 from ContainData and never 1, so 组六 is not reached
@@ -45,12 +45,12 @@ namespace RENBEDOR.Service.Logic
                 else if (sameNumberCount == 1)
                     return SameDataType.组六;
 
-                return SameDataType.无;
+                return SameDataType.Same_0;
             }
             else if (posInt == 4)
-                return hasSame ? SameDataType.半顺 : SameDataType.无;
+                return hasSame ? SameDataType.半顺 : SameDataType.Same_0;
             else
-                return hasSame ? SameDataType.全顺 : SameDataType.无;
+                return hasSame ? SameDataType.全顺 : SameDataType.Same_0;
         }
 
         /// <summary>

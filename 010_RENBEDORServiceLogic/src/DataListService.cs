@@ -54,7 +54,7 @@ namespace RENBEDOR.Service.Logic
                 dataList.Add(array[1]);
                
             }
-            else if (buyKind == BuyKind.定位胆)
+            else if (buyKind == BuyKind.FixData)
                 dataList = ConstEntity.numberArray.ToList();
             else if(buyKind == BuyKind.AB胆)
             {
@@ -77,7 +77,7 @@ namespace RENBEDOR.Service.Logic
         public List<string> GetDataList(BuyKind buyKind , string details)
         {
             List<String> dataList = new List<string>();
-            if (buyKind == BuyKind.像 || buyKind == BuyKind.和 || buyKind == BuyKind.號碼複式 || buyKind == BuyKind.定位胆 || buyKind == BuyKind.號碼複式2)
+            if (buyKind == BuyKind.像 || buyKind == BuyKind.和 || buyKind == BuyKind.號碼複式 || buyKind == BuyKind.FixData || buyKind == BuyKind.號碼複式2)
                 dataList.Add(details);
             else if(buyKind == BuyKind.龙虎1V1)
             {

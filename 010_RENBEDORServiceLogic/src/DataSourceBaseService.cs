@@ -29,12 +29,12 @@ namespace RENBEDOR.Service.Logic
             return UtilForDataTable.GetDataTable(xmlFilePath);
         }
 
-        public DataView GetDataView(String xmlFilePath, String rowFilter, String sortColumn, SortType? sortType = SortType.DESC)
+        public DataView GetDataView(String xmlFilePath, String rowFilter, String sortColumn, SortType? sortType = SortType.Desc)
         {
             return UtilForDataView.GetDataView(xmlFilePath, rowFilter, sortColumn, sortType);
         }
 
-        public DataView GetDataView(DataTable dt, String rowFilter, String sortColumn, SortType? sortType = SortType.DESC)
+        public DataView GetDataView(DataTable dt, String rowFilter, String sortColumn, SortType? sortType = SortType.Desc)
         {
             return UtilForDataView.GetDataView(dt, rowFilter, sortColumn, sortType);
         }

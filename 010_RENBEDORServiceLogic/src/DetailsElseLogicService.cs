@@ -138,7 +138,7 @@ namespace RENBEDOR.Service.Logic
 
                 // Five-position output gets no trailing line break, as it is the last block the
                 // combined report appends.
-                if (positionType != PositionType.Five)
+                if (positionType != PositionType._5)
                 {
                     detailsStr_Main += "\r\n";
                 }
@@ -284,7 +284,7 @@ namespace RENBEDOR.Service.Logic
         private int GetCompareNum(PositionType positionType, ChanceType chanceType, int defaultVal = 8)
         {
             var compareNum = string.Empty;
-            if (positionType == PositionType.Three)
+            if (positionType == PositionType._3)
             {
                 if (chanceType == ChanceType.Normal)
                 {
@@ -299,7 +299,7 @@ namespace RENBEDOR.Service.Logic
                     compareNum = StaticEntity.config.SingleEntity.Single_3_Best;
                 }
             }
-            else if (positionType == PositionType.Four)
+            else if (positionType == PositionType._4)
             {
                 if (chanceType == ChanceType.Normal)
                 {
@@ -314,7 +314,7 @@ namespace RENBEDOR.Service.Logic
                     compareNum = StaticEntity.config.SingleEntity.Single_4_Best;
                 }
             }
-            else if (positionType == PositionType.Five)
+            else if (positionType == PositionType._5)
             {
                 if (chanceType == ChanceType.Normal)
                 {

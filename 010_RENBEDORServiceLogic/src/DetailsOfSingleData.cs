@@ -59,7 +59,7 @@ namespace RENBEDOR.Service.Logic
         public NoticeInfoEx GetNoticeInfoEx(CpType cpType, string singleNumber, string positionId)
         {
             NoticeInfoEx entity = new NoticeInfoEx();
-            entity.BuyKindObj = BuyKindObjService.GetInstance().GetObjByType(BuyKind.Single);
+            entity.BuyKindObj = BuyKindObjService.GetInstance().GetObjByType(BuyKind.SingleData);
             entity.PositionObj = PositionObjService.GetInstance().GetObjById(positionId);
             entity.PositionId = positionId;
             entity.CpTypeObj = CpTypeObjService.GetInstance().GetObjByType(cpType);

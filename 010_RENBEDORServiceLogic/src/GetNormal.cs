@@ -56,7 +56,7 @@ namespace RENBEDOR.Service.Logic
             {
                 backStr = DetailsOfMixSpecialData.GetInstance().GetDetails(numberList, info.PositionId, info.Details);
             }
-            else if (info.BuyKindObj.Type == BuyKind.Span)
+            else if (info.BuyKindObj.Type == BuyKind.SpanData)
             {
                 backStr = DetailsOfSpanData.GetInstance().GetDetails(numberList, info.PositionId, info.Details);
             }

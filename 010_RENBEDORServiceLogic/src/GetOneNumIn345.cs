@@ -48,26 +48,26 @@ namespace RENBEDOR.Service.Logic
             }
 
             var detailsStr = "";
-            if (info.PositionObj.Type == PositionType.All || info.PositionObj.Type == PositionType.Three)
+            if (info.PositionObj.Type == PositionType.All || info.PositionObj.Type == PositionType._3)
             {
-                detailsStr = DetailsElseLogicService.GetInstance().GetDetailsStr(info, PositionType.Three, numberList, showMTNormal, showMTBetter, showMTBest, showShortDetails);
+                detailsStr = DetailsElseLogicService.GetInstance().GetDetailsStr(info, PositionType._3, numberList, showMTNormal, showMTBetter, showMTBest, showShortDetails);
                 builder_Main.Append(detailsStr);
                 // The separator after three and four keeps blocks apart; five is last and adds
                 // none.
                 builder_Main.Append("\r\n");
             }
 
-            if (info.PositionObj.Type == PositionType.All || info.PositionObj.Type == PositionType.Four)
+            if (info.PositionObj.Type == PositionType.All || info.PositionObj.Type == PositionType._4)
             {
-                detailsStr = DetailsElseLogicService.GetInstance().GetDetailsStr(info, PositionType.Four, numberList, showMTNormal, showMTBetter, showMTBest, showShortDetails);
+                detailsStr = DetailsElseLogicService.GetInstance().GetDetailsStr(info, PositionType._4, numberList, showMTNormal, showMTBetter, showMTBest, showShortDetails);
                 builder_Main.Append(detailsStr);
                 builder_Main.Append("\r\n");
             }
 
 
-            if (info.PositionObj.Type == PositionType.All || info.PositionObj.Type == PositionType.Five)
+            if (info.PositionObj.Type == PositionType.All || info.PositionObj.Type == PositionType._5)
             {
-                detailsStr = DetailsElseLogicService.GetInstance().GetDetailsStr(info, PositionType.Five, numberList, showMTNormal, showMTBetter, showMTBest, showShortDetails);
+                detailsStr = DetailsElseLogicService.GetInstance().GetDetailsStr(info, PositionType._5, numberList, showMTNormal, showMTBetter, showMTBest, showShortDetails);
                 builder_Main.Append(detailsStr);
             }
 

@@ -24,7 +24,7 @@ namespace RENBEDOR.Service.Logic
             //以下情况不处理,它们不能以常规识别
             if (cpType == CpType.XYNC || cpType == CpType.HNNC)
                 return null;
-            if (grapType == GrapUrlType.Main)
+            if (grapType == GrapUrlType.ForBasic)
             {
                 //wap网站-->新彩种在wap网站有抓取规则
                 if (IsExtendCpType(cpType))
@@ -115,7 +115,7 @@ namespace RENBEDOR.Service.Logic
         private void ExeInSecondDay()
         {
             //当前第二天
-            string today = TimeBaseService.GetInstance().FormatTime(DateTime.Now, DateType.Day);
+            string today = TimeBaseService.GetInstance().FormatTime(DateTime.Now, DateType._Str_YearMonthDay);
             // Runs once per day: currentDate is set below, so later calls in the same window
             // return here.
             if (today.Equals(CommonStatic.currentDate))

@@ -21,10 +21,10 @@ namespace RENBEDOR.Service.Logic
         /// </summary>
         public IGrapService GetFactoryInstance( CpType cpType , GrapUrlType urlPathType  )
         {
-            if (urlPathType == GrapUrlType.历史界面) return GetFactoryForHistory(cpType, urlPathType);
+            if (urlPathType == GrapUrlType.ForHistory) return GetFactoryForHistory(cpType, urlPathType);
 
             IGrapService service = null;
-            if (cpType == CpType.测试) service = ApiTestService.GetInstance();
+            if (cpType == CpType.Test) service = ApiTestService.GetInstance();
             string enumName = cpType.ToString();
 
             EnumAttrCpType objType = StaticEntity.cpTypeList.Find(c => c.EnumName.Equals(enumName));
@@ -56,7 +56,7 @@ namespace RENBEDOR.Service.Logic
 
             if (currSourceStr.Contains("360彩"))
             {
-                if (cpType == CpType.北京赛车) return Api360CaiService_BeiJing.GetInstance();
+                if (cpType == CpType.BeiJing) return Api360CaiService_BeiJing.GetInstance();
                 if (cpType == CpType.重庆欢乐生肖) return Api360CaiService_ChongQing.GetInstance();
             }
             else if (currSourceStr.Contains("彩票控"))

@@ -217,7 +217,7 @@ namespace RENBEDOR.Service.Logic
 
             //采集数据
             List<NumberInfo> numList = GrapElseLogicService.GetInstance().GetNumberList(obj.Type,
-                GrapUrlType.GrapForRefleshData, latestNumber.RankId + 1);
+                GrapUrlType.ForBasic, latestNumber.RankId + 1);
 
             if (numList == null || numList.Count == 0)
                 return;
@@ -363,7 +363,7 @@ namespace RENBEDOR.Service.Logic
             System.Data.DataTable dtLatest = UtilForDataTable.GetDataTable(
                 tab,
                 string.Format("TypeIndex = '{0}'", obj.EnumIndex),
-                null, null, SortType.DescSort);
+                null, null, SortType.Desc);
 
             if (dtLatest == null || dtLatest.Rows.Count == 0)
                 NumberLatestDAL.GetInstance().Insert(obj, latestNumber);
@@ -452,7 +452,7 @@ namespace RENBEDOR.Service.Logic
             System.Data.DataTable dt = ds.Tables[dbName];
             System.Data.DataTable dtNumber = UtilForDataTable.GetDataTable(dt,
                  string.Format("TypeIndex = '{0}' and NumId >= {1}", obj.EnumIndex, numId),
-                 "NumId", null, SortType.DescSort);
+                 "NumId", null, SortType.Desc);
 
             if (dtNumber == null || dtNumber.Rows.Count == 0)
                 return latest;

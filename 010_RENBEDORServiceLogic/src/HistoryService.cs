@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 
+using RENBEDOR.Core.Common;
 using RENBEDOR.Core.Entity;
 using RENBEDOR.Service.CommonUtil;
 
@@ -41,7 +42,7 @@ namespace RENBEDOR.Service.Logic
             tableNameHistory = UtilForDbMapper.GetDbTableName<NumberHistory>();
             // Yesterday is fixed when the singleton is built, so a long-running process keeps
             // using the same default day.
-            yesterdayStr = UtilForDateTime.FormatTime(DateTime.Now.AddDays(-1), DateType.Year对天_2013_07_11);
+            yesterdayStr = UtilForDateTime.FormatTime(DateTime.Now.AddDays(-1), DateType._Str_YearMonthDay);
         }
         #endregion
 

@@ -85,7 +85,7 @@ namespace RENBEDOR.Service.Logic
             if (string.IsNullOrEmpty(mainAppStartUpPath)) { mainAppStartUpPath = currAppStartUpPath; }
             DataSet ds = GetDataSet();
             CommonStatic.exeDirPath = currAppStartUpPath;
-            CommonStatic.currentDate = TimeBaseService.GetInstance().FormatTime(DateTime.Now, DateType.日期);
+            CommonStatic.currentDate = TimeBaseService.GetInstance().FormatTime(DateTime.Now, DateType._Str_YearMonthDay);
             StaticEntity.config = BasicConfigService.GetConfigValue(ds.Tables[0]);
             StaticEntity.cpTypeList = EnumService.GetInstance().GetEnumAttrCpType(ds.Tables[2]);
             StaticEntity.buyKindList = UtilForEnumT.GetEnumAttr<BuyKind>();
@@ -115,7 +115,7 @@ namespace RENBEDOR.Service.Logic
         public void CreateSqlInFirstOpen()
         {
             string latestOpenTime = StaticEntity.config.ElseEntity.LatestOpenTime;
-            string latestOpenDate = UtilForDateTime.FormatTime(latestOpenTime, DateType.日期, latestOpenTime);
+            string latestOpenDate = UtilForDateTime.FormatTime(latestOpenTime, DateType._Str_YearMonthDay, latestOpenTime);
             if (!latestOpenDate.Equals(CommonStatic.currentDate))
             {
                 ClearFile(StaticEntity.config);
@@ -131,7 +131,7 @@ namespace RENBEDOR.Service.Logic
         {
             Dictionary<string, string> dic = new Dictionary<string, string>();
             // Stores the full time so the next start can compare dates.
-            string currentDateStr = UtilForDateTime.FormatTime(DateTime.Now, DateType.时间, null);
+            string currentDateStr = UtilForDateTime.FormatTime(DateTime.Now, DateType._Date_Standard, null);
             dic.Add("LatestOpenTime", currentDateStr);
             if (defaultUsedCpType != null && defaultUsedCpType.Count > 0)
             {

@@ -104,9 +104,10 @@ namespace RENBEDOR.Service.Logic
             info.KeyId = Guid.NewGuid().ToString();
             info.Title = title;
             info.Content = content;
-            info.Time = UtilForDateTime.FormatTime(DateTime.Now);
-            // The millisecond stamp is the sort and expiry key; Time is only for display.
-            info.TimeStamp = UtilForDateTime.FormatTime(DateTime.Now, DateType.yyyyMMddHHmmssfff);
+            info.Time = UtilForDateTime.FormatTime(DateTime.Now, DateType._Date_Standard);
+            // The timestamp (seconds, the form the expiry delete compares) is the sort and expiry
+            // key; Time is only for display.
+            info.TimeStamp = UtilForDateTime.FormatTime(DateTime.Now, DateType._Str_TimeStamp);
 
             Insert(info);
         }

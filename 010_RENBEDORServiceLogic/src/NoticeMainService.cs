@@ -91,7 +91,7 @@ namespace RENBEDOR.Service.Logic
                 // from one to five.
                 for (int i = 0; i < positionIdArray_1.Length; i++)
                 {
-                    tempNoticeInfoList = NoticeOfSingleData.GetInstance().GetNotice(buyTypeConfigList, numberList, PositionType.一星位, i);
+                    tempNoticeInfoList = NoticeOfSingleData.GetInstance().GetNotice(buyTypeConfigList, numberList, PositionType._1, i);
                     if (tempNoticeInfoList != null && tempNoticeInfoList.Count > 0)
                     {
                         noticeList.AddRange(tempNoticeInfoList);
@@ -99,7 +99,7 @@ namespace RENBEDOR.Service.Logic
                 }
                 for (int i = 0; i < positionIdArray_2.Length; i++)
                 {
-                    tempNoticeInfoList = NoticeOfSingleData.GetInstance().GetNotice(buyTypeConfigList, numberList, PositionType.二星位, i);
+                    tempNoticeInfoList = NoticeOfSingleData.GetInstance().GetNotice(buyTypeConfigList, numberList, PositionType._2, i);
                     if (tempNoticeInfoList != null && tempNoticeInfoList.Count > 0)
                     {
                         noticeList.AddRange(tempNoticeInfoList);
@@ -109,12 +109,12 @@ namespace RENBEDOR.Service.Logic
                 // builder for each index, so its alerts come first.
                 for (int i = 0; i < positionIdArray_3.Length; i++)
                 {
-                    tempNoticeInfoList = NoticeOfSameData.GetInstance().GetNotice(buyTypeConfigList, numberList, PositionType.三星位, i);
+                    tempNoticeInfoList = NoticeOfSameData.GetInstance().GetNotice(buyTypeConfigList, numberList, PositionType._3, i);
                     if (tempNoticeInfoList != null && tempNoticeInfoList.Count > 0)
                     {
                         noticeList.AddRange(tempNoticeInfoList);
                     }
-                    tempNoticeInfoList = NoticeOfSingleData.GetInstance().GetNotice(buyTypeConfigList, numberList, PositionType.三星位, i);
+                    tempNoticeInfoList = NoticeOfSingleData.GetInstance().GetNotice(buyTypeConfigList, numberList, PositionType._3, i);
                     if (tempNoticeInfoList != null && tempNoticeInfoList.Count > 0)
                     {
                         noticeList.AddRange(tempNoticeInfoList);
@@ -122,12 +122,12 @@ namespace RENBEDOR.Service.Logic
                 }
                 for (int i = 0; i < positionIdArray_4.Length; i++)
                 {
-                    tempNoticeInfoList = NoticeOfSameData.GetInstance().GetNotice(buyTypeConfigList, numberList, PositionType.四星位, i);
+                    tempNoticeInfoList = NoticeOfSameData.GetInstance().GetNotice(buyTypeConfigList, numberList, PositionType._4, i);
                     if (tempNoticeInfoList != null && tempNoticeInfoList.Count > 0)
                     {
                         noticeList.AddRange(tempNoticeInfoList);
                     }
-                    tempNoticeInfoList = NoticeOfSingleData.GetInstance().GetNotice(buyTypeConfigList, numberList, PositionType.四星位, i);
+                    tempNoticeInfoList = NoticeOfSingleData.GetInstance().GetNotice(buyTypeConfigList, numberList, PositionType._4, i);
                     if (tempNoticeInfoList != null && tempNoticeInfoList.Count > 0)
                     {
                         noticeList.AddRange(tempNoticeInfoList);
@@ -135,12 +135,12 @@ namespace RENBEDOR.Service.Logic
                 }
                 for (int i = 0; i < positionIdArray_5.Length; i++)
                 {
-                    tempNoticeInfoList = NoticeOfSameData.GetInstance().GetNotice(buyTypeConfigList, numberList, PositionType.五星位, i);
+                    tempNoticeInfoList = NoticeOfSameData.GetInstance().GetNotice(buyTypeConfigList, numberList, PositionType._5, i);
                     if (tempNoticeInfoList != null && tempNoticeInfoList.Count > 0)
                     {
                         noticeList.AddRange(tempNoticeInfoList);
                     }
-                    tempNoticeInfoList = NoticeOfSingleData.GetInstance().GetNotice(buyTypeConfigList, numberList, PositionType.五星位, i);
+                    tempNoticeInfoList = NoticeOfSingleData.GetInstance().GetNotice(buyTypeConfigList, numberList, PositionType._5, i);
                     if (tempNoticeInfoList != null && tempNoticeInfoList.Count > 0)
                     {
                         noticeList.AddRange(tempNoticeInfoList);

@@ -45,7 +45,7 @@ namespace RENBEDOR.Service.Logic
             // A fresh GUID gives each notice its own key, even when repeated runs produce
             // identical content.
             notice.KeyID = Guid.NewGuid().ToString();
-            notice.UpdateTime = UtilForDateTime.FormatTime(DateTime.Now, DateType.TodayTime24);
+            notice.UpdateTime = UtilForDateTime.FormatTime(DateTime.Now, DateType._Date_Standard);
 
             return notice;
         }

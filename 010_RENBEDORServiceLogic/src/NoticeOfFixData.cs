@@ -1,3 +1,4 @@
+using RENBEDOR.Core.Common;
 using RENBEDOR.Core.Entity;
 using RENBEDOR.Service.CommonUtil;
 using RENBEDOR.Service.Logic;
@@ -30,7 +31,7 @@ namespace RENBEDOR.Service.Logic
             // The list is rebuilt on every call, so alerts from an earlier call are never carried
             // over.
             this.noticeList = new List<NoticeInfoDB>();
-            BuyKind currBuyKind = BuyKind.定位胆;
+            BuyKind currBuyKind = BuyKind.FixData;
             string specialStrForFix = string.Empty;
             int specialIntForFix = 0;
             string filePath = string.Empty;
@@ -38,7 +39,7 @@ namespace RENBEDOR.Service.Logic
             // Fallback threshold of 5 draws; each bet type replaces it through
             // GetCompareNoticeLost with 5 as its default.
             int compareNoticeLost = 5;
-            PositionType currentPositionType = PositionType.二星位;
+            PositionType currentPositionType = PositionType._2;
             NumberCountType currentNumCount = NumberCountType.二全中;
             string[] currentPostionIdArray = null;
             string specialStrForCurrBuyKind = TransferService.GetInstance().GetStrForBuyKind(currBuyKind);
@@ -67,7 +68,7 @@ namespace RENBEDOR.Service.Logic
                 specialIntForFix = TransferService.GetInstance().GetIntForFix(currentNumCount);
                 // The file path always uses the two-star position, whatever position the bet type
                 // has, and is keyed by the count type's number.
-                filePath = PathBaseService.GetFilePath(CommonStatic.exeDirPath, currBuyKind, PositionType.二星位, specialIntForFix.ToString());
+                filePath = PathBaseService.GetFilePath(CommonStatic.exeDirPath, currBuyKind, PositionType._2, specialIntForFix.ToString());
                 // A missing file quietly skips this count type instead of failing the whole scan.
                 if (!System.IO.File.Exists(filePath)) { continue; }
                 string strForLostSort = System.IO.File.ReadAllText(filePath);
@@ -87,7 +88,7 @@ namespace RENBEDOR.Service.Logic
                         currentBuyType = TransferService.GetInstance().GetBuyType(currBuyKind, currentPositionType, currentNumCount);
                         // For one-star positions, entries that ContainSpecialData flags are
                         // skipped for this bet type only; the loop goes on to the next bet type.
-                        if (currentPositionType == PositionType.一星位)
+                        if (currentPositionType == PositionType._1)
                         {
                             isSpecialType = ContainSpecialData.GetInstance().IsSpecialData(lostSortList[i]);
                             if (isSpecialType)
@@ -98,7 +99,7 @@ namespace RENBEDOR.Service.Logic
                         //循环玩法具体的位置
                         for (int k = 0; k < currentPostionIdArray.Length; k++)
                         {
-                            currentLost = CalcLostMainService.GetInstance().GetCurrentLost(BuyKind.定位胆, numberList,
+                            currentLost = CalcLostMainService.GetInstance().GetCurrentLost(BuyKind.FixData, numberList,
                                 currentPostionIdArray[k], lostSortList[i], lostSortList[i]);
                             //当前连续遗漏大于等于关注的遗漏期数时，生成提醒
                             if (currentLost >= compareNoticeLost)

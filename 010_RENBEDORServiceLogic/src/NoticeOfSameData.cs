@@ -29,7 +29,7 @@ namespace RENBEDOR.Service.Logic
             noticeList = new List<NoticeInfoDB>();
 
             //特定
-            BuyKind buyKindForSame = BuyKind.SizeOrOdd;
+            BuyKind buyKindForSame = BuyKind.SpecialData;
             // The BuyType is derived from the kind and the position type, and its integer value
             // finds the config row.
             BuyType buyTypeForSame = TransferService.GetInstance().GetBuyType(buyKindForSame, positionType);

@@ -30,7 +30,7 @@ namespace RENBEDOR.Service.Logic
         {
             noticeList = new List<NoticeInfoDB>();
 
-            BuyKind buyKind = BuyKind.Span;
+            BuyKind buyKind = BuyKind.SpanData;
             BuyType buyType = BuyType.跨度_缺失;
             string specialStrForKind = TransferService.GetInstance().GetStrForBuyKind(buyKind);
             // Configs are selected by a substring of TypeName, so any name containing the kind's

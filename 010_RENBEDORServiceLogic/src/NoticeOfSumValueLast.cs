@@ -30,7 +30,7 @@ namespace RENBEDOR.Service.Logic
         {
             noticeList = new List<NoticeInfoDB>();
 
-            BuyKind buyKind = BuyKind.SumTailValue;
+            BuyKind buyKind = BuyKind.SumValueLast;
             
           
             string specialStrForKind = TransferService.GetInstance().GetStrForBuyKind(buyKind);

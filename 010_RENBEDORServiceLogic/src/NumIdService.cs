@@ -1,3 +1,4 @@
+using RENBEDOR.Core.Common;
 using RENBEDOR.Core.Entity;
 using RENBEDOR.Service.CommonUtil;
 using System;

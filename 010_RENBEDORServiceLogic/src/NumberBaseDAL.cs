@@ -276,7 +276,7 @@ namespace RENBEDOR.Service.Logic
         /// <summary>
         /// Returns null, not an empty list, when obj is null or nothing is stored.
         /// </summary>
-        public List<NumberInfo> GetNumberList(CpTypeObj obj, SortType sortType = SortType.NumId_ASC)
+        public List<NumberInfo> GetNumberList(CpTypeObj obj, SortType sortType = SortType.Asc)
         {
             if (obj == null)
                 return null;
@@ -288,10 +288,10 @@ namespace RENBEDOR.Service.Logic
             var list = dt.ToList<NumberInfo>();
             if (list == null || list.Count == 0)
                 return null;
-            return list.ToList();
+            return list;
         }
 
-        public List<NumberInfo> GetNumberList(CpTypeObj obj, string numberCount, SortType sortType = SortType.NumId_ASC)
+        public List<NumberInfo> GetNumberList(CpTypeObj obj, string numberCount, SortType sortType = SortType.Asc)
         {
             int? count = null;
             if (!string.IsNullOrEmpty(numberCount))
@@ -299,7 +299,7 @@ namespace RENBEDOR.Service.Logic
             return GetNumberList(obj, count, sortType);
         }
 
-        public List<NumberInfo> GetNumberList(CpTypeObj obj, int? numberCount, SortType sortType = SortType.NumId_ASC)
+        public List<NumberInfo> GetNumberList(CpTypeObj obj, int? numberCount, SortType sortType = SortType.Asc)
         {
             List<NumberInfo> list = GetNumberList(obj, sortType);
             return GetNumberList(list, obj, numberCount);
@@ -322,7 +322,7 @@ namespace RENBEDOR.Service.Logic
             return list.Where(c => c.RankId >= minRank).ToList();
         }
 
-        public List<NumberInfo> GetNumberList(CpTypeObj obj, string startRank, string endRank, SortType sortType = SortType.NumId_ASC)
+        public List<NumberInfo> GetNumberList(CpTypeObj obj, string startRank, string endRank, SortType sortType = SortType.Asc)
         {
             int? rank_start = null;
             if (!string.IsNullOrEmpty(startRank))
@@ -337,7 +337,7 @@ namespace RENBEDOR.Service.Logic
         /// Both bounds are inclusive and either may be null to leave that side open. The result may
         /// be an empty list rather than null when the filters remove everything.
         /// </summary>
-        public List<NumberInfo> GetNumberList(CpTypeObj obj, int? startRank, int? endRank, SortType sortType = SortType.NumId_ASC)
+        public List<NumberInfo> GetNumberList(CpTypeObj obj, int? startRank, int? endRank, SortType sortType = SortType.Asc)
         {
             List<NumberInfo> list = GetNumberList(obj, sortType);
             if (list == null || list.Count == 0)
@@ -351,7 +351,7 @@ namespace RENBEDOR.Service.Logic
             {
                 // Re-sorts after filtering so the order matches sortType whatever order the
                 // filters left.
-                if (sortType == SortType.NumId_ASC)
+                if (sortType == SortType.Asc)
                     list = list.OrderBy(c => c.NumId).ToList();
                 else
                     list = list.OrderByDescending(c => c.NumId).ToList();

@@ -74,7 +74,7 @@ namespace RENBEDOR.Service.Logic
         {
             try
             {
-                string orderBy = DbEntry.GetOrderByStr("NumId", SortType.NumId_DESC);
+                string orderBy = DbEntry.GetOrderByStr("NumId", SortType.Desc);
                 string sql = "";
                 if (topCount.HasValue && topCount.HasValue)
                     sql = DbEntry.GetTopSql(tableName, topCount.Value, whereStr, orderBy);
@@ -174,16 +174,16 @@ namespace RENBEDOR.Service.Logic
             return DbEntry.DeleteAll(tableName);
         }
 
-        public List<NumberHistory> GetList(SortType sortType = SortType.NumId_ASC)
+        public List<NumberHistory> GetList(SortType sortType = SortType.Asc)
         {
-            string orderBy = sortType == SortType.NumId_ASC ? "order by NumId asc" : "order by NumId desc";
+            string orderBy = sortType == SortType.Asc ? "order by NumId asc" : "order by NumId desc";
 
             System.Data.DataTable dt = DbEntry.GetDataTableByName(tableName, null, orderBy);
             if (UtilForDataTable.IsNullOrEmpty(dt))
                 return null;
             var list = dt.ToList<NumberHistory>();
 
-            return list.ToList();
+            return list;
         }
 
         /// <summary>

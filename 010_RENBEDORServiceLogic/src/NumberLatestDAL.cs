@@ -117,18 +117,18 @@ namespace RENBEDOR.Service.Logic
             string where = string.Format("TypeIndex = '{0}'", obj.EnumIndex);
             return DbEntry.GetCount(tableName, where);
         }
-        public List<NumberLatest> GetList(SortType sortType = SortType.NumId_ASC)
+        public List<NumberLatest> GetList(SortType sortType = SortType.Asc)
         {
             // The latest list is ordered by OrderIndex, not by issue, so sortType only selects the
             // direction.
-            string orderBy = sortType == SortType.NumId_ASC ? "order by orderIndex asc" : "order by orderIndex desc";
+            string orderBy = sortType == SortType.Asc ? "order by orderIndex asc" : "order by orderIndex desc";
 
             System.Data.DataTable table = DbEntry.GetDataTableByName(tableName, null, orderBy);
             if (UtilForDataTable.IsNullOrEmpty(table))
                 return null;
             var list = table.ToList<NumberLatest>();
 
-            return list.ToList();
+            return list;
         }
         /// <summary>
         /// Loads every latest row and filters in memory; any failure, including a row with a null

@@ -107,7 +107,7 @@ namespace RENBEDOR.Service.Logic
                 return UtilForParse.ToInt(rank, 0);
             }
             string currentDateStr = string.Empty;
-            string formatDateStr = UtilForDateTime.FormatTime(date, DateType.日期, null);
+            string formatDateStr = UtilForDateTime.FormatTime(date, DateType._Str_YearMonthDay, null);
             string rankStr = HandleRankType(rank, hasFourRank);
             return NumIdService.GetInstance().GetNumId(formatDateStr + rankStr);
         }

@@ -16,45 +16,45 @@ namespace RENBEDOR.Service.Logic
         /// GetFilePath
         /// 获取文件完整路径
         /// </summary>
-        public static string GetFilePath(string exeDirPath, BuyKind buyKind, PositionType positionType, string tagStr)
+        public static string GetFilePath(string exeDirPath, BuyKind buyKind, PositionType positionType, string tagStr = null)
         {
             // Paths are joined with a backslash, which assumes Windows. Bet kinds other than the
             // four handled return null, not a path.
             string filePath = exeDirPath + "\\txt";
-            if (buyKind == BuyKind.DuiZi)
+            if (buyKind == BuyKind.SameData)
             {
                 filePath += "\\对子\\";
-                if (positionType == PositionType.Three)
+                if (positionType == PositionType._3)
                 {
                     filePath += "三星对子.txt";
                 }
-                else if (positionType == PositionType.Four)
+                else if (positionType == PositionType._4)
                 {
                     filePath += "四星对子.txt";
                 }
-                else if (positionType == PositionType.Five)
+                else if (positionType == PositionType._5)
                 {
                     filePath += "五星对子(缺).txt";
                 }
-                else if (positionType == PositionType.NONE || positionType == PositionType.One)
+                else if (positionType == PositionType.NONE || positionType == PositionType._1)
                 {
                     filePath += "三星组六.txt";
                 }
             }
 
             //【num  独胆】
-            else if (buyKind == BuyKind.DuDan)
+            else if (buyKind == BuyKind.SingleData)
             {
                 string positionTypeStr = TransferService.GetInstance().GetStrForPositionType(positionType);
                 filePath += ($"\\独胆\\{positionTypeStr}独胆\\独胆" + tagStr + ".txt");
             }
 
             //【num  复式】
-            else if (buyKind == BuyKind.FuShi || buyKind == BuyKind.MaYiFuShi)
+            else if (buyKind == BuyKind.FixData || buyKind == BuyKind.MaYiFuShi)
             {
                 filePath += ("\\复式\\FixNumber_" + tagStr + ".txt");
             }
-            else if (buyKind == BuyKind.HeWei)
+            else if (buyKind == BuyKind.SumValueLast)
             {
                 string positionTypeStr = TransferService.GetInstance().GetStrForPositionType(positionType);
                 // Unlike the 独胆 branch, no separator follows "和尾" before the position string, so

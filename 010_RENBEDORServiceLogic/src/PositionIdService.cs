@@ -60,23 +60,23 @@ namespace RENBEDOR.Service.Logic
             // call ToList on it will throw.
             string[] array = null;
 
-            if (positionType == PositionType.One)
+            if (positionType == PositionType._1)
             {
                 array = ConstEntity.positionIdArray_1;
             }
-            else if (positionType == PositionType.Two)
+            else if (positionType == PositionType._2)
             {
                 array = ConstEntity.positionIdArray_2;
             }
-            else if (positionType == PositionType.Three)
+            else if (positionType == PositionType._3)
             {
                 array = ConstEntity.positionIdArray_3;
             }
-            else if (positionType == PositionType.Four)
+            else if (positionType == PositionType._4)
             {
                 array = ConstEntity.positionIdArray_4;
             }
-            else if (positionType == PositionType.Five)
+            else if (positionType == PositionType._5)
             {
                 array = ConstEntity.positionIdArray_5;
             }
@@ -134,23 +134,23 @@ namespace RENBEDOR.Service.Logic
             int idLen = positionId.Length;
             if (idLen == 1)
             {
-                return PositionType.One;
+                return PositionType._1;
             }
             else if (idLen == 2)
             {
-                return PositionType.Two;
+                return PositionType._2;
             }
             else if (idLen == 3)
             {
-                return PositionType.Three;
+                return PositionType._3;
             }
             else if (idLen == 4)
             {
-                return PositionType.Four;
+                return PositionType._4;
             }
             else if (idLen == 5)
             {
-                return PositionType.Five;
+                return PositionType._5;
             }
 
             return PositionType.NONE;

@@ -59,23 +59,23 @@ namespace RENBEDOR.Service.Logic
             // Stays null for NONE or any type other than One to Five.
             string[] array = null;
 
-            if (positionType == PositionType.One)
+            if (positionType == PositionType._1)
             {
                 array = ConstEntity.positionNameArray_1;
             }
-            else if (positionType == PositionType.Two)
+            else if (positionType == PositionType._2)
             {
                 array = ConstEntity.positionNameArray_2;
             }
-            else if (positionType == PositionType.Three)
+            else if (positionType == PositionType._3)
             {
                 array = ConstEntity.positionNameArray_3;
             }
-            else if (positionType == PositionType.Four)
+            else if (positionType == PositionType._4)
             {
                 array = ConstEntity.positionNameArray_4;
             }
-            else if (positionType == PositionType.Five)
+            else if (positionType == PositionType._5)
             {
                 array = ConstEntity.positionNameArray_5;
             }
@@ -134,42 +134,42 @@ namespace RENBEDOR.Service.Logic
             }
             else if (positionName.Equals("前二") || positionName.Equals("后二"))
             {
-                return PositionType.Two;
+                return PositionType._2;
             }
             else if (positionName.Equals("前三") || positionName.Equals("中三") || positionName.Equals("后三"))
             {
-                return PositionType.Three;
+                return PositionType._3;
             }
             else if (positionName.Equals("前四") || positionName.Equals("后四"))
             {
-                return PositionType.Four;
+                return PositionType._4;
             }
             else if (positionName.Equals("五星"))
             {
-                return PositionType.Five;
+                return PositionType._5;
             }
 
             // The length rule covers names of one to five characters, one character per digit.
             int nameLen = positionName.Length;
             if (nameLen == 1)
             {
-                return PositionType.One;
+                return PositionType._1;
             }
             else if (nameLen == 2)
             {
-                return PositionType.Two;
+                return PositionType._2;
             }
             else if (nameLen == 3)
             {
-                return PositionType.Three;
+                return PositionType._3;
             }
             else if (nameLen == 4)
             {
-                return PositionType.Four;
+                return PositionType._4;
             }
             else if (nameLen == 5)
             {
-                return PositionType.Five;
+                return PositionType._5;
             }
             return PositionType.NONE;
         }

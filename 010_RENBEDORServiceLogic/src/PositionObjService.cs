@@ -67,7 +67,7 @@ namespace RENBEDOR.Service.Logic
         /// Index and name fields are filled only when an index is given; a null index sets just the
         /// type fields.
         /// </summary>
-        public PositionObj GetObjBy(PositionType type, int? index)
+        public PositionObj GetObjBy(PositionType type, int? index = null)
         {
             PositionObj obj = new PositionObj();
             obj.Type = type;
@@ -130,23 +130,23 @@ namespace RENBEDOR.Service.Logic
         {
             if (positionIdLength == 1)
             {
-                return PositionType.一星位;
+                return PositionType._1;
             }
             else if (positionIdLength == 2)
             {
-                return PositionType.二星位;
+                return PositionType._2;
             }
             else if (positionIdLength == 3)
             {
-                return PositionType.三星位;
+                return PositionType._3;
             }
             else if (positionIdLength == 4)
             {
-                return PositionType.四星位;
+                return PositionType._4;
             }
             else if (positionIdLength == 5)
             {
-                return PositionType.五星位;
+                return PositionType._5;
             }
             return 0;
         }
@@ -156,23 +156,23 @@ namespace RENBEDOR.Service.Logic
         /// </summary>
         public string GetStr(PositionType positionType)
         {
-            if (positionType == PositionType.一星位)
+            if (positionType == PositionType._1)
             {
                 return "一星";
             }
-            else if (positionType == PositionType.二星位)
+            else if (positionType == PositionType._2)
             {
                 return "两星";
             }
-            else if (positionType == PositionType.三星位)
+            else if (positionType == PositionType._3)
             {
                 return "三星";
             }
-            else if (positionType == PositionType.四星位)
+            else if (positionType == PositionType._4)
             {
                 return "四星";
             }
-            else if (positionType == PositionType.五星位)
+            else if (positionType == PositionType._5)
             {
                 return "五星";
             }

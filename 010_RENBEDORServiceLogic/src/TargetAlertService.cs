@@ -120,7 +120,7 @@ namespace RENBEDOR.Service.Logic
         {
             // The miss count is always measured as a single-number play at one position, whatever
             // the row's EnumName holds.
-            int currentLost = CalcLostMainService.GetInstance().GetCurrentLost(BuyKind.星独胆, numList, info.TargetPositionID, info.TargetNumber);
+            int currentLost = CalcLostMainService.GetInstance().GetCurrentLost(BuyKind.SingleData, numList, info.TargetPositionID, info.TargetNumber);
             string oneAlert = string.Empty;
 
             // Equality counts, so a threshold of 10 fires once a number has missed exactly 10

@@ -39,10 +39,10 @@ namespace RENBEDOR.Service.Logic
         #region 生成ID
         public String GetRandomID()
         {
-            // The shared counter makes IDs differ within the same millisecond; it is not
+            // The shared counter makes IDs differ within the same second; it is not
             // synchronized across threads.
             StaticEntity.tempInt++;
-            return UtilForRandom.GetRandomID("ID", DateType.Year精对秒_毫秒, StaticEntity.tempInt);
+            return UtilForRandom.GetRandomID("ID", DateType._Str_All, StaticEntity.tempInt);
         }
         #endregion
 

@@ -49,7 +49,7 @@ namespace RENBEDOR.Service.Logic
             }
             // A rank of zero or less leaves result null, and result.Value then throws
             // InvalidOperationException.
-            return TimeBaseService.GetInstance().FormatTime(result.Value, DateType.Second);
+            return TimeBaseService.GetInstance().FormatTime(result.Value, DateType._Date_HourMinuteSecond);
         }
         #endregion
 
@@ -87,7 +87,7 @@ namespace RENBEDOR.Service.Logic
                 result = DateTime.Parse(NightZero).AddMinutes(left);
             }
             // A rank outside 1-120 leaves result null, and .Value throws.
-            return TimeBaseService.GetInstance().FormatTime(result.Value, DateType.Minute);
+            return TimeBaseService.GetInstance().FormatTime(result.Value, DateType._Date_HourMinute);
         }
 
         /// <summary> 获取-开奖时间 
@@ -116,7 +116,7 @@ namespace RENBEDOR.Service.Logic
 
             // Illustrative example: startTime 08:00, openRate 5, rank 13 gives 08:00 + 5*12 =
             // 09:00. A rank past AbortRankIndex then also gets AbortMinutes added.
-            return TimeBaseService.GetInstance().FormatTime(openTime, DateType.Second);
+            return TimeBaseService.GetInstance().FormatTime(openTime, DateType._Date_HourMinuteSecond);
         }
 
         //获取-开奖时间（按彩种）
@@ -125,7 +125,7 @@ namespace RENBEDOR.Service.Logic
             string openTimeText = string.Empty;
             // CQ uses the fixed 20-minute schedule. Other types need a config entry with a numeric
             // OpenRate, otherwise an empty string is returned.
-            if (cpType == CpType.CQ)
+            if (cpType == CpType.ChongQing)
             {
                 openTimeText = GetOpenTimeByRank_CQ_20(date, rank);
             }
@@ -145,10 +145,10 @@ namespace RENBEDOR.Service.Logic
         {
             switch (cpType)
             {
-                case CpType.CQ://该类彩票-以10分钟为开奖速度 获取
+                case CpType.ChongQing://该类彩票-以10分钟为开奖速度 获取
                     return GetSleepTime_CQ(latestDate);
 
-                case CpType.XJ://该类彩票-以10分钟为开奖速度 获取
+                case CpType.XinJiang://该类彩票-以10分钟为开奖速度 获取
                 case CpType.SF:
                 case CpType.AMLHC:
                     return GetSleepTime_10(latestDate);
@@ -366,12 +366,12 @@ namespace RENBEDOR.Service.Logic
             DateTime now = DateTime.Now;
             switch (cpType)
             {
-                case CpType.CQ:
+                case CpType.ChongQing:
                     return CheckStartBy(7, 30);
                 //1.10.20-23（10分开奖-1分至10分封盘）；23.45-4.10（20分开奖）
-                case CpType.XJ:
+                case CpType.XinJiang:
                     return CheckStartBy(10, 20);
-                case CpType.TJ://1.09.50-2（10分开奖-9分至10分封盘）；2.00-10.10（20分开奖）
+                case CpType.TianJin://1.09.50-2（10分开奖-9分至10分封盘）；2.00-10.10（20分开奖）
                     return CheckStartBy(9, 50);
                 case CpType.SF://注意-时间做了微调
                     return CheckStartBy(9, 10);
@@ -398,13 +398,13 @@ namespace RENBEDOR.Service.Logic
             DateTime now = DateTime.Now;
             switch (cpType)
             {
-                case CpType.CQ:
+                case CpType.ChongQing:
                     return CheckEndBy(7, 0, 2);
                 //1.10.20-23（10分开奖-1分至10分封盘）；23.45-4.10（20分开奖）
-                case CpType.XJ:
+                case CpType.XinJiang:
                     return CheckEndBy(10, 10, 2);
                 //1.09.50-2（10分开奖-9分至10分封盘）；2.00-10.10（20分开奖）
-                case CpType.TJ:
+                case CpType.TianJin:
                     return CheckEndBy(21, 50, null);//因延迟停止
                 case CpType.SF:
                     return CheckEndBy(23, 10, null);

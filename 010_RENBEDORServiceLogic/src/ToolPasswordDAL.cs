@@ -38,7 +38,7 @@ namespace RENBEDOR.Service.Logic
         {
             if (entity == null)
                 return 0;
-            return DbEntry.Update<Tool_Password>(entity, keyColumnName);
+            return DbEntry.Update<Tool_Password>(entity, keyColumnName, false);
         }
 
         public int Delete(string keyId)

@@ -73,16 +73,16 @@ namespace RENBEDOR.Service.Logic
             // that concatenate the result get an empty piece.
             switch (type)
             {
-                case MixSpecialDataType.AA:
+                case MixSpecialDataType.Mix_Big_Big:
                     return "大大";
 
-                case MixSpecialDataType.AS:
+                case MixSpecialDataType.Mix_Big_Small:
                     return "大小";
 
-                case MixSpecialDataType.OO:
+                case MixSpecialDataType.Mix_Single_Single:
                     return "单单";
 
-                case MixSpecialDataType.OE:
+                case MixSpecialDataType.Mix_Single_Double:
                     return "单双";
 
                 default:
@@ -98,27 +98,27 @@ namespace RENBEDOR.Service.Logic
         /// <returns></returns>
         public String GetStrForFix(Core.Entity.NumberCountType numberCountType)
         {
-            // NumberCountType.One has no case here and returns null, while GetIntForFix maps One
+            // NumberCountType._1 has no case here and returns null, while GetIntForFix maps One
             // to 1. Mix returns the label "混合".
             switch (numberCountType)
             {
-                case NumberCountType.Two:
+                case NumberCountType._2:
                     return "两码";
-                case NumberCountType.Three:
+                case NumberCountType._3:
                     return "三码";
-                case NumberCountType.Four:
+                case NumberCountType._4:
                     return "四码";
-                case NumberCountType.Five:
+                case NumberCountType._5:
                     return "五码";
-                case NumberCountType.Six:
+                case NumberCountType._6:
                     return "六码";
-                case NumberCountType.Seven:
+                case NumberCountType._7:
                     return "七码";
-                case NumberCountType.Eight:
+                case NumberCountType._8:
                     return "八码";
-                case NumberCountType.Nine:
+                case NumberCountType._9:
                     return "九码";
-                case NumberCountType.Mix:
+                case NumberCountType._Mix:
                     return "混合";
                 default:
                     return null;
@@ -178,15 +178,15 @@ namespace RENBEDOR.Service.Logic
             int fixCount = 0;
             switch (numberCountType)
             {
-                case NumberCountType.One: fixCount = 1; break;
-                case NumberCountType.Two: fixCount = 2; break;
-                case NumberCountType.Three: fixCount = 3; break;
-                case NumberCountType.Four: fixCount = 4; break;
-                case NumberCountType.Five: fixCount = 5; break;
-                case NumberCountType.Six: fixCount = 6; break;
-                case NumberCountType.Seven: fixCount = 7; break;
-                case NumberCountType.Eight: fixCount = 8; break;
-                case NumberCountType.Nine: fixCount = 9; break;
+                case NumberCountType._1: fixCount = 1; break;
+                case NumberCountType._2: fixCount = 2; break;
+                case NumberCountType._3: fixCount = 3; break;
+                case NumberCountType._4: fixCount = 4; break;
+                case NumberCountType._5: fixCount = 5; break;
+                case NumberCountType._6: fixCount = 6; break;
+                case NumberCountType._7: fixCount = 7; break;
+                case NumberCountType._8: fixCount = 8; break;
+                case NumberCountType._9: fixCount = 9; break;
                 default:
                     break;
             }
@@ -231,7 +231,7 @@ namespace RENBEDOR.Service.Logic
         /// GetBuyType
         /// 获取投注类型
         /// </summary>
-        public BuyType GetBuyType(BuyKind buyKind, PositionType positionType, NumberCountType? numberCountType)
+        public BuyType GetBuyType(BuyKind buyKind, PositionType positionType, NumberCountType? numberCountType = null)
         {
             return BuyTypeService.GetInstance().GetBuyType(buyKind, positionType, numberCountType);
         }
@@ -314,57 +314,57 @@ namespace RENBEDOR.Service.Logic
             {
                 // Checks run from One upward and the first hit wins. A suffix like "_1" counts
                 // only at the end of the name, and suffixes exist only for one to four.
-                return NumberCountType.One;
+                return NumberCountType._1;
             }
 
             //【num 二码】
             else if (typeName.Contains("两码") || typeName.Contains("二码") || typeName.EndsWith("_2"))
             {
-                return NumberCountType.Two;
+                return NumberCountType._2;
             }
 
             //【num 三码. 四码】
             else if (typeName.Contains("三码") || typeName.EndsWith("_3"))
             {
-                return NumberCountType.Three;
+                return NumberCountType._3;
             }
 
             else if (typeName.Contains("四码") || typeName.EndsWith("_4"))
             {
-                return NumberCountType.Four;
+                return NumberCountType._4;
             }
 
 
             //【num 五码. 六码. 七码. 八码. 九码】
             else if (typeName.Contains("五码"))
             {
-                return NumberCountType.Five;
+                return NumberCountType._5;
             }
 
             else if (typeName.Contains("六码"))
             {
-                return NumberCountType.Six;
+                return NumberCountType._6;
             }
 
             else if (typeName.Contains("七码"))
             {
-                return NumberCountType.Seven;
+                return NumberCountType._7;
             }
 
             else if (typeName.Contains("八码"))
             {
-                return NumberCountType.Eight;
+                return NumberCountType._8;
             }
 
             else if (typeName.Contains("九码"))
             {
-                return NumberCountType.Nine;
+                return NumberCountType._9;
             }
 
             
             // Any name that matches nothing becomes Two, never null, even though the return type
             // allows null.
-            return NumberCountType.Two;
+            return NumberCountType._2;
             
         }
 
@@ -380,39 +380,39 @@ namespace RENBEDOR.Service.Logic
             int countOfData = fixNumber.Length;
             if (countOfData == 1)
             {
-                return NumberCountType.One;
+                return NumberCountType._1;
             }
             else if (countOfData == 2)
             {
-                return NumberCountType.Two;
+                return NumberCountType._2;
             }
             else if (countOfData == 3)
             {
-                return NumberCountType.Three;
+                return NumberCountType._3;
             }
             else if (countOfData == 4)
             {
-                return NumberCountType.Four;
+                return NumberCountType._4;
             }
             else if (countOfData == 5)
             {
-                return NumberCountType.Five;
+                return NumberCountType._5;
             }
             else if (countOfData == 6)
             {
-                return NumberCountType.Six;
+                return NumberCountType._6;
             }
             else if (countOfData == 7)
             {
-                return NumberCountType.Seven;
+                return NumberCountType._7;
             }
             else if (countOfData == 8)
             {
-                return NumberCountType.Eight;
+                return NumberCountType._8;
             }
             else if (countOfData == 9)
             {
-                return NumberCountType.Nine;
+                return NumberCountType._9;
             }
 
             return null;
@@ -429,25 +429,25 @@ namespace RENBEDOR.Service.Logic
             // Defaults to AA when nothing matches. The reversed pairs ("双双", "双单", "小小", "小大") map
             // to the same types as their partners. The 单 checks come before the 大 checks, so a
             // name holding both resolves to OO or OE.
-            MixSpecialDataType mixSpecialDataType = MixSpecialDataType.AA;
+            MixSpecialDataType mixSpecialDataType = MixSpecialDataType.Mix_Big_Big;
             if (typeName.Contains("单单") || typeName.Contains("双双"))
             {
-                mixSpecialDataType = MixSpecialDataType.OO;
+                mixSpecialDataType = MixSpecialDataType.Mix_Single_Single;
             }
             //【num 单双】
             else if (typeName.Contains("单双") || typeName.Contains("双单"))
             {
-                mixSpecialDataType = MixSpecialDataType.OE;
+                mixSpecialDataType = MixSpecialDataType.Mix_Single_Double;
             }
             //【num 大大】
             else if (typeName.Contains("大大") || typeName.Contains("小小"))
             {
-                mixSpecialDataType = MixSpecialDataType.AA;
+                mixSpecialDataType = MixSpecialDataType.Mix_Big_Big;
             }
             //【num 大小】
             else if (typeName.Contains("大小") || typeName.Contains("小大"))
             {
-                mixSpecialDataType = MixSpecialDataType.AS;
+                mixSpecialDataType = MixSpecialDataType.Mix_Big_Small;
             }
             return mixSpecialDataType;
         }

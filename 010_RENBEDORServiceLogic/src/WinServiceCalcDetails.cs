@@ -84,7 +84,7 @@ namespace RENBEDOR.Service.Logic
             CpTypeObj cpObj = CpTypeObjService.GetInstance().GetObjByText(listDC[0]);
             string numId = listDC[1];
             DetailsType dType = GetDetailsTypeBy(listDC[2]);
-            List<NumberInfo> numList = NumberBaseDAL.GetInstance().GetNumberList(cpObj, SortType.ByNum);
+            List<NumberInfo> numList = NumberBaseDAL.GetInstance().GetNumberList(cpObj, SortType.Asc);
 
             string detailStr = GetDetailsMainService.GetInstance().GetDetails(numList, dType, cpObj.Type,
                                    numId, null, true, true, false, false, true);
@@ -99,9 +99,9 @@ namespace RENBEDOR.Service.Logic
         public DetailsType GetDetailsTypeBy(string str)
         {
             // Checks run in this order and the first match wins. Any other text gives Num_All.
-            if (str.Contains("三")) return DetailsType.Num_3;
-            else if (str.Contains("四")) return DetailsType.Num_4;
-            else if (str.Contains("五")) return DetailsType.Num_5;
+            if (str.Contains("三")) return DetailsType.OneNumIn3;
+            else if (str.Contains("四")) return DetailsType.OneNumIn4;
+            else if (str.Contains("五")) return DetailsType.OneNumIn5;
             else if (str.Contains("全部")) return DetailsType.Num_All;
 
             return DetailsType.Num_All;

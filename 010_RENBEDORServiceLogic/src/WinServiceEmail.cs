@@ -161,7 +161,7 @@ namespace RENBEDOR.Service.Logic
                 };
 
                 CpTypeObj cpTypeObj = CpTypeService.GetInstance().GetObjByCpType(cpType);
-                List<NumberInfo> numberList = NumberBaseDAL.GetInstance().GetNumberList(cpTypeObj, SortType.asc);
+                List<NumberInfo> numberList = NumberBaseDAL.GetInstance().GetNumberList(cpTypeObj, SortType.Asc);
                 if (numberList == null || numberList.Count == 0)
                     return "无号码信息";
 
@@ -214,7 +214,7 @@ namespace RENBEDOR.Service.Logic
                 noticeInfoEx.Details = details;        // 具体预测结果，如：大小、单双
 
                 CpTypeObj cpTypeObj = CpTypeService.GetInstance().GetObjByCpType(cpType);
-                List<NumberInfo> numberList = NumberBaseDAL.GetInstance().GetNumberList(cpTypeObj, SortType.asc);
+                List<NumberInfo> numberList = NumberBaseDAL.GetInstance().GetNumberList(cpTypeObj, SortType.Asc);
                 if (numberList == null || numberList.Count == 0)
                     return "无号码信息";
 
@@ -265,7 +265,7 @@ namespace RENBEDOR.Service.Logic
         {
             CpType cpType = CpTypeService.GetInstance().GetCpTypeByText(fileNameWithOutfileType);
             CpTypeObj cpTypeObj = CpTypeService.GetInstance().GetObjByCpType(cpType);
-            List<NumberInfo> numberList = NumberBaseDAL.GetInstance().GetNumberList(cpTypeObj, SortType.desc);
+            List<NumberInfo> numberList = NumberBaseDAL.GetInstance().GetNumberList(cpTypeObj, SortType.Desc);
 
             return GetNumberStr(numberList, rankCount);
         }

@@ -109,7 +109,7 @@ namespace RENBEDOR.Service.Logic
                 {
                     // The current date is refreshed here along with the wipe, so later date
                     // filters use the new day.
-                    CommonStatic.currentDate = TimeBaseService.GetInstance().FormatTime(DateTime.Now, DateType.yyyyMMdd);
+                    CommonStatic.currentDate = TimeBaseService.GetInstance().FormatTime(DateTime.Now, DateType._Str_YearMonthDay);
                     string sql = string.Format("delete from {0}", UtilForDbMapper.GetDbTableName<NumberInfo>());
                     DbEntry.ExecuteNonQuery(sql);
                     sql = string.Format("delete from {0}", UtilForDbMapper.GetDbTableName<NumberLatest>());
@@ -190,7 +190,7 @@ namespace RENBEDOR.Service.Logic
             NumberInfo numberLatest = GetLatestNumber(ds, obj);//1.最新期号数据
             // Collection asks for draws after the stored latest RankId. With no stored draw,
             // RankId is 0, so the request starts from 1.
-            List<NumberInfo> numberList = GrapElseLogicService.GetInstance().GetNumberList(obj.Type, GrapUrlType.All_New, numberLatest.RankId + 1);  // 获取采集号码集合
+            List<NumberInfo> numberList = GrapElseLogicService.GetInstance().GetNumberList(obj.Type, GrapUrlType.ForBasic, numberLatest.RankId + 1);  // 获取采集号码集合
             if (numberList == null || numberList.Count == 0)
                 return;
 
@@ -242,7 +242,7 @@ namespace RENBEDOR.Service.Logic
             DataTable dt = ds.Tables[tableName];
             // Insert or update is chosen from the snapshot taken at the start of the run, not from
             // the live table.
-            DataTable dtTemp = UtilForDataTable.GetDataTable(dt,string.Format("TypeIndex = '{0}'", obj.EnumIndex), null, null, SortType.desc);
+            DataTable dtTemp = UtilForDataTable.GetDataTable(dt,string.Format("TypeIndex = '{0}'", obj.EnumIndex), null, null, SortType.Desc);
             if (dtTemp == null || dtTemp.Rows.Count == 0)
                 NumberLatestDAL.GetInstance().Insert(obj, numberLatest);
             else
@@ -282,7 +282,7 @@ namespace RENBEDOR.Service.Logic
             DataTable dt = ds.Tables[tableName];
             // Only rows with NumId at or above that type's first NumId are considered; the row
             // with the highest NumId is taken as the latest.
-            DataTable dtTemp = UtilForDataTable.GetDataTable(dt, string.Format("TypeIndex = '{0}' and NumId >= {1}", obj.EnumIndex, numIdTemp), "NumId", null, SortType.desc);
+            DataTable dtTemp = UtilForDataTable.GetDataTable(dt, string.Format("TypeIndex = '{0}' and NumId >= {1}", obj.EnumIndex, numIdTemp), "NumId", null, SortType.Desc);
             if (dtTemp == null || dtTemp.Rows.Count == 0)
                 return numberLatest;
 

@@ -87,7 +87,7 @@ namespace RENBEDOR.Service.Logic
                 {
                     cpTypeObj = CpTypeObjService.GetInstance().GetObjByText(cpTypeList[i]);
                     Delete(cpTypeObj.EnumIndex);
-                    numberList = GrapElseLogicService.GetInstance().GetNumberList(cpTypeObj.Type, GrapUrlType.All_History);
+                    numberList = GrapElseLogicService.GetInstance().GetNumberList(cpTypeObj.Type, GrapUrlType.ForHistory);
                     if (numberList == null || numberList.Count == 0)
                     {
                         continue;
@@ -115,7 +115,7 @@ namespace RENBEDOR.Service.Logic
             // Deletes all rows for this type except those whose NumId contains today's yyyyMMdd
             // date.
             string sql = string.Format("delete from {0} where TypeIndex = '{1}' and NumId not like '%{2}%'",
-                                        UtilForDbMapper.GetDbTableName<NumberInfo>(), typeIndex, UtilForDateTime.FormatTime(DateTime.Now, DateType.yyyyMMdd));
+                                        UtilForDbMapper.GetDbTableName<NumberInfo>(), typeIndex, UtilForDateTime.FormatTime(DateTime.Now, DateType._Str_YearMonthDay));
 
             int iResult = DbEntry.ExecuteNonQuery(sql);
         }

@@ -90,7 +90,7 @@ namespace RENBEDOR.Service.Logic
                 // 初始化EXE目录
                 CommonStatic.exeDirPath = System.Windows.Forms.Application.StartupPath;
                 // Sets the date that later filters and the midnight reset compare against.
-                CommonStatic.currentDate = TimeBaseService.GetInstance().FormatTime(DateTime.Now,DateType.yyyyMMdd);
+                CommonStatic.currentDate = TimeBaseService.GetInstance().FormatTime(DateTime.Now,DateType._Str_YearMonthDay);
                 // The table order follows sqlList: Tables[0] is AppParams and Tables[1] is the
                 // type list sorted by OrderIndex.
                 StaticEntity.config = BasicConfigService.GetConfigValue(ds.Tables[0]);

@@ -59,7 +59,7 @@ namespace RENBEDOR.Service
                 item = new NumberInfo();
                 // The date always comes from the current date, never from the page.
                 item.Date = RENBEDOR.Core.Common.CommonStatic.currentDate;
-                item.Time = TimeBaseService.GetInstance().FormatTime(arry[i+1], DateType.Datetime);
+                item.Time = TimeBaseService.GetInstance().FormatTime(arry[i+1], DateType._Date_Standard);
                 // The rank is minutes since midnight, e.g. 13:25 gives 13*60+25 = 805.
                 item.RankId = GetRank(item.Time);
                 item.RankIdStr = NumberService.GetInstance().HandleRankType(item.RankId, hasFourRank);
@@ -106,7 +106,7 @@ namespace RENBEDOR.Service
             // The source is always the stored 1-minute series, whichever cpType is asked for.
             CpTypeObj cObj = CpTypeService.GetInstance().GetObjByCpType(CpType.TengXunXingYunBaoKanNian);
 
-            List<NumberInfo> list = NumberBaseDAL.GetInstance().GetNumberList(cObj, SortType.ByNum);
+            List<NumberInfo> list = NumberBaseDAL.GetInstance().GetNumberList(cObj, SortType.Asc);
             // No source data returns null, not an empty list.
             if (list == null || list.Count == 0)
                 return null;
