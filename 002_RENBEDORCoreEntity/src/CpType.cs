@@ -64,29 +64,29 @@ namespace RENBEDOR.Core.Entity
         BJ10FEN, //北京10分彩
         BJ1_5FEN, //北京1.5分彩
         BJ3FEN, //北京3分彩
-        BJ3_6FEN, //北京3.6分彩
+        BJ3_6FEN,
         BJ5FEN, //北京5分彩
-        BaiDa8PC28, //百达8 PC28
-        CAN_ADA, //加拿大(扩展)
+        BaiDa8PC28,
+        CAN_ADA,
         CQ1_5FEN, //重庆1.5分彩
-        FiveLottery, //五星彩
+        FiveLottery,
         HG28, //韩国28
-        HNNC, //湖南农场
+        HNNC,
         KL10_GD, //广东快乐十分
         KL10_TJ, //天津快乐十分
         Keno, //基诺
         LHC_BJ, //北京六合彩
         LHC_HK, //香港六合彩
         LHC_MACAO, //澳门六合彩(扩展)
-        MarkSixLazy, //六合彩(懒)
+        MarkSixLazy,
         NONE, //无
         Null, //空
         PK10HG, //台湾宾果
         Plw, //排列五
-        SF, //SF
-        TengXunDanShuangQuHaoMa, //腾讯单双取号码
-        TengXunXingYunBaoKanNian, //腾讯幸运宝看年(1分)
-        TengXunXingYunBaoKanNian_5, //腾讯幸运宝看年(5分)
+        SF,
+        TengXunDanShuangQuHaoMa,
+        TengXunXingYunBaoKanNian, //腾讯1分数据
+        TengXunXingYunBaoKanNian_5, //由腾讯1分数据取5分
         Type11, //彩经11
         Type12, //彩经12
         Type13, //彩经13
@@ -96,21 +96,21 @@ namespace RENBEDOR.Core.Entity
         Type3, //彩经3
         XJPK10, //新加坡快乐8
         XY28, //幸运28
-        XYEB, //幸运28(夜)
+        XYEB,
         XYFT10FEN, //幸运飞艇10分彩
         XYFT1_5FEN, //幸运飞艇1.5分彩
         XYFT3FEN, //幸运飞艇3分彩
         XYFT5FEN, //幸运飞艇5分彩
-        XYM10FEN, //幸运10分彩
-        XYM1_5FEN, //幸运1.5分彩
-        XYM3FEN, //幸运3分彩
-        XYM5FEN, //幸运5分彩
+        XYM10FEN,
+        XYM1_5FEN,
+        XYM3FEN,
+        XYM5FEN,
         XYNC, //幸运农场
-        XYSF10FEN, //幸运时时10分彩
-        XYSF1_5FEN, //幸运时时1.5分彩
-        XYSF3FEN, //幸运时时3分彩
-        XYSF5FEN, //幸运时时5分彩
-        XiGua8PC28, //西瓜8 PC28
+        XYSF10FEN,
+        XYSF1_5FEN,
+        XYSF3FEN,
+        XYSF5FEN,
+        XiGua8PC28,
         tRank, //号牌(手动录入)
         东京1分彩,
         南方幸运5,
@@ -123,5 +123,6 @@ namespace RENBEDOR.Core.Entity
         腾讯分分彩,
         重庆幸运农场,
         重庆欢乐生肖,
+        BJPK10, //北京快乐8
     }
 }

@@ -137,7 +137,7 @@ namespace RENBEDOR.Service.Logic
         {
             switch (cpType)
             {
-                case CpType.BeiJing: return "https://www.caipiaokong.com/lottery/bjklb.html";
+                case CpType.BJPK10: return "https://www.caipiaokong.com/lottery/bjklb.html";
                 case CpType.PK10HG: return "https://www.caipiaokong.com/lottery/twbg.html";
                 case CpType.JiaNaDa: return "https://www.caipiaokong.com/lottery/jndklb.html";
                 case CpType.HG28: return "https://www.caipiaokong.com/lottery/hgklb.html";

@@ -165,9 +165,9 @@ namespace RENBEDOR.Service.Logic
                 case CpType.ChongQing: return "https://www.caipiaokong.com/lottery/cqssc.html";
                 case CpType.TianJin: return "https://www.caipiaokong.com/lottery/tjssc.html";
                 case CpType.XinJiang: return "https://www.caipiaokong.com/lottery/xjssc.html";
-                case CpType.JiangXi: return "https://www.caipiaokong.com/lottery/ynssc.html";
+                case CpType.JiangXi: return "https://www.caipiaokong.com/lottery/jxssc.html";
                 case CpType.NeiMengGu: return "https://www.caipiaokong.com/lottery/nmbssc.html";
-                case CpType.YunNan: return "https://www.caipiaokong.com/lottery/jxssc.html";
+                case CpType.YunNan: return "https://www.caipiaokong.com/lottery/ynssc.html";
                 default: return null;
             }
         }

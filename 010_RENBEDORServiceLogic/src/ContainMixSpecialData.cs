@@ -31,8 +31,10 @@ namespace RENBEDOR.Service.Logic
         {
             int num_1 = int.Parse(numberStr[0].ToString());
             int num_2 = int.Parse(numberStr[1].ToString());
-            // 大小 matches when both digits fall on the same side of 4/5, e.g. "57" or "13"; 小大
-            // matches when they fall on opposite sides, e.g. "58" does not match but "38" does.
+            // Mix_Big_Big (大大/小小) matches when both digits fall on the same side of 4/5, e.g. "57"
+            // or "13"; Mix_Big_Small (大小/小大) matches when they fall on opposite sides, e.g. "58"
+            // does not match but "38" does. Likewise Mix_Single_Single is same parity (单单/双双)
+            // and Mix_Single_Double mixed parity (单双/双单), as TransferService names them.
             if (type == MixSpecialDataType.Mix_Big_Big)
             {
                 if ((num_1 >= 5 && num_2 >= 5) || (num_1 <= 4 && num_2 <= 4))
@@ -68,7 +70,7 @@ namespace RENBEDOR.Service.Logic
 
         /// <summary>
         /// Applies the same tests as ContainData to two given digits and returns them joined, e.g.
-        /// 3 and 8 give "38" for 小大. It returns null when they do not fit the type.
+        /// 3 and 8 give "38" for Mix_Big_Small. It returns null when they do not fit the type.
         /// </summary>
         public string GetNumberBy(int num_1, int num_2, MixSpecialDataType type)
         {

@@ -37,7 +37,7 @@ namespace RENBEDOR.Service.Logic
 
 
             if (!string.IsNullOrEmpty(rank))
-                whereStr += string.Format(" and Rank = '{0}'", rank.Replace("'", "''"));
+                whereStr += string.Format(" and RankIdStr = '{0}'", rank.Replace("'", "''"));
 
 
 
