@@ -132,7 +132,7 @@ namespace WebApi_Ashx
                     return;
                 }
                 //执行该方法
-                method.Invoke(this, new object[] { context, reqJson });
+                method.Invoke(this, method.GetParameters().Length == 1 ? new object[] { context } : new object[] { context, reqJson });
             }
             catch (Exception)
             {
