@@ -70,10 +70,6 @@ namespace RENBEDOR.Core.Entity
         /// <summary>
         /// 连续相同
         /// </summary>
-        ContinuousSame,
-        /// <summary>
-        /// 按操作(号牌)
-        /// </summary>
-        dByOperate
+        ContinuousSame
     }
 }

@@ -82,7 +82,7 @@ namespace WebApi_Ashx {
             string singleNumberStr = GetParamVal(context, "singleNumber");
             CpTypeObj typeObj = CpTypeObjService.GetInstance().GetObjByType(CpType.tRank);
             var numberShow = NumberBaseDAL.GetInstance().GetNumberList(typeObj, SortType.Desc);
-            string resultStr = GetDetailsMainService.GetInstance().GetDetails(numberShow, DetailsType.dByOperate, typeObj.Type, singleNumberStr, null, true, true, false, false, true);
+            string resultStr = GetDetailsMainService.GetInstance().GetDetails(numberShow, DetailsType.OneNumIn345, typeObj.Type, singleNumberStr, null, true, true, false, false, true);
             ToJsonResultOk(context, resultStr);
         }
 
