@@ -46,7 +46,7 @@ namespace RENBEDOR.Service.WELREDEX
         public WelredexUserEntity GetUserEntityById(string userId)
         {
             sql = "select * from sysuser where keyId in ('" + EscapeSql(userId) + "')";
-            dt = DbEntry.GetDataTable(sql);
+            dt = DbEntry.GetDataTable(sql, WelredexStatic.dbName);
             if (dt == null || dt.Rows.Count == 0) { return null; }
 
             WelredexUserEntity user = new WelredexUserEntity()

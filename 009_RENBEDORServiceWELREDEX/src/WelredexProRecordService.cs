@@ -759,27 +759,27 @@ namespace RENBEDOR.Service.WELREDEX
                     }
                     else if (proTalkOut.Equals("三个月内有沟通"))
                     {
-                        condition += String.Format(" and r.lastTalkTime >= '{0}'", DateTime.Now.AddMonths(-3));
+                        condition += String.Format(" and r.lastTalkTime >= '{0}'", DateTime.Now.AddMonths(-3).ToString("yyyy-MM-dd HH:mm:ss"));
                     }
                     else if (proTalkOut.Equals("三个月内无沟通"))
                     {
-                        condition += String.Format(" and ( r.lastTalkTime <= '{0}' or r.lastTalkTime is null )", DateTime.Now.AddMonths(-3));
+                        condition += String.Format(" and ( r.lastTalkTime <= '{0}' or r.lastTalkTime is null )", DateTime.Now.AddMonths(-3).ToString("yyyy-MM-dd HH:mm:ss"));
                     }
                     else if (proTalkOut.Equals("半年内有沟通"))
                     {
-                        condition += String.Format(" and r.lastTalkTime >= '{0}'", DateTime.Now.AddMonths(-6));
+                        condition += String.Format(" and r.lastTalkTime >= '{0}'", DateTime.Now.AddMonths(-6).ToString("yyyy-MM-dd HH:mm:ss"));
                     }
                     else if (proTalkOut.Equals("半年内无沟通"))
                     {
-                        condition += String.Format(" and ( r.lastTalkTime <= '{0}' or r.lastTalkTime is null )", DateTime.Now.AddMonths(-6));
+                        condition += String.Format(" and ( r.lastTalkTime <= '{0}' or r.lastTalkTime is null )", DateTime.Now.AddMonths(-6).ToString("yyyy-MM-dd HH:mm:ss"));
                     }
                     else if (proTalkOut.Equals("一年内有沟通"))
                     {
-                        condition += String.Format(" and r.lastTalkTime >= '{0}'", DateTime.Now.AddMonths(-12));
+                        condition += String.Format(" and r.lastTalkTime >= '{0}'", DateTime.Now.AddMonths(-12).ToString("yyyy-MM-dd HH:mm:ss"));
                     }
                     else if (proTalkOut.Equals("一年内无沟通"))
                     {
-                        condition += String.Format(" and ( r.lastTalkTime <= '{0}' or r.lastTalkTime is null )", DateTime.Now.AddMonths(-12));
+                        condition += String.Format(" and ( r.lastTalkTime <= '{0}' or r.lastTalkTime is null )", DateTime.Now.AddMonths(-12).ToString("yyyy-MM-dd HH:mm:ss"));
                     }
                 }
 
