@@ -215,12 +215,7 @@ namespace RENBEDOR.Service.WELREDEX
             int keyId = 0;
             if (result > 0)
             {
-                sql = "select * from " + tableName + " where proId = '" + WelredexSqlValue.Escape(entity.ProId) + "' and RecUserId = '" + WelredexSqlValue.Escape(entity.RecUserId) + "' and CreateTime = '" + entity.CreateTime.Value.ToString("yyyy-MM-dd HH:mm:ss") + "'";
-                dt = DbEntry.GetDataTable(sql, "WelredexDB", "");
-                if (dt != null && dt.Rows.Count > 0)
-                {
-                    keyId = GetColumnValInt(dt.Rows[0], "keyId");
-                }
+                keyId = result; //insert返回新消息的keyId
                 entity.KeyId = keyId;
 
                 if (!entity.OpenSendMessage.HasValue || entity.OpenSendMessage.Value == true)
