@@ -78,7 +78,7 @@ namespace RENBEDOR.Service.CommonAshx
                 return new BaseUserEntity();
             }
             string sql = "select * from " + tableName + " where "+ keyColName + " in ("+userId+")";
-            dt = DbEntry.GetDataTable(sql, "", "");
+            dt = SearchBySql(sql);
             if (dt == null || dt.Rows.Count == 0)
             {
                 return new BaseUserEntity();

@@ -530,7 +530,7 @@ namespace RENBEDOR.Service.GalnoVia
                 }
                 else if (setValueType.Equals("workType"))
                 {
-                    SendTypeEnum sendType = setValue.Contains("自动") ? SendTypeEnum.Automatic : SendTypeEnum.Response;
+                    SendTypeEnum sendType = setValue.Contains("自动") ? SendTypeEnum.A1 : SendTypeEnum.A2;
                     command_send = CommandTextService.GetInstance().GetStr_SetWorkType(deviceIdHex, typeEnum, sendType);
                     recvMessage = SocketService.GetInstance().SendMessageByIdHex(deviceIdHex, command_send, DeviceMessageType.SetWorkType, deviceType);
                 }

@@ -205,6 +205,9 @@ namespace RENBEDOR.Service.GalnoVia
     }
 
 
+    /// <summary>
+    /// 工作类型：A1 自动上传，A2 应答模式
+    /// </summary>
     public enum SendTypeEnum
     {
         A1,

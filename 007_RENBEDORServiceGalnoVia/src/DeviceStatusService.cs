@@ -117,7 +117,7 @@ namespace RENBEDOR.Service.GalnoVia
         /// <returns></returns>
         private double GetUI(string str)
         {
-            string str10 = UtilForParse16.To_10(str);
+            string str10 = UtilForParse16.To_10(str).ToString();
             double val = UtilForParse.ToDouble(str10, 0d);
             return val / 10.0;
         }
