@@ -86,9 +86,8 @@ namespace RENBEDOR.Service.GalnoVia
                     }
                     else
                     {
-                        DeviceRecordService.GetInstance().Insert(barCode, heartEntity, out deviceIdHex, out deviceType);
-                        //新设备的keyId：按同一条码再查一次
-                        deviceKeyId = GetColumnVal(SearchBySql(sql).Rows[0], "KeyId");
+                        result = DeviceRecordService.GetInstance().Insert(barCode, heartEntity, out deviceIdHex, out deviceType);
+                        deviceKeyId = result.ToString();
                     }
                 }
                 else
