@@ -50,3 +50,69 @@ INSERT INTO AppParams (KeyID, ParamKey, ParamValue, Remarks, ParamType) VALUES (
 -- tRank: the hand-entered draws of RenbedorHandler
 INSERT INTO RENBEDOR_CpType (KeyID, EnumName, CnName, ShortName, OpenRate, MaxRank, OrderIndex, RankLength, IsNormalUse, CurrSource)
     VALUES ('1', 'tRank', '号牌', '号牌', '5', 999, '1', 3, '是', '手动');
+
+-- Issue 11 groups 5, 6, 8: the tables the database-file jobs (PublicServiceDB, GuestServiceDB) and the
+-- table services (*ServiceDB, AppMenuServiceDB, BasicConfigService, …) read, write, empty or drop
+
+-- AppMenu (AppMenuServiceDB); GuestServiceDB deletes the rows with IsAdminMenu = 'Y'
+CREATE TABLE IF NOT EXISTS AppMenu (KeyID text, MenuCode text, MenuName text, MenuPanel text, MenuImage text, MenuType text,
+    MenuIndex text, ParentMenuCode text, ShowCloseFlag text, ShowLockForm text, IsPanel text, IsDefaultOpen text, IsAdminMenu text);
+
+-- AppParamsNote: same columns as AppParams
+CREATE TABLE IF NOT EXISTS AppParamsNote (KeyID text, ParamKey text, ParamValue text, Remarks text, ParamType text);
+
+-- AppRole, AppRoleMenu, AppRoleUser, AppUser
+CREATE TABLE IF NOT EXISTS AppRole (KeyID text, RoleCode text, RoleName text, DefaultPage text, IsAdministrator text, Remark1 text, Remark2 text);
+CREATE TABLE IF NOT EXISTS AppRoleMenu (KeyID text, RoleKeyID text, MenuKeyID text);
+CREATE TABLE IF NOT EXISTS AppRoleUser (KeyID text, RoleKeyID text, UserKeyID text);
+CREATE TABLE IF NOT EXISTS AppUser (KeyID text, LoginName text, LoginPassword text, DisplayName text, IsAdministrator text,
+    Remark1 text, Remark2 text, TestInt int, TestBool text);
+
+-- AppServicesMsc: the Windows services list
+CREATE TABLE IF NOT EXISTS AppServicesMsc (KeyID text, ParamKey text, ParamValue text, State text, DirPath text, Remarks text);
+
+-- BridgeNews (GrapNewsMainService)
+CREATE TABLE IF NOT EXISTS BridgeNews (KeyID text, NewsTitle text, NewsDate text, NewsSource text, NewsHtmlContent text);
+
+-- RENBEDOR_Account (AccountInfoDB)
+CREATE TABLE IF NOT EXISTS RENBEDOR_Account (KeyID text, Year text, Month text, BuyPlace text, InitMoney text, LastMoney text,
+    InputMoney text, OutputMoney text, ResultMoney text, BuyTime text, OperateTime text, Remark text);
+
+-- RENBEDOR_AlertNormal (NormalAlertDB)
+CREATE TABLE IF NOT EXISTS RENBEDOR_AlertNormal (KeyID text, EnumName text, CpTypeIndex text, CpTypeText text, Single_3 text,
+    Single_4 text, Single_5 text, OrderIndex text);
+
+-- RENBEDOR_BeiShu (BeiShuServiceDB), RENBEDOR_BeiShuMoney (BeiInfoMoneyServiceDB)
+CREATE TABLE IF NOT EXISTS RENBEDOR_BeiShu (KeyID text, BeiShu text, Remarks text, OrderIndex text);
+CREATE TABLE IF NOT EXISTS RENBEDOR_BeiShuMoney (KeyID text, Remark text, BeiShu int, BenQiTouRu real, LeiJiTouRu real, LeiJiYingLi real);
+
+-- RENBEDOR_BuyPlace (BuyPlaceServiceDB); State '启用' = enabled
+CREATE TABLE IF NOT EXISTS RENBEDOR_BuyPlace (KeyID text, PlaceName text, NormalUrl text, ElseUrl text, Award text, CpTypes text, State text);
+
+-- RENBEDOR_BuyType (BuyTypeServiceDB); InsertToNotice '是' = shown in the notices
+CREATE TABLE IF NOT EXISTS RENBEDOR_BuyType (KeyID text, TypeIndex int, TypeName text, PositionTypeIndex int, Details text,
+    NumberCount int, LargestLost int, SecondLost int, NormalFilter int, BetterFilter int, BestFilter int, InsertToNotice text,
+    InsertToQueue text, BeiShu text, OrderIndex text, BuyKindIndex int, BuyKindText text);
+
+-- RENBEDOR_DetailsInDoc (DetailsInDocServiceDB)
+CREATE TABLE IF NOT EXISTS RENBEDOR_DetailsInDoc (KeyID text, CpTypeName text, PositionName text, SingleNumber text, Details text,
+    PositionIndex text);
+
+-- RENBEDOR_NumberHistory (NumberHistory): the same columns as RENBEDOR_NumberBase
+CREATE TABLE IF NOT EXISTS RENBEDOR_NumberHistory (TypeIndex text, TypeText text, NumId numeric, Date text, RankId int, RankIdStr text,
+    Number text, Time text);
+
+-- RENBEDOR_SingleNumLost (SingleNumLostServiceDB): misses of each digit per position
+CREATE TABLE IF NOT EXISTS RENBEDOR_SingleNumLost (CpTypeIndex int, CpTypeName text, PositionId int, PositionName text,
+    _0 int, _1 int, _2 int, _3 int, _4 int, _5 int, _6 int, _7 int, _8 int, _9 int);
+
+-- TOOL_Command (CommandInfoDB), TOOL_GrapUrl (GrapUrlConfig), TOOL_Schedule (ScheduleInfoDB)
+CREATE TABLE IF NOT EXISTS TOOL_Command (KeyID text, IconName text, ExeName text, ExePath text, ExeParams text, ExeType text);
+CREATE TABLE IF NOT EXISTS TOOL_GrapUrl (KeyID text, DomainName text, DomainUrl text, DetailUrl text, SearchText text, DefaultGrapPage text);
+CREATE TABLE IF NOT EXISTS TOOL_Schedule (Id text, Message text, IsFinish text, Type text);
+
+-- Bhm_Point_20191206 (WinServiceCalcDetails: DetailsCode, DetailsValue, NeedReCalc); PublicServiceDB empties it
+CREATE TABLE IF NOT EXISTS Bhm_Point_20191206 (DetailsCode text, DetailsValue text, NeedReCalc text);
+
+-- TOOL_SyncDB: named only by PublicServiceDB (drop) and GuestServiceDB (delete), which read no column of it
+CREATE TABLE IF NOT EXISTS TOOL_SyncDB (KeyID text);
