@@ -50,16 +50,12 @@ namespace RENBEDOR.Service.Logic
             return table;
         }
 
-        /// <summary>
-        /// Maps this table's rows through CpTypeInfoDB rather than BeiShuInfoDB, so only the
-        /// columns the two share get filled.
-        /// </summary>
-        public List<CpTypeInfoDB> GetList(string whereStr)
+        public List<BeiShuInfoDB> GetList(string whereStr)
         {
             DataTable tbRules = this.GetDataTable(whereStr);
-            if (tbRules == null || tbRules.Rows.Count == 0) return new List<CpTypeInfoDB>();
+            if (tbRules == null || tbRules.Rows.Count == 0) return new List<BeiShuInfoDB>();
 
-            IList<CpTypeInfoDB> list = UtilForT.ToList<CpTypeInfoDB>(tbRules);
+            IList<BeiShuInfoDB> list = UtilForT.ToList<BeiShuInfoDB>(tbRules);
             return list.ToList();
         }
 
