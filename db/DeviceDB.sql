@@ -30,7 +30,9 @@ CREATE TABLE deviceRecord (
     LastLan VARCHAR(1),
     WifiAddress VARCHAR(64),
     WifiPort VARCHAR(16),
-    LastWifi VARCHAR(1)
+    LastWifi VARCHAR(1),
+    -- 设备号+类型定一台设备(心跳按此更新)；重启后的第一个心跳(InsertByHeartInfo)不再另建一条
+    UNIQUE KEY ux_deviceRecord (DeviceIdHex, DeviceType)
 ) DEFAULT CHARSET = utf8mb4;
 
 -- 用户与设备的绑定，CanSet：Y 可操作，N 无权，wait 申请中

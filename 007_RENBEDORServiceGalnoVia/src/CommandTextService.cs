@@ -1,8 +1,13 @@
+using RENBEDOR.Service.CommonUtil;
+
 namespace RENBEDOR.Service.GalnoVia
 {
     /// <summary>
-    /// 发给设备的指令文本（16进制帧，格式同收到的报文：97 96 开头，第2-3个为设备号，第6个为设备类型）
-    /// 各 GetStr_* 的帧内容尚未写入（issue 8），此前返回空串（不发送）
+    /// 发给设备的指令文本（16进制帧，格式同收到的报文）：
+    /// 97 96 | 设备号2个 | 功能码 | 数据长度 | 设备类型(A1/A2/A3) | 开启方式(01交流/02直流) | 通道号 | 数据
+    /// 设置指令，设备原样回复(SendIsEqualRecv)；查询指令，设备回复同一帧头，数据为数值(2个)或工作类型(A1/A2)；
+    /// 查看状态，设备回复状态帧(数据见 DeviceStatusService.ToDeviceStatusEntity)
+    /// CSQ/IMEI/ICCID 为文本AT指令，设备回复文本，如 +CSQ: 24,99
     /// </summary>
     public class CommandTextService
     {
@@ -21,7 +26,7 @@ namespace RENBEDOR.Service.GalnoVia
         /// </summary>
         public string GetStr_SearchStatus(string deviceIdHex, DeviceTypeEnum deviceType)
         {
-            return "";
+            return GetFrame(deviceIdHex, "01", deviceType, "00", 0, "");
         }
 
         /// <summary>
@@ -29,7 +34,7 @@ namespace RENBEDOR.Service.GalnoVia
         /// </summary>
         public string GetStr_SetSinglePowerStatus(string deviceIdHex, DeviceTypeEnum deviceType, PowerTypeEnum powerType, int powerCount, bool status)
         {
-            return "";
+            return GetFrame(deviceIdHex, "02", deviceType, GetPowerTypeHex(powerType), powerCount, status ? "01" : "00");
         }
 
         /// <summary>
@@ -37,7 +42,7 @@ namespace RENBEDOR.Service.GalnoVia
         /// </summary>
         public string GetStr_SetPowerInterval(string deviceIdHex, DeviceTypeEnum deviceType, PowerTypeEnum powerType, int powerCount, int value)
         {
-            return "";
+            return GetFrame(deviceIdHex, "03", deviceType, GetPowerTypeHex(powerType), powerCount, GetValueHex(value));
         }
 
         /// <summary>
@@ -45,7 +50,7 @@ namespace RENBEDOR.Service.GalnoVia
         /// </summary>
         public string GetStr_SetPowerTime(string deviceIdHex, DeviceTypeEnum deviceType, PowerTypeEnum powerType, int powerCount, int value)
         {
-            return "";
+            return GetFrame(deviceIdHex, "04", deviceType, GetPowerTypeHex(powerType), powerCount, GetValueHex(value));
         }
 
         /// <summary>
@@ -53,7 +58,7 @@ namespace RENBEDOR.Service.GalnoVia
         /// </summary>
         public string GetStr_SetAutoSendInterval(string deviceIdHex, DeviceTypeEnum deviceType, int value)
         {
-            return "";
+            return GetFrame(deviceIdHex, "05", deviceType, "00", 0, GetValueHex(value));
         }
 
         /// <summary>
@@ -61,7 +66,7 @@ namespace RENBEDOR.Service.GalnoVia
         /// </summary>
         public string GetStr_SetWorkType(string deviceIdHex, DeviceTypeEnum deviceType, SendTypeEnum sendType)
         {
-            return "";
+            return GetFrame(deviceIdHex, "06", deviceType, "00", 0, sendType.ToString());
         }
 
         /// <summary>
@@ -69,7 +74,7 @@ namespace RENBEDOR.Service.GalnoVia
         /// </summary>
         public string GetStr_SearchPowerInterval(string deviceIdHex, DeviceTypeEnum deviceType, PowerTypeEnum powerType, int powerCount)
         {
-            return "";
+            return GetFrame(deviceIdHex, "13", deviceType, GetPowerTypeHex(powerType), powerCount, "");
         }
 
         /// <summary>
@@ -77,7 +82,7 @@ namespace RENBEDOR.Service.GalnoVia
         /// </summary>
         public string GetStr_SearchPowerTime(string deviceIdHex, DeviceTypeEnum deviceType, PowerTypeEnum powerType, int powerCount)
         {
-            return "";
+            return GetFrame(deviceIdHex, "14", deviceType, GetPowerTypeHex(powerType), powerCount, "");
         }
 
         /// <summary>
@@ -85,7 +90,7 @@ namespace RENBEDOR.Service.GalnoVia
         /// </summary>
         public string GetStr_SearchAutoSendInterval(string deviceIdHex, DeviceTypeEnum deviceType)
         {
-            return "";
+            return GetFrame(deviceIdHex, "15", deviceType, "00", 0, "");
         }
 
         /// <summary>
@@ -93,7 +98,7 @@ namespace RENBEDOR.Service.GalnoVia
         /// </summary>
         public string GetStr_SearchWorkType(string deviceIdHex, DeviceTypeEnum deviceType)
         {
-            return "";
+            return GetFrame(deviceIdHex, "16", deviceType, "00", 0, "");
         }
 
         /// <summary>
@@ -101,7 +106,7 @@ namespace RENBEDOR.Service.GalnoVia
         /// </summary>
         public string GetStr_SearchCSQ()
         {
-            return "";
+            return "AT+CSQ\r\n";
         }
 
         /// <summary>
@@ -109,7 +114,7 @@ namespace RENBEDOR.Service.GalnoVia
         /// </summary>
         public string GetStr_SearchIMEI()
         {
-            return "";
+            return "AT+IMEI\r\n";
         }
 
         /// <summary>
@@ -117,7 +122,40 @@ namespace RENBEDOR.Service.GalnoVia
         /// </summary>
         public string GetStr_SearchICCID()
         {
-            return "";
+            return "AT+ICCID\r\n";
+        }
+
+        /// <summary>
+        /// 组帧：97 96 设备号 功能码 数据长度 设备类型 开启方式 通道号 数据
+        /// </summary>
+        private string GetFrame(string deviceIdHex, string funcCode, DeviceTypeEnum deviceType, string powerTypeHex, int powerCount, string data)
+        {
+            string dataBlank = DeviceIdTransfer.FormatCmdStr(data, true);
+            int dataLength = string.IsNullOrEmpty(dataBlank) ? 0 : dataBlank.Split(' ').Length;
+            string frame = "97 96 " + DeviceIdTransfer.GetDeviceIdHexBlankBy(deviceIdHex.PadLeft(4, '0')) + " " + funcCode + " " + GetByteHex(dataLength)
+                + " " + deviceType.ToString() + " " + powerTypeHex + " " + GetByteHex(powerCount);
+            return string.IsNullOrEmpty(dataBlank) ? frame : frame + " " + dataBlank;
+        }
+
+        /// <summary>
+        /// 开启方式：01交流，02直流
+        /// </summary>
+        private string GetPowerTypeHex(PowerTypeEnum powerType)
+        {
+            return powerType == PowerTypeEnum.AC ? "01" : "02";
+        }
+
+        private string GetByteHex(int value)
+        {
+            return UtilForParse10.To_16(value).PadLeft(2, '0');
+        }
+
+        /// <summary>
+        /// 数值(周期、时长、间隔)：2个字节，高位在前
+        /// </summary>
+        private string GetValueHex(int value)
+        {
+            return UtilForParse10.To_16(value).PadLeft(4, '0');
         }
     }
 }

@@ -483,7 +483,7 @@ namespace RENBEDOR.Service.GalnoVia
                 string deviceIdHex = GetDeviceIdHex(context, jsonObj);
                 if (string.IsNullOrEmpty(deviceIdHex))
                 {
-                    DataTable dtTemp = DbHelper.Search("select DeviceIdHex from devicerecord where keyId = '" + ToSqlValue(deviceKeyId) + "'", null, "");
+                    DataTable dtTemp = DbHelper.Search("select DeviceIdHex from devicerecord where keyId = '" + ToSqlValue(deviceKeyId) + "'", DeviceStatic.connName);
                     if (dtTemp != null && dtTemp.Rows.Count > 0)
                     {
                         deviceIdHex = UtilForDataTable.GetColumnVal(dtTemp.Rows[0], "DeviceIdHex");

@@ -69,9 +69,9 @@ namespace RENBEDOR.Service.GalnoVia
         /// <summary>
         /// 存储消息的集合，避免重复消息推送
         /// </summary>
-        public static Dictionary<string, DateTime> messageDic;
+        public static Dictionary<string, DateTime> messageDic = new Dictionary<string, DateTime>();
 
-        public static Dictionary<string, HeartTimeEntity> heartTimeDic;
+        public static Dictionary<string, HeartTimeEntity> heartTimeDic = new Dictionary<string, HeartTimeEntity>();
 
         public static DataTable dtDeviceRecord = null;
 

@@ -390,7 +390,7 @@ namespace RENBEDOR.Service.GalnoVia
                 string hexStatus = "";
 
                 string sql = "select top 1 * from device_status where device_id_hex = '" + EscapeSql(recvEntity.DeviceIdHex) + "' and device_type = '" + EscapeSql(recvEntity.DeviceType) + "'  order by receive_time desc";
-                DataTable dtStatus = DbHelper.Search(sql);
+                DataTable dtStatus = DbHelper.Search(sql, DeviceStatic.connName);
                 if (dtStatus != null && dtStatus.Rows.Count > 0)
                 {
                     string hexStatusOld = entity.status;

@@ -72,13 +72,13 @@ namespace RENBEDOR.Service.GalnoVia
         }
 
         /// <summary>
-        /// 工作类型回复：非状态帧，最后一个为 A1(自动上传) 或 A2(应答模式)
+        /// 工作类型回复：9个帧头 + 1个工作类型，最后一个为 A1(自动上传) 或 A2(应答模式)（见 CommandTextService）
         /// sendMessage 不为空时，回复的设备号须与指令一致
         /// </summary>
         public static bool IsWorkTypeData(string recvMessage, string sendMessage)
         {
             List<string> items = GetFrameItems(recvMessage);
-            if (items == null || IsStatusData(recvMessage) || !IsSameDevice(recvMessage, sendMessage))
+            if (items == null || items.Count != 10 || !IsSameDevice(recvMessage, sendMessage))
             {
                 return false;
             }
@@ -87,12 +87,13 @@ namespace RENBEDOR.Service.GalnoVia
         }
 
         /// <summary>
-        /// 时间值回复（周期、时长、自动下发间隔）：其余的16进制帧，最后两个为数值
+        /// 时间值回复（周期、时长、自动下发间隔）：9个帧头 + 2个数值（见 CommandTextService），最后两个为数值
         /// sendMessage 不为空时，回复的设备号须与指令一致
         /// </summary>
         public static bool IsTimeData(string recvMessage, string sendMessage)
         {
-            return GetFrameItems(recvMessage) != null && !IsStatusData(recvMessage) && !IsWorkTypeData(recvMessage, "") && IsSameDevice(recvMessage, sendMessage);
+            List<string> items = GetFrameItems(recvMessage);
+            return items != null && items.Count == 11 && IsSameDevice(recvMessage, sendMessage);
         }
 
         private static bool IsHeartBreakData(string recvMessage, string netType)
