@@ -50,3 +50,28 @@ INSERT INTO AppParams (KeyID, ParamKey, ParamValue, Remarks, ParamType) VALUES (
 -- tRank: the hand-entered draws of RenbedorHandler
 INSERT INTO RENBEDOR_CpType (KeyID, EnumName, CnName, ShortName, OpenRate, MaxRank, OrderIndex, RankLength, IsNormalUse, CurrSource)
     VALUES ('1', 'tRank', '号牌', '号牌', '5', 999, '1', 3, '是', '手动');
+
+-- Issue 11, groups 1-4 (grab pipeline, pasted draws, statistics, checks/chances/history)
+
+-- RENBEDOR_AlertNormal (NormalAlertDB): the alert thresholds per type (Single_3/4/5), matched by EnumName
+CREATE TABLE IF NOT EXISTS RENBEDOR_AlertNormal (KeyID text, EnumName text, CpTypeIndex text, CpTypeText text, Single_3 text,
+    Single_4 text, Single_5 text, OrderIndex text);
+
+-- RENBEDOR_BuyType (BuyTypeDB): the bet types; rows with InsertToNotice = '是' make notices
+CREATE TABLE IF NOT EXISTS RENBEDOR_BuyType (KeyID text, TypeIndex int, TypeName text, PositionTypeIndex int, Details text,
+    NumberCount int, LargestLost int, SecondLost int, NormalFilter int, BetterFilter int, BestFilter int, InsertToNotice text,
+    InsertToQueue text, BeiShu text, OrderIndex text, BuyKindIndex int, BuyKindText text);
+
+-- RENBEDOR_SingleNumLost (SingleNumLostDB): the current miss of each digit (_0.._9) at each single position
+CREATE TABLE IF NOT EXISTS RENBEDOR_SingleNumLost (CpTypeIndex int, CpTypeName text, PositionId int, PositionName text,
+    _0 int, _1 int, _2 int, _3 int, _4 int, _5 int, _6 int, _7 int, _8 int, _9 int);
+
+-- RENBEDOR_NumberHistory (NumberHistory): earlier days' draws, the columns of RENBEDOR_NumberBase
+CREATE TABLE IF NOT EXISTS RENBEDOR_NumberHistory (TypeIndex text, TypeText text, NumId numeric, Date text, RankId int,
+    RankIdStr text, Number text, Time text);
+
+-- Seed rows (issue 11, groups 1-4)
+-- the settings the grab pipeline and the statistics read (BasicConfigService)
+INSERT INTO AppParams (KeyID, ParamKey, ParamValue, Remarks, ParamType) VALUES ('2', 'OnlyGrapMode', '否', '只采集模式', 'Config');
+INSERT INTO AppParams (KeyID, ParamKey, ParamValue, Remarks, ParamType) VALUES ('3', 'AlertForMusic', '否', '提示音', 'Config');
+INSERT INTO AppParams (KeyID, ParamKey, ParamValue, Remarks, ParamType) VALUES ('4', 'FilterLevel', '普通', '过滤等级', 'Config');

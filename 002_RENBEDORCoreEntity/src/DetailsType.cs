@@ -62,14 +62,6 @@ namespace RENBEDOR.Core.Entity
         /// <summary>
         /// 特殊规则.无本
         /// </summary>
-        AllPositionSingle,
-        /// <summary>
-        /// 全部位置
-        /// </summary>
-        Num_All,
-        /// <summary>
-        /// 连续相同
-        /// </summary>
-        ContinuousSame
+        AllPositionSingle
     }
 }

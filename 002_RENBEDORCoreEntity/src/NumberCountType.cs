@@ -19,14 +19,6 @@ namespace RENBEDOR.Core.Entity
         _8,
         _9,
         _Mix,
-        一群,
-        二群,
-        三群,
-        四群,
-        五群,
-        六群,
-        七群,
-        八群,
         二全中,
         Group
     }

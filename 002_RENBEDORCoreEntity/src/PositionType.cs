@@ -24,29 +24,7 @@ namespace RENBEDOR.Core.Entity
         _5,
         [Enum("无")]
         NONE,
-        [Enum("中3")]
-        In3,
-        [Enum("中4")]
-        In4,
-        [Enum("中5")]
-        In5,
         [Enum("跨度")]
-        KuaDu,
-        [Enum("判断大小")]
-        judgeBigSmall,
-        [Enum("万位")]
-        万位,
-        [Enum("千位")]
-        千位,
-        [Enum("百位")]
-        百位,
-        [Enum("十位")]
-        十位,
-        [Enum("个位")]
-        个位,
-        [Enum("冠亚和")]
-        冠亚和,
-        [Enum("总和")]
-        总和
+        KuaDu
     }
 }

@@ -64,7 +64,7 @@ namespace RENBEDOR.Service.Logic
                 else
                     return BuildSpanData.GetInstance().BuildNumber(intNumberList,out numberCount);
             }
-            else if (buyKind == BuyKind.FixData || buyKind == BuyKind.FixContainGroupBy || buyKind == BuyKind.FixContain)
+            else if (buyKind == BuyKind.FixData || buyKind == BuyKind.MixFixData || buyKind == BuyKind.SpecialFixData)
             {
                 // The three fix kinds share one builder. Two entries give two-star pairs from two
                 // digit sets.

@@ -64,8 +64,8 @@ namespace RENBEDOR.Service.Logic
                 return (BuyType)info.EnumIndex;
             }
 
-            // An unknown name falls back to 百位对子, the same result as a real match for that name.
-            return BuyType.百位对子;
+            // An unknown name falls back to SameData_3 (三星对子), the same result as a real match for that name.
+            return BuyType.SameData_3;
         }
 
         /// <summary>
@@ -76,16 +76,16 @@ namespace RENBEDOR.Service.Logic
         {
             if (buyKind == BuyKind.SpanData)
             {
-                return BuyType.定位跨度;
+                return BuyType.SpanData;
             }
             else  if (buyKind == BuyKind.SpecialData)
             {
-                return BuyType.总和大小;
+                return BuyType.SpecialData;
             }
 
             else if (buyKind == BuyKind.MixSpecialData)
             {
-                return BuyType.竞猜单双_后四;
+                return BuyType.MixData_Special;
             }
             else if (buyKind == BuyKind.MixFixData)
             {
@@ -98,244 +98,244 @@ namespace RENBEDOR.Service.Logic
             }
            
 
-            // A position that is not listed under a kind falls through to the 百位对子 fallback at the
+            // A position that is not listed under a kind falls through to the SameData_3 fallback at the
             // end.
             if (buyKind == BuyKind.SameData)
             {
-                if (positionType == PositionType.千位)
+                if (positionType == PositionType._2)
                 {
-                    return BuyType.千位对子;
+                    return BuyType.SameData_2;
                 }
-                else if (positionType == PositionType.百位)
+                else if (positionType == PositionType._3)
                 {
-                    return BuyType.百位对子;
+                    return BuyType.SameData_3;
                 }
-                else if (positionType == PositionType.十位)
+                else if (positionType == PositionType._4)
                 {
-                    return BuyType.十位对子;
+                    return BuyType.SameData_4;
                 }
-                else if (positionType == PositionType.个位)
+                else if (positionType == PositionType._5)
                 {
-                    return BuyType.个位对子;
+                    return BuyType.SameData_5;
                 }
             }
             else if (buyKind == BuyKind.SingleData)
             {
-                if (positionType == PositionType.万位)
+                if (positionType == PositionType._1)
                 {
-                    return BuyType.万位独胆;
+                    return BuyType.SingleData_1;
                 }
-                else if (positionType == PositionType.千位)
+                else if (positionType == PositionType._2)
                 {
-                    return BuyType.千位独胆;
+                    return BuyType.SingleData_2;
                 }
-                else if (positionType == PositionType.百位)
+                else if (positionType == PositionType._3)
                 {
-                    return BuyType.百位独胆;
+                    return BuyType.SingleData_3;
                 }
-                else if (positionType == PositionType.十位)
+                else if (positionType == PositionType._4)
                 {
-                    return BuyType.十位独胆;
+                    return BuyType.SingleData_4;
                 }
-                else if (positionType == PositionType.个位)
+                else if (positionType == PositionType._5)
                 {
-                    return BuyType.个位独胆;
+                    return BuyType.SingleData_5;
                 }
             }
             else if (buyKind == BuyKind.SumValue)
             {
-                if (positionType == PositionType.千位)
+                if (positionType == PositionType._2)
                 {
-                    return BuyType.千位和值大小单双;
+                    return BuyType.SumValue_2;
                 }
-                else if (positionType == PositionType.百位)
+                else if (positionType == PositionType._3)
                 {
-                    return BuyType.百位和值大小单双;
+                    return BuyType.SumValue_3;
                 }
-                else if (positionType == PositionType.十位)
+                else if (positionType == PositionType._4)
                 {
-                    return BuyType.十位和值大小单双;
+                    return BuyType.SumValue_4;
                 }
-                else if (positionType == PositionType.个位)
+                else if (positionType == PositionType._5)
                 {
-                    return BuyType.个位和值大小单双;
+                    return BuyType.SumValue_5;
                 }
             }
             else if (buyKind == BuyKind.SumValueLast)
             {
-                if (positionType == PositionType.千位)
+                if (positionType == PositionType._2)
                 {
-                    return BuyType.千位和尾大小单双;
+                    return BuyType.SumValueLast_2;
                 }
-                else if (positionType == PositionType.百位)
+                else if (positionType == PositionType._3)
                 {
-                    return BuyType.百位和尾大小单双;
+                    return BuyType.SumValueLast_3;
                 }
-                else if (positionType == PositionType.十位)
+                else if (positionType == PositionType._4)
                 {
-                    return BuyType.十位和尾大小单双;
+                    return BuyType.SumValueLast_4;
                 }
-                else if (positionType == PositionType.个位)
+                else if (positionType == PositionType._5)
                 {
-                    return BuyType.个位和尾大小单双;
+                    return BuyType.SumValueLast_5;
                 }
             }
 
       
             else if (buyKind == BuyKind.MixSingleData)
             {
-                // Thousands covers groups one to five, hundreds one to four and tens one to three;
-                // a missing or out-of-range group gets that position's "二" play. Other positions
-                // drop to the final fallback.
-                if (positionType == PositionType.千位)
+                // Two stars cover counts two to six, three stars two to five and four stars two to
+                // four; a missing or out-of-range count gets that position's two-code play. Other
+                // positions drop to the final fallback.
+                if (positionType == PositionType._2)
                 {
-                    if (numberCountType == NumberCountType.一群)
+                    if (numberCountType == NumberCountType._2)
                     {
-                        return BuyType.竞猜独胆_前二;
+                        return BuyType.MixData_Single_2_2;
                     }
-                    else if (numberCountType == NumberCountType.二群)
+                    else if (numberCountType == NumberCountType._3)
                     {
-                        return BuyType.竞猜独胆_前三;
+                        return BuyType.MixData_Single_2_3;
                     }
-                    else if (numberCountType == NumberCountType.三群)
+                    else if (numberCountType == NumberCountType._4)
                     {
-                        return BuyType.竞猜独胆_前四;
+                        return BuyType.MixData_Single_2_4;
                     }
-                    else if (numberCountType == NumberCountType.四群)
+                    else if (numberCountType == NumberCountType._5)
                     {
-                        return BuyType.竞猜独胆_前五;
+                        return BuyType.MixData_Single_2_5;
                     }
-                    else if (numberCountType == NumberCountType.五群)
+                    else if (numberCountType == NumberCountType._6)
                     {
-                        return BuyType.竞猜独胆_前六;
+                        return BuyType.MixData_Single_2_6;
                     }
 
-                    return BuyType.竞猜独胆_前二;
+                    return BuyType.MixData_Single_2_2;
                 }
-                if (positionType == PositionType.百位)
+                if (positionType == PositionType._3)
                 {
-                    if (numberCountType == NumberCountType.一群)
+                    if (numberCountType == NumberCountType._2)
                     {
-                        return BuyType.竞猜独胆_中二;
+                        return BuyType.MixData_Single_3_2;
                     }
-                    else if (numberCountType == NumberCountType.二群)
+                    else if (numberCountType == NumberCountType._3)
                     {
-                        return BuyType.竞猜独胆_中三;
+                        return BuyType.MixData_Single_3_3;
                     }
-                    else if (numberCountType == NumberCountType.三群)
+                    else if (numberCountType == NumberCountType._4)
                     {
-                        return BuyType.竞猜独胆_中四;
+                        return BuyType.MixData_Single_3_4;
                     }
-                    else if (numberCountType == NumberCountType.四群)
+                    else if (numberCountType == NumberCountType._5)
                     {
-                        return BuyType.竞猜独胆_中五;
+                        return BuyType.MixData_Single_3_5;
                     }
 
-                    return BuyType.竞猜独胆_中二;
+                    return BuyType.MixData_Single_3_2;
                 }
-                if (positionType == PositionType.十位)
+                if (positionType == PositionType._4)
                 {
-                    if (numberCountType == NumberCountType.一群)
+                    if (numberCountType == NumberCountType._2)
                     {
-                        return BuyType.竞猜独胆_后二;
+                        return BuyType.MixData_Single_4_2;
                     }
-                    else if (numberCountType == NumberCountType.二群)
+                    else if (numberCountType == NumberCountType._3)
                     {
-                        return BuyType.竞猜独胆_后三;
+                        return BuyType.MixData_Single_4_3;
                     }
-                    else if (numberCountType == NumberCountType.三群)
+                    else if (numberCountType == NumberCountType._4)
                     {
-                        return BuyType.竞猜独胆_后四;
+                        return BuyType.MixData_Single_4_4;
                     }
 
-                    return BuyType.竞猜独胆_后二;
+                    return BuyType.MixData_Single_4_2;
                 }
             }
             else if (buyKind == BuyKind.FixData)
             {
-                // With no group count given, 码 always maps to 千位一码, whatever the position.
+                // With no count given, 码 always maps to FixData_1_4, whatever the position.
                 if (!numberCountType.HasValue)
                 {
-                    return BuyType.千位一码;
+                    return BuyType.FixData_1_4;
                 }
 
-                // Each position starts at a different group: 万位 from 二群, 千位 from 三群 and 百位 from
-                // 四群. A group outside a position's range drops to the final fallback.
-                if (positionType == PositionType.万位)
+                // Each position starts at a different count: one star from three codes, two stars from
+                // four and three stars from five. A count outside a position's range drops to the
+                // final fallback.
+                if (positionType == PositionType._1)
                 {
-                    if (numberCountType == NumberCountType.二群)
+                    if (numberCountType == NumberCountType._3)
                     {
-                        return BuyType.竞猜两码_前二;
+                        return BuyType.FixData_1_3;
                     }
-                    else if (numberCountType == NumberCountType.三群)
+                    else if (numberCountType == NumberCountType._4)
                     {
-                        // 万位 with 三群 maps to 千位一码, not to a 竞猜 play.
-                        return BuyType.千位一码;
+                        return BuyType.FixData_1_4;
                     }
-                    else if (numberCountType == NumberCountType.四群)
+                    else if (numberCountType == NumberCountType._5)
                     {
-                        return BuyType.竞猜一码_前四;
+                        return BuyType.FixData_1_5;
                     }
-                    else if (numberCountType == NumberCountType.五群)
+                    else if (numberCountType == NumberCountType._6)
                     {
-                        return BuyType.竞猜一码_前五;
+                        return BuyType.FixData_1_6;
                     }
-                    else if (numberCountType == NumberCountType.六群)
+                    else if (numberCountType == NumberCountType._7)
                     {
-                        return BuyType.竞猜一码_前六;
+                        return BuyType.FixData_1_7;
                     }
                 }
-                else if (positionType == PositionType.千位)
+                else if (positionType == PositionType._2)
                 {
-                    if (numberCountType == NumberCountType.三群)
+                    if (numberCountType == NumberCountType._4)
                     {
-                        return BuyType.竞猜两码_中二;
+                        return BuyType.FixData_2_4;
                     }
-                    else if (numberCountType == NumberCountType.四群)
+                    else if (numberCountType == NumberCountType._5)
                     {
-                        return BuyType.竞猜两码_中三;
+                        return BuyType.FixData_2_5;
                     }
-                    else if (numberCountType == NumberCountType.五群)
+                    else if (numberCountType == NumberCountType._6)
                     {
-                        return BuyType.竞猜一码_中四;
+                        return BuyType.FixData_2_6;
                     }
-                    else if (numberCountType == NumberCountType.六群)
+                    else if (numberCountType == NumberCountType._7)
                     {
-                        return BuyType.竞猜一码_中五;
+                        return BuyType.FixData_2_7;
                     }
-                    else if (numberCountType == NumberCountType.七群)
+                    else if (numberCountType == NumberCountType._8)
                     {
-                        return BuyType.竞猜一码_中六;
+                        return BuyType.FixData_2_8;
                     }
                 }
-                else if (positionType == PositionType.百位)
+                else if (positionType == PositionType._3)
                 {
-                    if (numberCountType == NumberCountType.四群)
+                    if (numberCountType == NumberCountType._5)
                     {
-                        return BuyType.竞猜两码_后二;
+                        return BuyType.FixData_3_5;
                     }
-                    else if (numberCountType == NumberCountType.五群)
+                    else if (numberCountType == NumberCountType._6)
                     {
-                        return BuyType.竞猜两码_后三;
+                        return BuyType.FixData_3_6;
                     }
-                    else if (numberCountType == NumberCountType.六群)
+                    else if (numberCountType == NumberCountType._7)
                     {
-                        return BuyType.竞猜一码_后四;
+                        return BuyType.FixData_3_7;
                     }
-                    else if (numberCountType == NumberCountType.七群)
+                    else if (numberCountType == NumberCountType._8)
                     {
-                        return BuyType.竞猜一码_后五;
+                        return BuyType.FixData_3_8;
                     }
-                    else if (numberCountType == NumberCountType.八群)
+                    else if (numberCountType == NumberCountType._9)
                     {
-                        return BuyType.竞猜一码_后六;
+                        return BuyType.FixData_3_9;
                     }
                 }
             }
 
             // Every combination with no match ends here, so callers cannot tell a failed lookup
-            // from 百位对子.
-            return BuyType.百位对子;
+            // from SameData_3.
+            return BuyType.SameData_3;
         }
     }
 }

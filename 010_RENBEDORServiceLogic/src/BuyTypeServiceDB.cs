@@ -113,7 +113,7 @@ namespace RENBEDOR.Service.Logic
                 , info.BuyTypeIndex
                 , info.PositionTypeIndex);
             //比分有下面买法
-            if (info.BuyKind != BuyKind.SpecialData && info.BuyKind != BuyKind.SingleSingles)
+            if (info.BuyKind != BuyKind.SameData && info.BuyKind != BuyKind.SingleData)
             {
                 whereStr += string.Format(" and Details = '{0}'"
                   , info.Details);

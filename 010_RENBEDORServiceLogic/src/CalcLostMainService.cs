@@ -30,14 +30,14 @@ namespace RENBEDOR.Service.Logic
             // Callers' lists are not reordered, because the sorted copy replaces only the local
             // reference.
             numberList = numberList.OrderByDescending(c => c.NumId).ToList();
-            // Dispatch is by bet type. Single and ThreeSingle share one calculator, and Fix,
-            // FixNum and OtherMix share another.
+            // Dispatch is by bet type. Single and MixSingle share one calculator, and Fix,
+            // MixFix and SpecialFix share another.
             if (buyKind == BuyKind.SameData) return CalcSameData.GetInstance().GetCurrLost(numberList, positionId);
-            else if (buyKind == BuyKind.SingleData || buyKind == BuyKind.ThreeSingle)
+            else if (buyKind == BuyKind.SingleData || buyKind == BuyKind.MixSingleData)
                 return CalcSingleData.GetInstance().GetCurrLost(numberList, positionId, param1);
             else if (buyKind == BuyKind.SpanData)
                 return CalcSpanData.GetInstance().GetCurrLost(numberList, positionId, param1);
-            else if (new List<BuyKind> { BuyKind.FixData, BuyKind.FixNum, BuyKind.OtherMix }.Contains(buyKind))
+            else if (new List<BuyKind> { BuyKind.FixData, BuyKind.MixFixData, BuyKind.SpecialFixData }.Contains(buyKind))
                 return CalcFixData.GetInstance().GetCurrLost(numberList, positionId, param1, param2);
             else if (buyKind == BuyKind.SpecialData)
                 return CalcSpecialData.GetInstance().GetCurrLost(numberList, positionId, param1);
@@ -45,9 +45,9 @@ namespace RENBEDOR.Service.Logic
                 return CalcSumValueLast.GetInstance().GetCurrLost(numberList, positionId, param1);
             else if (buyKind == BuyKind.MixSpecialData)
                 return CalcMixSpecialData.GetInstance().GetCurrLost(numberList, positionId, param1);
-            else if (buyKind == BuyKind.ValueRange)
+            else if (buyKind == BuyKind.SumValue)
             {
-                // ValueRange needs both bounds as integer text. Null or non-numeric text makes
+                // SumValue needs both bounds as integer text. Null or non-numeric text makes
                 // int.Parse throw here.
                 int a1 = int.Parse(param1);
                 int a2 = int.Parse(param2);

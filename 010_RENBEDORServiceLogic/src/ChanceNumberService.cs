@@ -38,13 +38,13 @@ namespace RENBEDOR.Service.Logic
 
         public string GetConfigVal(BasicConfigInfo info, CpType cpType)
         {
-            return "无";
+            return BasicConfigService.GetConfigValueById(GetConfigId(cpType), "Config") ?? "无";
         }
 
 
         private string GetConfigId( CpType cpType)
         {
-            return "";
+            return "Chance_" + cpType.ToString();
         }
 
         public bool IsChanceNum( CpType cpType ,string singleNum)

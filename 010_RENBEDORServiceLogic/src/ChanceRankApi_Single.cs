@@ -40,7 +40,7 @@ namespace RENBEDOR.Service.Logic
             for (int j = 0; j < 10; j++)
             {
                 tempDetails = new NoticeInfoExMany();
-                tempDetails.BuyKindObj = BuyKindObjService.GetInstance().GetObjByType(BuyKind.混合单式);
+                tempDetails.BuyKindObj = BuyKindObjService.GetInstance().GetObjByType(BuyKind.SingleData);
                 tempDetails.Details = j.ToString();
                 tempDetails.CpTypeText = typeStr;
                 tempDetails.CpTypeIndex = int.Parse(typeIndexStr);

@@ -79,9 +79,9 @@ namespace RENBEDOR.Service.Logic
 
                 // Each BuyKind goes to its own checker. A kind that is not listed leaves hasOpen
                 // false and counts as still waiting.
-                if (info.BuyKindObj.Type == BuyKind.无)
+                if (info.BuyKindObj.Type == BuyKind.SameData)
                     hasOpen = CheckSameData.GetInstance().CheckIsOpen(list, info, out openRank);
-                else if (info.BuyKindObj.Type == BuyKind.直选 || info.BuyKindObj.Type == BuyKind.组选)
+                else if (info.BuyKindObj.Type == BuyKind.SingleData || info.BuyKindObj.Type == BuyKind.MixSingleData)
                     hasOpen = CheckSingleData.GetInstance().CheckIsOpen(list, info, out openRank);
                 else if (info.BuyKindObj.Type == BuyKind.SumValue)
                     hasOpen = CheckSumValue.GetInstance().CheckIsOpen(list, info, out openRank);
@@ -89,11 +89,11 @@ namespace RENBEDOR.Service.Logic
                     hasOpen = CheckSumValueLast.GetInstance().CheckIsOpen(list, info, out openRank);
                 else if (info.BuyKindObj.Type == BuyKind.SpanData)
                     hasOpen = CheckSpanData.GetInstance().CheckIsOpen(list, info, out openRank);
-                else if (info.BuyKindObj.Type == BuyKind.古定包组 || info.BuyKindObj.Type == BuyKind.FixData || info.BuyKindObj.Type == BuyKind.龙虎和)
+                else if (info.BuyKindObj.Type == BuyKind.MixFixData || info.BuyKindObj.Type == BuyKind.FixData || info.BuyKindObj.Type == BuyKind.SpecialFixData)
                     hasOpen = CheckFixData.GetInstance().CheckIsOpen(list, info, out openRank);
-                else if (info.BuyKindObj.Type == BuyKind.特殊玩法)
+                else if (info.BuyKindObj.Type == BuyKind.SpecialData)
                     hasOpen = CheckSpecialData.GetInstance().CheckIsOpen(list, info, out openRank);
-                else if (info.BuyKindObj.Type == BuyKind.综合玩法)
+                else if (info.BuyKindObj.Type == BuyKind.MixSpecialData)
                     hasOpen = CheckMixSpecialData.GetInstance().CheckIsOpen(list, info, out openRank);
 
                 if (hasOpen)

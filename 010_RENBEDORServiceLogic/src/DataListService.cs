@@ -56,7 +56,7 @@ namespace RENBEDOR.Service.Logic
             }
             else if (buyKind == BuyKind.FixData)
                 dataList = ConstEntity.numberArray.ToList();
-            else if(buyKind == BuyKind.AB胆)
+            else if(buyKind == BuyKind.MixSingleData)
             {
                 NumberCountType? type = TransferService.GetInstance().GetNumberCountType(typeName);
                 // An unknown type name leaves the list empty.
@@ -90,7 +90,7 @@ namespace RENBEDOR.Service.Logic
                 dataList.Add(array[0]);
                 dataList.Add(array[1]);
             }
-            else if (buyKind == BuyKind.AB胆)
+            else if (buyKind == BuyKind.MixSingleData)
             {
                 int? index = null;
                 for (int i = 0; i < details.Length; i++)

@@ -55,15 +55,15 @@ namespace RENBEDOR.Service.Logic
             var betterCount = 18;
             var bestCount = 20;
 
-            // MultiPosition uses fixed thresholds 5, 7 and 9 and ignores configuration, even for
+            // MixSingleData uses fixed thresholds 5, 7 and 9 and ignores configuration, even for
             // the single buy types below.
-            if (buyKind == BuyKind.MultiPosition)
+            if (buyKind == BuyKind.MixSingleData)
             {
                 normalCount = 5;
                 betterCount = 7;
                 bestCount = 9;
             }
-            else if (buyType == BuyType.GroupThree_Single)
+            else if (buyType == BuyType.SingleData_3)
             {
                 // Each configured value falls back to the literal default when it does not parse;
                 // for example an empty Single_3_Normal gives 10.
@@ -71,13 +71,13 @@ namespace RENBEDOR.Service.Logic
                 betterCount = UtilForParse.ToInt(StaticEntity.config.SingleEntity.Single_3_Better, 15);
                 bestCount = UtilForParse.ToInt(StaticEntity.config.SingleEntity.Single_3_Best, 18);
             }
-            else if (buyType == BuyType.TwoStar_Single)
+            else if (buyType == BuyType.SingleData_4)
             {
                 normalCount = UtilForParse.ToInt(StaticEntity.config.SingleEntity.Single_4_Normal, 9);
                 betterCount = UtilForParse.ToInt(StaticEntity.config.SingleEntity.Single_4_Better, 11);
                 bestCount = UtilForParse.ToInt(StaticEntity.config.SingleEntity.Single_4_Best, 14);
             }
-            else if (buyType == BuyType.OneStar_Single)
+            else if (buyType == BuyType.SingleData_5)
             {
                 normalCount = UtilForParse.ToInt(StaticEntity.config.SingleEntity.Single_5_Normal, 5);
                 betterCount = UtilForParse.ToInt(StaticEntity.config.SingleEntity.Single_5_Better, 9);
@@ -105,9 +105,9 @@ namespace RENBEDOR.Service.Logic
             var ids = TransferService.GetInstance().GetPositionIdArray(positionType);
             var names = TransferService.GetInstance().GetPositionNameArray(positionType);
             var detailsStr_Main = String.Empty;
-            // Only Freedom and ManyPosition produce a report; every other kind returns null, not
+            // Only SameData and SingleData produce a report; every other kind returns null, not
             // an empty string.
-            if (info.BuyKindObj.Type != BuyKind.Freedom && info.BuyKindObj.Type != BuyKind.ManyPosition)
+            if (info.BuyKindObj.Type != BuyKind.SameData && info.BuyKindObj.Type != BuyKind.SingleData)
             {
                 return null;
             }
@@ -156,7 +156,7 @@ namespace RENBEDOR.Service.Logic
             String[] ids = TransferService.GetInstance().GetPositionIdArray(positionType);
             String[] names = TransferService.GetInstance().GetPositionNameArray(positionType);
             String detailsStr_Main = String.Empty;
-            if (info.BuyKindObj.Type != BuyKind.ManyPosition)
+            if (info.BuyKindObj.Type != BuyKind.SingleData)
             {
                 return null;
             }

@@ -36,23 +36,23 @@ namespace RENBEDOR.Service.Logic
             }
 
             var backStr = string.Empty;
-            if (info.BuyKindObj.Type == BuyKind.Freedom)
+            if (info.BuyKindObj.Type == BuyKind.SameData)
             {
                 backStr = DetailsOfSameData.GetInstance().GetDetails(numberList, info.PositionId);
             }
-            else if (info.BuyKindObj.Type == BuyKind.ManyPosition)
+            else if (info.BuyKindObj.Type == BuyKind.SingleData)
             {
                 backStr = DetailsOfSingleData.GetInstance().GetDetails(numberList, info.PositionId, info.Details);
             }
-            else if (info.BuyKindObj.Type == BuyKind.MultiPosition)
+            else if (info.BuyKindObj.Type == BuyKind.MixSingleData)
             {
                 backStr = DetailsOfSingleData.GetInstance().GetDetails(numberList, info.PositionId, info.Details);
             }
-            else if (info.BuyKindObj.Type == BuyKind.OneNum)
+            else if (info.BuyKindObj.Type == BuyKind.SpecialData)
             {
                 backStr = DetailsOfSpecialData.GetInstance().GetDetails(numberList, info.PositionId, info.Details);
             }
-            else if (info.BuyKindObj.Type == BuyKind.MixOneNum)
+            else if (info.BuyKindObj.Type == BuyKind.MixSpecialData)
             {
                 backStr = DetailsOfMixSpecialData.GetInstance().GetDetails(numberList, info.PositionId, info.Details);
             }
@@ -71,8 +71,8 @@ namespace RENBEDOR.Service.Logic
                 var range = ContainSumValue.GetInstance().GetSumValueRange(info.Details);
                 backStr = DetailsOfSumValue.GetInstance().GetDetails(numberList, info.PositionId, range[0], range[1]);
             }
-            else if (info.BuyKindObj.Type == BuyKind.FixData3 || info.BuyKindObj.Type == BuyKind.FixData4
-                || info.BuyKindObj.Type == BuyKind.FixData5)
+            else if (info.BuyKindObj.Type == BuyKind.FixData || info.BuyKindObj.Type == BuyKind.MixFixData
+                || info.BuyKindObj.Type == BuyKind.SpecialFixData)
             {
                 var range = ContainFixData.GetInstance().GetFixDataNumber(info.Details);
                 backStr = DetailsOfFixData.GetInstance().GetDetails(numberList, info.PositionId, range[0], range[1]);

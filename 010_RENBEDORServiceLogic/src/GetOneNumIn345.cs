@@ -75,13 +75,13 @@ namespace RENBEDOR.Service.Logic
         }
 
         /// <summary>
-        /// Builds a ManyPosition notice over all positions for a single number; PositionId stays
+        /// Builds a SingleData notice over all positions for a single number; PositionId stays
         /// unset so every position is reported.
         /// </summary>
         public NoticeInfoEx GetNoticeInfoEx(CpType cpType, String singleNumber)
         {
             var noticeInfoEx = new NoticeInfoEx();
-            noticeInfoEx.BuyKindObj = BuyKindObjService.GetInstance().GetObjByType(BuyKind.ManyPosition);
+            noticeInfoEx.BuyKindObj = BuyKindObjService.GetInstance().GetObjByType(BuyKind.SingleData);
             noticeInfoEx.PositionObj = new PositionObj() { Type = PositionType.All };
             noticeInfoEx.CpTypeObj = CpTypeObjService.GetInstance().GetObjByType(cpType);
             noticeInfoEx.Details = singleNumber;

@@ -39,11 +39,11 @@ namespace RENBEDOR.Service.Logic
                 var title = DetailsElseLogicService.GetInstance().GetDetailsStr_Title(info.CpTypeObj.Type, numberList[0].TypeText, info.Details);
                 sb.Append(title);
             }
-            // Only positions All and In5 produce the In5 block; any other position yields just the
+            // Only positions All and _5 produce the five-star block; any other position yields just the
             // title or an empty string.
-            if (info.PositionObj.Type == PositionType.All || info.PositionObj.Type == PositionType.In5)
+            if (info.PositionObj.Type == PositionType.All || info.PositionObj.Type == PositionType._5)
             {
-                sb.Append(DetailsElseLogicService.GetInstance().GetDetailsStr(info, PositionType.In5, numberList, 
+                sb.Append(DetailsElseLogicService.GetInstance().GetDetailsStr(info, PositionType._5, numberList, 
                     showMTNormal, showMTBetter, showMTBest, showShortDetails));
                 sb.Append("\r\n");
             }
@@ -54,10 +54,10 @@ namespace RENBEDOR.Service.Logic
         public NoticeInfoEx GetNoticeInfoEx(CpType cpType, string singleNumber)
         {
             var noticeInfoEx = new NoticeInfoEx();
-            // The notice is always built as a TouZhu purchase fixed to position In5, with the
+            // The notice is always built as a SingleData purchase fixed to position _5, with the
             // single number as its details.
-            noticeInfoEx.BuyKindObj = BuyKindObjService.GetInstance().GetObjByType(BuyKind.TouZhu);
-            noticeInfoEx.PositionObj = new PositionObj() { Type = PositionType.In5 };
+            noticeInfoEx.BuyKindObj = BuyKindObjService.GetInstance().GetObjByType(BuyKind.SingleData);
+            noticeInfoEx.PositionObj = new PositionObj() { Type = PositionType._5 };
             noticeInfoEx.CpTypeObj = CpTypeObjService.GetInstance().GetObjByType(cpType);
             noticeInfoEx.Details = singleNumber;
             return noticeInfoEx;

@@ -56,7 +56,7 @@ namespace RENBEDOR.Service.Logic
         public NoticeInfoEx GetNoticeInfoEx(CpType cpType)
         {
             var noticeInfoEx = new NoticeInfoEx();
-            noticeInfoEx.BuyKindObj = BuyKindObjService.GetInstance().GetObjByType(BuyKind.ManyPosition);
+            noticeInfoEx.BuyKindObj = BuyKindObjService.GetInstance().GetObjByType(BuyKind.SingleData);
             noticeInfoEx.CpTypeObj = CpTypeObjService.GetInstance().GetObjByType(cpType);
             return noticeInfoEx;
         }

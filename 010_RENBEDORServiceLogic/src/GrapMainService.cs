@@ -351,7 +351,8 @@ namespace RENBEDOR.Service.Logic
 
         /// <summary>
         /// Inserts the latest-draw row when none exists yet for this type, otherwise updates it.
-        /// The check uses the DataSet loaded at the start of the pass.
+        /// The DataSet was loaded before UpdateNumber, which may already have written the row, so
+        /// Update (which inserts when no row exists) is used either way.
         /// </summary>
         private void UpdateNumberLatest(CpTypeObj obj, List<NumberInfo> numList, System.Data.DataSet ds)
         {
@@ -366,7 +367,7 @@ namespace RENBEDOR.Service.Logic
                 null, null, SortType.Desc);
 
             if (dtLatest == null || dtLatest.Rows.Count == 0)
-                NumberLatestDAL.GetInstance().Insert(obj, latestNumber);
+                NumberLatestDAL.GetInstance().Update(obj, latestNumber);
             else
                 NumberLatestDAL.GetInstance().Update(obj, latestNumber);
         }

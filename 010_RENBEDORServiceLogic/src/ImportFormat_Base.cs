@@ -9,7 +9,7 @@ namespace RENBEDOR.Service.Logic
 {
     /// <summary>
     /// Parses pasted text in which each draw starts with today's date, followed by a 3-digit rank
-    /// and a 5-digit number.
+    /// (4 digits for types with four-digit ranks) and a 5-digit number.
     /// </summary>
     public class ImportFormat_Base
     {
@@ -72,13 +72,13 @@ namespace RENBEDOR.Service.Logic
 
 
 
-                    // A chunk shorter than 8 characters throws here. The catch then returns the
-                    // draws already parsed.
-                    number.Number = strList[index].Substring(3, 5);
+                    // A chunk shorter than the rank and 5 digits throws here. The catch then returns
+                    // the draws already parsed.
+                    number.Number = strList[index].Substring(needRank ? 4 : 3, 5);
 
 
 
-                    number.RankIdStr = strList[index].Substring(0, 3);
+                    number.RankIdStr = strList[index].Substring(0, needRank ? 4 : 3);
                     number.RankId = UtilForParse.ToInt(number.RankIdStr, 0);
 
                   

@@ -56,7 +56,7 @@ namespace RENBEDOR.Service.Logic
             // The default thresholds are 20 for hundreds, 10 for tens and 8 for ones, used when
             // the Single_3, Single_4 or Single_5 column is missing or cannot be parsed.
             int single_3_alert = UtilForParse.ToInt(single_3, 20);
-            int typeIndex = (int)BuyType.百位独胆;
+            int typeIndex = (int)BuyType.SingleData_3;
             // Where only filters and never returns null, so the null check below always passes;
             // only Count matters.
             List<NoticeInfoDB> list2 = list.Where(c => c.BuyTypeIndex == typeIndex && c.CurrentLost >= single_3_alert).ToList();
@@ -69,7 +69,7 @@ namespace RENBEDOR.Service.Logic
 
             string single_4 = UtilForDataTable.GetColumnVal(row, "Single_4");
             int single_4_alert = UtilForParse.ToInt(single_4, 10);
-            typeIndex = (int)BuyType.十位独胆;
+            typeIndex = (int)BuyType.SingleData_4;
             List<NoticeInfoDB> list4 = list.Where(c => c.BuyTypeIndex == typeIndex && c.CurrentLost >= single_4_alert).ToList();
             if (list4 != null && list4.Count > 0)
             {
@@ -79,7 +79,7 @@ namespace RENBEDOR.Service.Logic
 
             string single_5 = UtilForDataTable.GetColumnVal(row, "Single_5");
             int single_5_alert = UtilForParse.ToInt(single_5, 8);
-            typeIndex = (int)BuyType.个位独胆;
+            typeIndex = (int)BuyType.SingleData_5;
             List<NoticeInfoDB> list5 = list.Where(c => c.BuyTypeIndex == typeIndex && c.CurrentLost >= single_5_alert).ToList();
             if (list5 != null && list5.Count > 0)
             {

@@ -28,10 +28,10 @@ namespace RENBEDOR.Service.Logic
         /// </summary>
         public List<NoticeInfoDB> GetNotice(List<BuyTypeDB> buyTypeConfigList, List<NumberInfo> numberList)
         {
-            BuyKind buyKind = BuyKind.PositionsNum;
+            BuyKind buyKind = BuyKind.MixSingleData;
             //指定包含的数据
             string specialStrForKind = TransferService.GetInstance().GetStrForBuyKind(buyKind);
-            // Only configs whose TypeName contains the PositionsNum text are scanned.
+            // Only configs whose TypeName contains the MixSingleData text are scanned.
             List<BuyTypeDB> typeConfigList = buyTypeConfigList.Where(c => c.TypeName.Contains(specialStrForKind)).ToList();
             if (typeConfigList == null || typeConfigList.Count == 0)
             {
@@ -48,7 +48,7 @@ namespace RENBEDOR.Service.Logic
             {
                 // Each config's candidate values come from DataListService, keyed by kind and type
                 // name.
-                dataList = DataListService.GetInstance().GetDataList(buyKind, typeConfigList[j].TypeName);
+                dataList = DataListService.GetInstance().GetDataList(buyKind, typeConfigList[j].TypeName, typeConfigList[j].Details);
                 PositionType positionType = TransferService.GetInstance().GetPositionType(typeConfigList[j].TypeName);
                 tmpList = GetNotice(numberList, positionType, dataList, typeConfigList[j]);
                 if (tmpList != null && tmpList.Count > 0)
@@ -68,7 +68,7 @@ namespace RENBEDOR.Service.Logic
         public List<NoticeInfoDB>  GetNotice(List<NumberInfo> numberList, PositionType positionType, List<string> dataList, BuyTypeDB config)
         {
             noticeList = new List<NoticeInfoDB>();
-            BuyKind buyKind = BuyKind.PositionsNum;
+            BuyKind buyKind = BuyKind.MixSingleData;
             BuyType buyType = TransferService.GetInstance().GetBuyType(config.TypeName);
             int currentLost = 0;
             // The threshold is computed once per config, with a default of 5.

@@ -33,8 +33,8 @@ namespace RENBEDOR.Service.Logic
             // other's results.
             noticeList = new List<NoticeInfoDB>();
 
-            BuyKind buyKind = BuyKind.Mix;
-            BuyType buyType = BuyType.大小极限_综合缺失;
+            BuyKind buyKind = BuyKind.MixSpecialData;
+            BuyType buyType = BuyType.MixData_Special;
             string specialStrForKind = TransferService.GetInstance().GetStrForBuyKind(buyKind);
             // Config rows are chosen by substring match on TypeName; a null TypeName would throw
             // here.

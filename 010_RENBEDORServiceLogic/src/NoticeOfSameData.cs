@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace RENBEDOR.Service.Logic
 {
     /// <summary>
-    /// 大小单双数据
+    /// 对子数据
     /// </summary>
     public class NoticeOfSameData : NoticeOfBase
     {
@@ -22,14 +22,14 @@ namespace RENBEDOR.Service.Logic
         #endregion
 
         /// <summary>
-        /// 大小单双 对子
+        /// 对子
         /// </summary>
         public List<NoticeInfoDB> GetNotice(List<BuyTypeDB> buyTypeConfigList, List<NumberInfo> numberList, PositionType positionType, int positionIndex)
         {
             noticeList = new List<NoticeInfoDB>();
 
             //特定
-            BuyKind buyKindForSame = BuyKind.SpecialData;
+            BuyKind buyKindForSame = BuyKind.SameData;
             // The BuyType is derived from the kind and the position type, and its integer value
             // finds the config row.
             BuyType buyTypeForSame = TransferService.GetInstance().GetBuyType(buyKindForSame, positionType);

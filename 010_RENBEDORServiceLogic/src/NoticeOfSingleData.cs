@@ -29,7 +29,7 @@ namespace RENBEDOR.Service.Logic
             noticeList = new List<NoticeInfoDB>();
 
             //特定
-            BuyKind buyKindForSpecialCurrent = BuyKind.SingleSingles;
+            BuyKind buyKindForSpecialCurrent = BuyKind.SingleData;
             // The config row is found through the integer value of the derived BuyType, matched to
             // TypeIndex.
             BuyType buyTypeForSpecialCurrent = TransferService.GetInstance().GetBuyType(buyKindForSpecialCurrent, positionType);

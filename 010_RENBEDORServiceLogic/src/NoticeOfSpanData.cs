@@ -31,7 +31,7 @@ namespace RENBEDOR.Service.Logic
             noticeList = new List<NoticeInfoDB>();
 
             BuyKind buyKind = BuyKind.SpanData;
-            BuyType buyType = BuyType.跨度_缺失;
+            BuyType buyType = BuyType.SpanData;
             string specialStrForKind = TransferService.GetInstance().GetStrForBuyKind(buyKind);
             // Configs are selected by a substring of TypeName, so any name containing the kind's
             // text is included.
@@ -62,7 +62,7 @@ namespace RENBEDOR.Service.Logic
                     {
                         continue;
                     }
-                    // Every notice uses the fixed 跨度_缺失 type whatever the config row says.
+                    // Every notice uses the fixed SpanData type whatever the config row says.
                     notice = GetBasic(buyKind, buyType, numberList, currentLost, typeConfigList[i].Details);
                     notice = GetAppend(notice, typeConfigList[i], j);
                     if (notice != null)

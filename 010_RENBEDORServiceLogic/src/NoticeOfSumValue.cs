@@ -59,14 +59,14 @@ namespace RENBEDOR.Service.Logic
                 minValue = details.Substring(0, details.IndexOf("_"));
                 maxValue = details.Remove(0, details.IndexOf("_") + 1);
            
-                // The number of positions scanned follows the position type: 5 for 总和, 1 for 冠亚和,
+                // The number of positions scanned follows the position type: 5 for four stars, 1 for five stars,
                 // otherwise 10.
                 int count = 10;
-                if (positionType == PositionType.总和)
+                if (positionType == PositionType._4)
                 {
                     count = 5;
                 }
-                else if (positionType == PositionType.冠亚和)
+                else if (positionType == PositionType._5)
                 {
                     count = 1;
                 }

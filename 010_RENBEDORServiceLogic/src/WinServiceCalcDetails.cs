@@ -98,13 +98,13 @@ namespace RENBEDOR.Service.Logic
 
         public DetailsType GetDetailsTypeBy(string str)
         {
-            // Checks run in this order and the first match wins. Any other text gives Num_All.
+            // Checks run in this order and the first match wins. Any other text gives OneNumIn345 (all positions).
             if (str.Contains("三")) return DetailsType.OneNumIn3;
             else if (str.Contains("四")) return DetailsType.OneNumIn4;
             else if (str.Contains("五")) return DetailsType.OneNumIn5;
-            else if (str.Contains("全部")) return DetailsType.Num_All;
+            else if (str.Contains("全部")) return DetailsType.OneNumIn345;
 
-            return DetailsType.Num_All;
+            return DetailsType.OneNumIn345;
         }
     }
 }

@@ -153,11 +153,11 @@ namespace RENBEDOR.Service.Logic
                 CpType cpType = CpTypeService.GetInstance().GetCpTypeByText(fileNameWithOutfileType);
 
                 NoticeInfoEx noticeInfoEx = new NoticeInfoEx();
-                noticeInfoEx.BuyKindObj = BuyKindObjService.GetInstance().GetObjByType(BuyKind.Tdjh);// 购买类型
+                noticeInfoEx.BuyKindObj = BuyKindObjService.GetInstance().GetObjByType(BuyKind.SingleData);// 购买类型
                 noticeInfoEx.CpTypeObj = CpTypeObjService.GetInstance().GetObjByType(cpType);		// 彩种类型
                 noticeInfoEx.PositionObj = new PositionObj()// 位置信息
                 {
-                    Type = PositionType.judgeBigSmall
+                    Type = PositionType.All
                 };
 
                 CpTypeObj cpTypeObj = CpTypeService.GetInstance().GetObjByCpType(cpType);
@@ -176,7 +176,7 @@ namespace RENBEDOR.Service.Logic
                 {
                     noticeInfoEx.Details = i.ToString();
                     sb.Append("-------------------------------以下为：" + fileNameWithOutfileType + i.ToString() + "-------------------------------\r\n\r\n");      // 具体预测结果，如：大小、单双
-                    details = GetDetailsMainService.GetInstance().GetDetails(noticeInfoEx, numberList, DetailsType.ContinuousSame, true, true);  // 具体预测过程
+                    details = GetDetailsMainService.GetInstance().GetDetails(noticeInfoEx, numberList, DetailsType.OneNumIn345, true, true);  // 具体预测过程
                     sb.Append(details);
                     sb.Append("\r\n\r\n");
                 }
@@ -205,11 +205,11 @@ namespace RENBEDOR.Service.Logic
                 string details = fileNameWithOutfileType.Remove(0, 2);
 
                 NoticeInfoEx noticeInfoEx = new NoticeInfoEx();
-                noticeInfoEx.BuyKindObj = BuyKindObjService.GetInstance().GetObjByType(BuyKind.Tdjh);// 购买类型
+                noticeInfoEx.BuyKindObj = BuyKindObjService.GetInstance().GetObjByType(BuyKind.SingleData);// 购买类型
                 noticeInfoEx.CpTypeObj = CpTypeObjService.GetInstance().GetObjByType(cpType);      // 彩种类型
                 noticeInfoEx.PositionObj = new PositionObj()// 位置信息
                 {
-                    Type = PositionType.judgeBigSmall
+                    Type = PositionType.All
                 };
                 noticeInfoEx.Details = details;        // 具体预测结果，如：大小、单双
 
@@ -222,7 +222,7 @@ namespace RENBEDOR.Service.Logic
                 string numberListStr = string.Empty;
                 numberListStr = GetNumberStr(numberList, 10);
                 sb.Append(numberListStr);
-                string detailsResult = GetDetailsMainService.GetInstance().GetDetails(noticeInfoEx, numberList, DetailsType.ContinuousSame, true, true);  // 具体预测过程
+                string detailsResult = GetDetailsMainService.GetInstance().GetDetails(noticeInfoEx, numberList, DetailsType.OneNumIn345, true, true);  // 具体预测过程
                 sb.Append(detailsResult);
                 return sb.ToString();
             }

@@ -28,10 +28,10 @@ namespace Backend.Tests
             CpTypeObj rank = CpTypeObjService.GetInstance().GetObjByType(CpType.tRank);
             Assert.Equal(CpType.tRank, rank.Type);
             Assert.Equal("号牌", rank.ShortName);
-            BuyTypeObj buyType = BuyTypeObjService.GetInstance().GetObjByEnumName("竞猜独胆_前二");
+            BuyTypeObj buyType = BuyTypeObjService.GetInstance().GetObjByEnumName("MixData_Single_2_2");
             // the type is cast back from its position in Enum.GetValues
-            Assert.Equal(BuyType.竞猜独胆_前二, buyType.Type);
-            Assert.Equal("竞猜独胆_前二", buyType.Text);
+            Assert.Equal(BuyType.MixData_Single_2_2, buyType.Type);
+            Assert.Equal("混合独胆2_2", buyType.Text);
         }
     }
 }
