@@ -71,7 +71,9 @@ CREATE TABLE IF NOT EXISTS RENBEDOR_NumberHistory (TypeIndex text, TypeText text
     RankIdStr text, Number text, Time text);
 
 -- Seed rows (issue 11, groups 1-4)
--- the settings the grab pipeline and the statistics read (BasicConfigService)
-INSERT INTO AppParams (KeyID, ParamKey, ParamValue, Remarks, ParamType) VALUES ('2', 'OnlyGrapMode', '否', '只采集模式', 'Config');
-INSERT INTO AppParams (KeyID, ParamKey, ParamValue, Remarks, ParamType) VALUES ('3', 'AlertForMusic', '否', '提示音', 'Config');
-INSERT INTO AppParams (KeyID, ParamKey, ParamValue, Remarks, ParamType) VALUES ('4', 'FilterLevel', '普通', '过滤等级', 'Config');
+-- the settings the grab pipeline reads: the types to grab (enum indexes joined by ';'), notices and alerts
+-- only when OnlyGrapMode is '否', the sound alert, and the notice threshold column (普通 = NormalFilter)
+INSERT INTO AppParams (KeyID, ParamKey, ParamValue, Remarks, ParamType) VALUES ('2', 'OnUsedCpType', '', '采集彩种', 'Config');
+INSERT INTO AppParams (KeyID, ParamKey, ParamValue, Remarks, ParamType) VALUES ('3', 'OnlyGrapMode', '否', '只采集模式', 'Config');
+INSERT INTO AppParams (KeyID, ParamKey, ParamValue, Remarks, ParamType) VALUES ('4', 'AlertForMusic', '否', '提示音', 'Config');
+INSERT INTO AppParams (KeyID, ParamKey, ParamValue, Remarks, ParamType) VALUES ('5', 'FilterLevel', '普通', '过滤等级', 'Config');

@@ -68,7 +68,7 @@ namespace Backend.Tests
         [Fact]
         public void StartGrabsEachTypeInUseIntoThePipeline()
         {
-            DbEntry.ExecuteNonQuery("insert into AppParams (KeyID, ParamKey, ParamValue, ParamType) values ('u1', 'OnUsedCpType', '" + (int)CpType.HeNeiWu + "', 'Config')");
+            BasicConfigService.Update("OnUsedCpType", ((int)CpType.HeNeiWu).ToString());
             string page = "<html><body><div class=\"list\">" + Item(3, "12345") + Item(2, "12345") + Item(1, "12345") + "</div></body></html>";
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
