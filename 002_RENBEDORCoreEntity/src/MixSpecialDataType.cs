@@ -12,7 +12,6 @@ namespace RENBEDOR.Core.Entity
         Mix_Single_Single,
         Mix_Single_Double,
         Mix_Big_Big,
-        Mix_Big_Small,
-        BigSmlDouble
+        Mix_Big_Small
     }
 }

@@ -19,7 +19,6 @@ namespace RENBEDOR.Core.Entity
         _8,
         _9,
         _Mix,
-        二全中,
         Group
     }
 }

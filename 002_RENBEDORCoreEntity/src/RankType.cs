@@ -12,10 +12,6 @@ namespace RENBEDOR.Core.Entity
         /// <summary>
         /// Val1 < Val2 返回 Val1
         /// </summary>
-        MaxRank,
-        /// <summary>
-        /// 当前期
-        /// </summary>
-        Current
+        MaxRank
     }
 }

@@ -45,7 +45,7 @@ namespace RENBEDOR.Service.Logic
             CpTypeObj cpObj = CpTypeService.GetInstance().GetObjByCpType(info.CpType);
 
             List<NumberInfo> list = null;
-            int? lastRank = NumberBaseDAL.GetInstance().GetRank(cpObj, RankType.Current);
+            int? lastRank = NumberBaseDAL.GetInstance().GetRank(cpObj, RankType.MaxRank);
             if (lastRank == null || lastRank == null)
             {
                 param.Message = "无数据";

@@ -28,8 +28,7 @@ namespace RENBEDOR.Service.Logic
             int maxNum = 0;
             bool isOk = false;
             ContainMixSpecialData rul = ContainMixSpecialData.GetInstance();
-            // The rule type is always BigSmlDouble here.
-            MixSpecialDataType type = MixSpecialDataType.BigSmlDouble;
+            MixSpecialDataType type = TransferService.GetInstance().GetMixSpecialDataType(mixSpecialTypeName);
             StringBuilder sb = new StringBuilder();
 
             for (int index = 0; index < numberList.Count; index++)

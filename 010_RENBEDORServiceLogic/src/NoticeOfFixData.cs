@@ -40,7 +40,7 @@ namespace RENBEDOR.Service.Logic
             // GetCompareNoticeLost with 5 as its default.
             int compareNoticeLost = 5;
             PositionType currentPositionType = PositionType._2;
-            NumberCountType currentNumCount = NumberCountType.二全中;
+            NumberCountType currentNumCount = NumberCountType._2;
             string[] currentPostionIdArray = null;
             string specialStrForCurrBuyKind = TransferService.GetInstance().GetStrForBuyKind(currBuyKind);
             // Only bet types whose name contains the text for this buy kind are scanned; if none

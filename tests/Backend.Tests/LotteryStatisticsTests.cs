@@ -43,6 +43,9 @@ namespace Backend.Tests
             Assert.Equal(11, ten.Length);
             Assert.Equal(in345, ten[7]);
             Assert.Contains("[五星7]1;0;2;", Details(DetailsType.TenNumIn5));
+            // a 大小 pair (one digit 0-4, the other 5-9) at 万千 first comes in 70000
+            var mix = new NoticeInfoEx { BuyKindObj = BuyKindObjService.GetInstance().GetObjByType(BuyKind.MixSpecialData), PositionId = "01", Details = "大小", CpTypeObj = LotteryDraws.HeNei };
+            Assert.Equal("5;", GetDetailsMainService.GetInstance().GetDetails(mix, null, DetailsType.Normal));
         }
 
         [Fact]
