@@ -51,8 +51,9 @@ INSERT INTO AppParams (KeyID, ParamKey, ParamValue, Remarks, ParamType) VALUES (
 INSERT INTO RENBEDOR_CpType (KeyID, EnumName, CnName, ShortName, OpenRate, MaxRank, OrderIndex, RankLength, IsNormalUse, CurrSource)
     VALUES ('1', 'tRank', '号牌', '号牌', '5', 999, '1', 3, '是', '手动');
 
--- Issue 11 groups 5, 6, 8: the tables the database-file jobs (PublicServiceDB, GuestServiceDB) and the
--- table services (*ServiceDB, AppMenuServiceDB, BasicConfigService, …) read, write, empty or drop
+-- The tables the grab pipeline, statistics and checks use, and those the database-file jobs
+-- (PublicServiceDB, GuestServiceDB) and the table services (*ServiceDB, AppMenuServiceDB, …) read,
+-- write, empty or drop
 
 -- AppMenu (AppMenuServiceDB); GuestServiceDB deletes the rows with IsAdminMenu = 'Y'
 CREATE TABLE IF NOT EXISTS AppMenu (KeyID text, MenuCode text, MenuName text, MenuPanel text, MenuImage text, MenuType text,
@@ -116,3 +117,11 @@ CREATE TABLE IF NOT EXISTS Bhm_Point_20191206 (DetailsCode text, DetailsValue te
 
 -- TOOL_SyncDB: named only by PublicServiceDB (drop) and GuestServiceDB (delete), which read no column of it
 CREATE TABLE IF NOT EXISTS TOOL_SyncDB (KeyID text);
+
+-- Seed rows of the grab pipeline
+-- the settings the grab pipeline reads: the types to grab (enum indexes joined by ';'), notices and alerts
+-- only when OnlyGrapMode is '否', the sound alert, and the notice threshold column (普通 = NormalFilter)
+INSERT INTO AppParams (KeyID, ParamKey, ParamValue, Remarks, ParamType) VALUES ('2', 'OnUsedCpType', '', '采集彩种', 'Config');
+INSERT INTO AppParams (KeyID, ParamKey, ParamValue, Remarks, ParamType) VALUES ('3', 'OnlyGrapMode', '否', '只采集模式', 'Config');
+INSERT INTO AppParams (KeyID, ParamKey, ParamValue, Remarks, ParamType) VALUES ('4', 'AlertForMusic', '否', '提示音', 'Config');
+INSERT INTO AppParams (KeyID, ParamKey, ParamValue, Remarks, ParamType) VALUES ('5', 'FilterLevel', '普通', '过滤等级', 'Config');

@@ -130,7 +130,8 @@ namespace Backend.Tests
                 typeof(GuestServiceDB).GetMethod(step, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(GuestServiceDB.GetInstance(), null);
 
             Assert.Equal(new[] { "numbers" }, Column("GuestDB", "select MenuCode from AppMenu"));
-            Assert.Equal(new[] { "LatestOpenTime" }, Column("GuestDB", "select ParamKey from AppParams"));
+            Assert.DoesNotContain("LockPassword", Column("GuestDB", "select ParamKey from AppParams"));
+            Assert.Contains("LatestOpenTime", Column("GuestDB", "select ParamKey from AppParams"));
             Assert.Equal(new[] { "0|0" }, Column("GuestDB", "select (select count(*) from RENBEDOR_NumberBase) || '|' || (select count(*) from AppServicesForm)"));
             Assert.DoesNotContain("BridgeNews", AppDatabaseService.GetInstance().GetTableNameList("GuestDB", ""));
             Assert.False(File.Exists(Path.Combine(exeDir, "db_else", "License.dll")));

@@ -63,8 +63,8 @@ namespace Backend.Tests
 
             BasicConfigService.DeleteByKeyID(row.KeyID);
             Assert.Equal("", StaticEntity.config.SingleEntity.Single_3_Best);
-            BasicConfigService.DeleteByKey("LatestOpenTime");
-            Assert.Null(StaticEntity.config);
+            BasicConfigService.DeleteByKey("FilterLevel");
+            Assert.Equal("", StaticEntity.config.ElseEntity.FilterLevel);
         }
 
         [Fact]
