@@ -222,7 +222,8 @@ namespace RENBEDOR.Service.CommonUtil
         /// <param name="directoryPath">指定文件夹路径</param> 
         /// <param name="searchList">搜索文件夹中的文件名称匹配的列表，当列表为null或为空时，删除文件夹内所有文件</param>
         /// <param name="skipList">可跳过删除的文件匹配名称列表，当列表为null或为空时，没有跳过的文件</param>
-        public static void DeleteFile(string directoryPath, List<string> searchList = null, List<string> skipList = null)
+        /// <param name="unDeleteDirPath">不删除当前路径的文件夹</param>
+        public static void DeleteFile(string directoryPath, List<string> searchList = null, List<string> skipList = null, string unDeleteDirPath = "")
         {
             try
             {
@@ -254,7 +255,7 @@ namespace RENBEDOR.Service.CommonUtil
                 }
 
                 //删除完文件后再判断一次，文件夹是空的话直接清除
-                DirIsNull(directoryPath);
+                DirIsNull(directoryPath, unDeleteDirPath);
             }
             catch (Exception) { }
         }
@@ -277,7 +278,7 @@ namespace RENBEDOR.Service.CommonUtil
                 if (dirIsNull) return;
 
                 //删除所有指定文件
-                DeleteFile(directoryPath, searchList, skipList);
+                DeleteFile(directoryPath, searchList, skipList, unDeleteDirPath);
 
                 //递归删除全部文件夹中的文件
                 DirectoryInfo d1 = new DirectoryInfo(directoryPath);

@@ -147,8 +147,8 @@ namespace RENBEDOR.Service.CommonUtil
         private static void InsertLog(string fileContent, string logDirName, string defaultDisk = "C")
         {
             // defaultDisk is used as a drive letter, e.g. "D" gives "D:\"; the log folder sits at
-            // the drive root.
-            string rootDirPath = string.Format("{0}:\\", defaultDisk);
+            // the drive root (under Mono "D:/", a folder D: in the working directory).
+            string rootDirPath = string.Format("{0}:{1}", defaultDisk, Path.DirectorySeparatorChar);
             InsertBy(fileContent, rootDirPath, logDirName);
         }
 

@@ -353,9 +353,8 @@ namespace RENBEDOR.Service.WinService
                 List<HourMinuteSecondEntity> retList = new List<HourMinuteSecondEntity>();
                 HourMinuteSecondEntity entity = null;
 
-                // This splits on spaces only, so a list such as "7:00,8:00" counts as one item
-                // here while the run check above accepts it as three.
-                List<string> dataArr = UtilForList.ToList(executeTargetTime, " ");
+                // Spaces and commas (full-width too) separate the times, as in the run check above.
+                List<string> dataArr = UtilForList.ToList(executeTargetTime.Replace("：", ":").Replace("，", ",").Replace(" ", ","), ",");
                 for (int i = 0; i < dataArr.Count; i++)
                 {
                     if (string.IsNullOrEmpty(dataArr[i]))
@@ -557,11 +556,12 @@ namespace RENBEDOR.Service.WinService
                 int influenceNum = 0;
                 for (int i = 0; i < configParamsList.Count; i++)
                 {
-                    // Rows with no next time get one filled in, and their last time is set to now.
+                    // Rows with no next time get one filled in, and interval rows get their last time
+                    // set to now; target-time rows keep their real last run, as below.
                     if (string.IsNullOrEmpty(configParamsList[i].NextExecuteTime))
                     {
                         nextExcuteTime = GetNextExecuteTime(configParamsList[i]);
-                        UpdateExecuteTime(configParamsList[i], currentTime, nextExcuteTime);
+                        UpdateExecuteTime(configParamsList[i], string.IsNullOrEmpty(configParamsList[i].ExecuteTargetTime) ? currentTime : "", nextExcuteTime);
                         influenceNum++;
                     }
                     else 
