@@ -37,11 +37,11 @@ namespace RENBEDOR.Service.WELREDEX
                 string code = GetParamVal(context, jsonObj, "code");
                 string AppID = GongZhongHaoStatic.mini_AppId_GalreRo;
                 string AppSecret = GongZhongHaoStatic.mini_AppSecret_GalreRo;
-                string url = string.Format("https://api.weixin.qq.com/cgi-bin/token?grant_type=client_credential&appid={0}&secret={1}", AppID, AppSecret);
+                string url = string.Format(GongZhongHaoStatic.weiXinApiUrl + "/cgi-bin/token?grant_type=client_credential&appid={0}&secret={1}", AppID, AppSecret);
                 string result0 = HandleWebRequest(url); //token
                 string accessToken = result0.Substring(result0.IndexOf("access_token") + 15, result0.IndexOf("expires") - 20);
 
-                url = string.Format("https://api.weixin.qq.com/wxa/business/getuserphonenumber?access_token={0}", accessToken);
+                url = string.Format(GongZhongHaoStatic.weiXinApiUrl + "/wxa/business/getuserphonenumber?access_token={0}", accessToken);
                 string sendDataJsonStr = string.Format("{{\"code\":\"{0}\"}}", code);
                 PhoneNumberEntity entity = JsonConvert.DeserializeObject<PhoneNumberEntity>(HandleWebRequest(url, sendDataJsonStr));
                 if (entity == null || entity.phone_info == null || string.IsNullOrEmpty(entity.phone_info.phoneNumber))

@@ -36,6 +36,11 @@ namespace RENBEDOR.Service.WeiXin
         /// </summary>
         public static string tableName_GZH_Message = "GongZhongHaoMessage";
 
+        /// <summary>
+        /// 微信接口地址 appSettings 的 WeiXinApiUrl，默认 https://api.weixin.qq.com
+        /// </summary>
+        public static string weiXinApiUrl = RENBEDOR.Service.CommonUtil.UtilForAppConfig.GetAppSettingVal("WeiXinApiUrl", "https://api.weixin.qq.com");
+
         #region 公众号常量
         //公众号 智慧桥梁
         public static string gzh_AppId_ZhiHuiQiaoLiang = "YOUR_GZH_APPID_ZHIHUIQIAOLIANG";

@@ -35,7 +35,7 @@ namespace RENBEDOR.Service.WeiXin
                     return "";
                 }
                 //1、获取AccessToken
-                string tokenurl = string.Format("https://api.weixin.qq.com/cgi-bin/token?grant_type=client_credential&appid={0}&secret={1}", appId, secret);
+                string tokenurl = string.Format(GongZhongHaoStatic.weiXinApiUrl + "/cgi-bin/token?grant_type=client_credential&appid={0}&secret={1}", appId, secret);
                 string tokenJsonStr = UtilForWebClient.GetHtmlString(tokenurl, null, "");
                 returnMsg = tokenJsonStr;
                 // An error response deserializes with access_token null, so this method can return
@@ -82,7 +82,7 @@ namespace RENBEDOR.Service.WeiXin
                 {
                     return new List<string>();
                 }
-                string getOpenIdListUrl = "https://api.weixin.qq.com/cgi-bin/user/get?access_token=" + accessToken;
+                string getOpenIdListUrl = GongZhongHaoStatic.weiXinApiUrl + "/cgi-bin/user/get?access_token=" + accessToken;
                 string jsonStr = UtilForWebClient.GetHtmlString(getOpenIdListUrl, null, "");
                 returnMsg = jsonStr;
                 BindOpenIdEntity jEntity = JsonConvert.DeserializeObject<BindOpenIdEntity>(jsonStr);
@@ -130,7 +130,7 @@ namespace RENBEDOR.Service.WeiXin
                 {
                     return new List<string>();
                 }
-                string getOpenIdListUrl = "https://api.weixin.qq.com/cgi-bin/user/get?access_token=" + accessToken + "&next_openid=" + nextOpenId;
+                string getOpenIdListUrl = GongZhongHaoStatic.weiXinApiUrl + "/cgi-bin/user/get?access_token=" + accessToken + "&next_openid=" + nextOpenId;
                 string jsonStr = UtilForWebClient.GetHtmlString(getOpenIdListUrl, null, "");
                 BindOpenIdEntity jEntity = JsonConvert.DeserializeObject<BindOpenIdEntity>(jsonStr);
                 if (jEntity == null || jEntity.data == null)
@@ -179,7 +179,7 @@ namespace RENBEDOR.Service.WeiXin
                     return null;
                 }
                 // lang=zh_CN asks for the place names in simplified Chinese.
-                string strUrl = String.Format("https://api.weixin.qq.com/cgi-bin/user/info?access_token={0}&openid={1}&lang=zh_CN", accessToken, openId);
+                string strUrl = String.Format(GongZhongHaoStatic.weiXinApiUrl + "/cgi-bin/user/info?access_token={0}&openid={1}&lang=zh_CN", accessToken, openId);
                 string userJsonStr = UtilForWebClient.GetHtmlString(strUrl, null, "");
                 returnMsg = userJsonStr;
                 WeiXinUserEntity userEntity = JsonConvert.DeserializeObject<WeiXinUserEntity>(userJsonStr);
@@ -209,7 +209,7 @@ namespace RENBEDOR.Service.WeiXin
             {
                 return false;
             }
-            string sendUrl = string.Format("https://api.weixin.qq.com/cgi-bin/message/template/send?access_token={0}", accessToken);
+            string sendUrl = string.Format(GongZhongHaoStatic.weiXinApiUrl + "/cgi-bin/message/template/send?access_token={0}", accessToken);
 
             // A transport failure is not caught here, so unlike the other methods this one can
             // throw.
@@ -297,7 +297,7 @@ namespace RENBEDOR.Service.WeiXin
                 // same scene.
                 string reqSceneStr = string.Format(" {{  'expire_seconds':'604800',  'action_name':'QR_SCENE',  'action_info':  \t{{  \t\t'scene':   \t\t{{  \t\t\t'scene_id':'123',  \t\t}}  \t}}  }} ");
 
-                string strUrl = "https://api.weixin.qq.com/cgi-bin/qrcode/create?access_token=" + accessToken;
+                string strUrl = GongZhongHaoStatic.weiXinApiUrl + "/cgi-bin/qrcode/create?access_token=" + accessToken;
                 // Sent through UtilForHttpWebRequest rather than UtilForWebClient, unlike the
                 // other calls here.
                 string str = UtilForHttpWebRequest.GetHtmlString(strUrl, reqSceneStr, "");
@@ -328,7 +328,7 @@ namespace RENBEDOR.Service.WeiXin
                 {
                     return new List<TagItem>();
                 }
-                string url = string.Format("https://api.weixin.qq.com/cgi-bin/tags/get?access_token={0}", accessToken);
+                string url = string.Format(GongZhongHaoStatic.weiXinApiUrl + "/cgi-bin/tags/get?access_token={0}", accessToken);
 
                 returnMsg = UtilForWebClient.GetHtmlString(url, null, "");
                 // An invalid token (40001) returns null rather than an empty list, so callers have
@@ -391,7 +391,7 @@ namespace RENBEDOR.Service.WeiXin
                 {
                     return new List<string>();
                 }
-                string url = "https://api.weixin.qq.com/cgi-bin/user/tag/get?access_token=" + accessToken;
+                string url = GongZhongHaoStatic.weiXinApiUrl + "/cgi-bin/user/tag/get?access_token=" + accessToken;
                 // next_openid is always empty, so only the first page of the tag's followers is
                 // returned.
                 string postJson1 = string.Format(" {{  'tagid':'{0}',  'next_openid':'{1}' }} ", tagId, "");

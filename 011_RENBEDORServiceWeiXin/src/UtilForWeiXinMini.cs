@@ -26,7 +26,7 @@ namespace RENBEDOR.Service.WeiXin
                     return "";
                 }
                 //1、获取
-                string url = string.Format("https://api.weixin.qq.com/sns/jscode2session?appid={0}&secret={1}&js_code={2}&grant_type=authorization_code", appId, secret, loginCode);
+                string url = string.Format(GongZhongHaoStatic.weiXinApiUrl + "/sns/jscode2session?appid={0}&secret={1}&js_code={2}&grant_type=authorization_code", appId, secret, loginCode);
                 string str = UtilForWebClient.GetHtmlString(url, null, "");
                 // Flattens the JSON into @-separated tokens and keeps the text after the last
                 // separator. This relies on openid being the last field in the response; any other
@@ -61,7 +61,7 @@ namespace RENBEDOR.Service.WeiXin
                 }
 
                 //1、获取
-                string url = string.Format("https://api.weixin.qq.com/cgi-bin/token?grant_type=client_credential&appid={0}&secret={1}", appId, secret);
+                string url = string.Format(GongZhongHaoStatic.weiXinApiUrl + "/cgi-bin/token?grant_type=client_credential&appid={0}&secret={1}", appId, secret);
                 string str = UtilForWebClient.GetHtmlString(url, null, "");
                 // access_token is null on an error response, so this returns null rather than "".
                 AccessTokenEntity accessToken = Newtonsoft.Json.JsonConvert.DeserializeObject<AccessTokenEntity>(str);
@@ -90,7 +90,7 @@ namespace RENBEDOR.Service.WeiXin
                 }
                 //1、获取
                 string accessToken = GetAccessToken(appId, secret);
-                string url = string.Format("https://api.weixin.qq.com/wxa/business/getuserphonenumber?access_token={0}", accessToken);
+                string url = string.Format(GongZhongHaoStatic.weiXinApiUrl + "/wxa/business/getuserphonenumber?access_token={0}", accessToken);
                 // code is inserted without JSON escaping, so a quote or backslash in it breaks the
                 // request body.
                 string postStr = string.Format("{{\"code\":\"{0}\"}}", code);

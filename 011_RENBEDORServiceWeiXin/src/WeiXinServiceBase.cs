@@ -39,14 +39,14 @@ namespace RENBEDOR.Service.WeiXin
             newAccessToken = accessToken;
 
             string returnMsg = "";
-            // On failure the token is refreshed from the configured defaults, and the call repeats
-            // with the new token until it succeeds.
+            // On failure the token is refreshed from the configured defaults, and the call is made
+            // once more with the new token.
             List<string> listOpenId = UtilForWeiXinGZH.GetBindOpenIdList(accessToken, out returnMsg);            
             bool isSus = UtilForWeiXinGZH.ResultIsSuccess(returnMsg);
             if (!isSus)
             {
                 newAccessToken = UpdateTokenDB();
-                return GetBindOpenIdList(newAccessToken, out newAccessToken);
+                return UtilForWeiXinGZH.GetBindOpenIdList(newAccessToken, out returnMsg);
             }
             else 
             {

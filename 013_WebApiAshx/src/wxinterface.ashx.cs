@@ -117,7 +117,6 @@ private bool Validate(HttpContext context)
 				string nonce = context.Request.QueryString["nonce"];
 				basefunction.WriteLog("HandleGetMsg.log", " echoStr：" + echoStr + "\r\n signature：" + signature + "\r\n timestamp：" + timestamp + "\r\n nonce：" + nonce);
 				
-				string strwxgzhToken = "wxgzh";
 				if (CheckSignature(signature, strwxgzhToken, timestamp, nonce) && !string.IsNullOrEmpty(echoStr))
 				{
 					return true;
@@ -221,7 +220,7 @@ private bool Validate(HttpContext context)
 			array.touser = toUserName;
 			string postData = JsonConvert.SerializeObject(array);
 			//调用微公众号客服推送接口
-			string sendUrl = "https://api.weixin.qq.com/cgi-bin/message/custom/send";
+			string sendUrl = RENBEDOR.Service.WeiXin.GongZhongHaoStatic.weiXinApiUrl + "/cgi-bin/message/custom/send";
 			string url = sendUrl + "?access_token=" + strAccessToken;
 			string result = basefunction.RequestPostJson(url, postData, new System.Net.CookieContainer(), "", "");
 			basefunction.WriteLog("wxsenminicard.log", "调用地址：" + sendUrl + "\r\n传值信息：" + postData + "\r\n返回信息：" + result);
@@ -231,7 +230,7 @@ private bool Validate(HttpContext context)
         {
 			string strAccessToken = "";
 			string strsql = "select token from GongZhongHaoToken";
-			DataTable dt = DbHelper.GetDataTable(strsql, RENBEDOR.Service.GalnoVia.DeviceStatic.connName, "");
+			DataTable dt = DbHelper.GetDataTable(strsql, "", "");
 			if (dt.Rows.Count>0)
             {
 				strAccessToken = dt.Rows[0][0].ToString();
