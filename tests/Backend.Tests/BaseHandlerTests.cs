@@ -46,6 +46,13 @@ namespace Backend.Tests
             return JObject.Parse(output.ToString());
         }
 
+        /// <summary>Flushes the response and gives its text.</summary>
+        public string Text()
+        {
+            Context.Response.Flush();
+            return output.ToString();
+        }
+
         public override string GetUriPath() { return "/Handler.ashx"; }
         public override string GetFilePath() { return "/Handler.ashx"; }
         public override string GetQueryString() { return query; }
