@@ -24,8 +24,8 @@ start)
         echo "web API already running on http://127.0.0.1:$port/"; exit 0
     fi
     mkdir -p "$run" "$root/App_Data" "$root/file"
-    # MainDB (SQLite) is made from the shipped schema and seed rows when it is missing.
-    [ -f "$root/App_Data/MainDB.db" ] || sqlite3 "$root/App_Data/MainDB.db" <"$root/../db/MainDB.sql"
+    # MainDB (SQLite) is made from the shipped schema and seed rows (and the WeChat tables) when it is missing.
+    [ -f "$root/App_Data/MainDB.db" ] || cat "$root/../db/MainDB.sql" "$root/../db/WeiXin.sql" | sqlite3 "$root/App_Data/MainDB.db"
     rm -f "$sock"
     # The code builds paths with '\', so Mono needs MONO_IOMAP; relative paths in Web.config start here.
     cd "$root"
