@@ -125,3 +125,15 @@ INSERT INTO AppParams (KeyID, ParamKey, ParamValue, Remarks, ParamType) VALUES (
 INSERT INTO AppParams (KeyID, ParamKey, ParamValue, Remarks, ParamType) VALUES ('3', 'OnlyGrapMode', '否', '只采集模式', 'Config');
 INSERT INTO AppParams (KeyID, ParamKey, ParamValue, Remarks, ParamType) VALUES ('4', 'AlertForMusic', '否', '提示音', 'Config');
 INSERT INTO AppParams (KeyID, ParamKey, ParamValue, Remarks, ParamType) VALUES ('5', 'FilterLevel', '普通', '过滤等级', 'Config');
+
+-- Seed rows of the scheduler's lottery tasks (db/AppServicesForm.sql rows 1-6)
+-- the two types WinServiceGrap grabs (found by their short names 新疆, 河内); CurrSource picks the grabber
+-- (GrapFactory): 爱彩乐 = ssc.icaile.com (the only grabber with a 新疆 page), 河内外网 = viet-lotto.com.
+-- TimeService reads OpenRate (minutes), StartTime (first draw) and MaxRank; 新疆 is grabbed from 10:20 on.
+INSERT INTO RENBEDOR_CpType (KeyID, EnumName, CnName, ShortName, OpenRate, MaxRank, StartTime, EndTime, OrderIndex, RankLength, IsNormalUse, CurrSource)
+    VALUES ('2', 'HeNeiWu', '河内5分彩', '河内', '5', 288, '00:05', '23:59:59', '2', 3, '是', '河内外网');
+INSERT INTO RENBEDOR_CpType (KeyID, EnumName, CnName, ShortName, OpenRate, MaxRank, StartTime, EndTime, OrderIndex, RankLength, IsNormalUse, CurrSource)
+    VALUES ('3', 'XinJiang', '新疆时时彩', '新疆', '10', 96, '10:20', '02:00', '3', 3, '是', '爱彩乐');
+-- an example request of WinServiceCalcDetails (DetailsCode = <type>_<number>_<三|四|五|全部>): the misses of 7
+-- in the first three places of 河内's draws, written to DetailsValue on its next run (NeedReCalc then 'N')
+INSERT INTO Bhm_Point_20191206 (DetailsCode, DetailsValue, NeedReCalc) VALUES ('河内_7_三', '', 'Y');

@@ -1,5 +1,6 @@
 using RENBEDOR.Core.Common;
 using RENBEDOR.Core.Entity;
+using RENBEDOR.Service.CommonUtil;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -158,10 +159,10 @@ namespace RENBEDOR.Service.Logic
             //第三步：配置SmtpClient对象
             SmtpClient smtpClient = new SmtpClient();
             smtpClient.Credentials = new NetworkCredential(emailName, emailPassword);
-            //替换成对应的邮箱端口
-            smtpClient.Port = 25;
+            //替换成对应的邮箱端口（appSettings 的 SmtpPort、SmtpHost 可改指别的服务器，如本机的 SMTP 替身）
+            smtpClient.Port = UtilForParse.ToInt(UtilForAppConfig.GetAppSettingVal("SmtpPort", "25"), 25);
             //替换成对应的邮箱SMTP官方指向的服务器
-            smtpClient.Host = "smtp.163.com";
+            smtpClient.Host = UtilForAppConfig.GetAppSettingVal("SmtpHost", "smtp.163.com");
             smtpClient.EnableSsl = false;
 
             //第四步：执行发送操作

@@ -257,8 +257,8 @@ namespace RENBEDOR.Service.Logic
 
                 sb.AppendFormat("<div style = 'margin-top:10px; margin-left:100px;margin-right:100px;border:0px solid lightgray;'>{0}</div>", htmlContent);
 
-                // 澳门大桥新闻.html
-                string dirPath = "C:\\采集的桥梁新闻\\";
+                // 澳门大桥新闻.html（Mono 下为工作目录中的 C:/采集的桥梁新闻/）
+                string dirPath = string.Format("C:{0}采集的桥梁新闻{0}", System.IO.Path.DirectorySeparatorChar);
                 // The file name is the date, an underscore and the title, for example
                 // "2020-01-02_Title.html". Characters that cannot appear in a file name become
                 // "、".

@@ -199,8 +199,8 @@ namespace RENBEDOR.Service.Logic
         {
             try
             {
-                // 彩种对像
-                CpType cpType = CpTypeService.GetInstance().GetCpTypeByText(fileNameWithOutfileType);
+                // 彩种对像（文件名的前两个字，如“新疆7”的“新疆”）
+                CpType cpType = CpTypeService.GetInstance().GetCpTypeByText(fileNameWithOutfileType.Substring(0, 2));
                 // 预测详情
                 string details = fileNameWithOutfileType.Remove(0, 2);
 
@@ -263,7 +263,7 @@ namespace RENBEDOR.Service.Logic
         /// <returns></returns>
         private string GetNumberStr(string fileNameWithOutfileType, int rankCount = 10)
         {
-            CpType cpType = CpTypeService.GetInstance().GetCpTypeByText(fileNameWithOutfileType);
+            CpType cpType = CpTypeService.GetInstance().GetCpTypeByText(fileNameWithOutfileType.Substring(0, 2));
             CpTypeObj cpTypeObj = CpTypeService.GetInstance().GetObjByCpType(cpType);
             List<NumberInfo> numberList = NumberBaseDAL.GetInstance().GetNumberList(cpTypeObj, SortType.Desc);
 

@@ -240,11 +240,11 @@ namespace RENBEDOR.Service.Logic
             NumberInfo numberLatest = numList[numList.Count - 1];
             string tableName = UtilForDbMapper.GetDbTableName<NumberLatest>();
             DataTable dt = ds.Tables[tableName];
-            // Insert or update is chosen from the snapshot taken at the start of the run, not from
-            // the live table.
+            // The snapshot was taken before UpdateNumber, which may already have written the row,
+            // so Update (which inserts when no row exists) is used either way.
             DataTable dtTemp = UtilForDataTable.GetDataTable(dt,string.Format("TypeIndex = '{0}'", obj.EnumIndex), null, null, SortType.Desc);
             if (dtTemp == null || dtTemp.Rows.Count == 0)
-                NumberLatestDAL.GetInstance().Insert(obj, numberLatest);
+                NumberLatestDAL.GetInstance().Update(obj, numberLatest);
             else
                 NumberLatestDAL.GetInstance().Update(obj, numberLatest);
         }

@@ -2,6 +2,7 @@ using RENBEDOR.Core.Entity;
 using RENBEDOR.Service.CommonUtil;
 using RENBEDOR.Service.DataAccess;
 using System;
+using System.Data;
 
 namespace RENBEDOR.Service.Logic
 {
@@ -62,13 +63,14 @@ namespace RENBEDOR.Service.Logic
         }
 
         /// <summary>
-        /// Has no body, so doHandle does nothing apart from toggling the flag.
+        /// 采集新闻：交给 GrapNewsMainService（搜索关键字、页数用它的默认值），已有的最近500条新闻按标题去重
         /// </summary>
         private void Start()
         {
             try
             {
-   
+                DataTable dt500 = DbEntry.GetDataTableByName(UtilForDbMapper.GetDbTableName<BridgeNews>(), "", "order by NewsDate desc limit 500");
+                GrapNewsMainService.GetInstance().GrapMany(dt500, null);
             }
             catch (Exception ex)
             {

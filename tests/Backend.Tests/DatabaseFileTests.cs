@@ -105,7 +105,7 @@ namespace Backend.Tests
 
             Assert.Equal(new[] { "DetailsCount|" }, Column("PublicServiceDB", "select ParamKey || '|' || Remarks from AppParams"));
             Assert.Equal(new[] { "WinServiceGrap|Y|" }, Column("PublicServiceDB", "select ClassName || '|' || State || '|' || Remarks from AppServicesForm"));
-            Assert.Equal(new[] { "河内|" }, Column("PublicServiceDB", "select ShortName || '|' || AllSource from RENBEDOR_CpType"));
+            Assert.Equal(new[] { "河内|", "新疆|" }, Column("PublicServiceDB", "select ShortName || '|' || AllSource from RENBEDOR_CpType order by KeyID"));
             Assert.Equal("0", Scalar(Path.Combine(exeDir, "db_else", "admin_service.db"), "select count(*) from RENBEDOR_NumberBase"));
             var tables = AppDatabaseService.GetInstance().GetTableNameList("PublicServiceDB", "");
             Assert.DoesNotContain("AppMenu", tables);

@@ -8,7 +8,7 @@ namespace Backend.Tests
 {
     /// <summary>
     /// The lottery tables on the SQLite file (MainDB), made afresh from the shipped db/MainDB.sql
-    /// (with its seed rows) plus a HeNeiWu type row, and loaded the way the scheduler's start task
+    /// (with its seed rows: the types tRank, HeNeiWu 河内 and XinJiang 新疆), and loaded the way the scheduler's start task
     /// WinServiceInitSSC does it.
     /// </summary>
     internal static class LotteryDb
@@ -19,8 +19,6 @@ namespace Backend.Tests
             foreach (Match table in Regex.Matches(sql, @"CREATE TABLE IF NOT EXISTS (\w+)"))
                 DbEntry.ExecuteNonQuery("drop table if exists " + table.Groups[1].Value);
             DbEntry.ExecuteNonQuery(sql);
-            DbEntry.ExecuteNonQuery("insert into RENBEDOR_CpType (KeyID, EnumName, CnName, ShortName, OpenRate, MaxRank, OrderIndex, RankLength, CurrSource) values " +
-                "('2', 'HeNeiWu', '河内5分彩', '河内', '5', 288, '2', 3, '河内外网')");
             WinServiceInitSSC.GetInstance().doHandle();
         }
     }

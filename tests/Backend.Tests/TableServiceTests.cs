@@ -157,16 +157,16 @@ namespace Backend.Tests
         public void CpTypeWritesReloadTheTypeList()
         {
             var service = CpTypeServiceDB.GetInstance();
-            service.Insert(new CpTypeInfoDB { KeyID = "3", EnumName = "XinJiang", CnName = "新疆时时彩", ShortName = "新疆", OrderIndex = "3", MaxRank = 48, RankLength = 2 });
-            Assert.Equal("新疆", CpTypeObjService.GetInstance().GetObjByType(CpType.XinJiang).ShortName);
-            service.Update(new CpTypeInfoDB { KeyID = "3", EnumName = "XinJiang", CnName = "新疆时时彩", ShortName = "疆", OrderIndex = "3", MaxRank = 48, RankLength = 2 });
-            Assert.Equal("疆", CpTypeObjService.GetInstance().GetObjByType(CpType.XinJiang).ShortName);
+            service.Insert(new CpTypeInfoDB { KeyID = "4", EnumName = "YunNan", CnName = "云南时时彩", ShortName = "云南", OrderIndex = "4", MaxRank = 48, RankLength = 2 });
+            Assert.Equal("云南", CpTypeObjService.GetInstance().GetObjByType(CpType.YunNan).ShortName);
+            service.Update(new CpTypeInfoDB { KeyID = "4", EnumName = "YunNan", CnName = "云南时时彩", ShortName = "滇", OrderIndex = "4", MaxRank = 48, RankLength = 2 });
+            Assert.Equal("滇", CpTypeObjService.GetInstance().GetObjByType(CpType.YunNan).ShortName);
 
-            service.SetNormalCpType(new List<string> { "XinJiang", "tRank" });
-            Assert.Equal(new[] { "tRank|是", "HeNeiWu|否", "XinJiang|是" }, service.GetList(null).Select(c => c.EnumName + "|" + c.IsNormalUse));
-            service.Delete("3");
-            Assert.Equal(new[] { "HeNeiWu" }, service.GetList("IsNormalUse = '否'").Select(c => c.EnumName));
-            Assert.DoesNotContain(StaticEntity.cpTypeList, c => c.CpType == CpType.XinJiang);
+            service.SetNormalCpType(new List<string> { "YunNan", "tRank" });
+            Assert.Equal(new[] { "tRank|是", "HeNeiWu|否", "XinJiang|否", "YunNan|是" }, service.GetList(null).Select(c => c.EnumName + "|" + c.IsNormalUse));
+            service.Delete("4");
+            Assert.Equal(new[] { "HeNeiWu", "XinJiang" }, service.GetList("IsNormalUse = '否'").Select(c => c.EnumName));
+            Assert.DoesNotContain(StaticEntity.cpTypeList, c => c.CpType == CpType.YunNan);
         }
 
         [Fact]
