@@ -22,7 +22,7 @@ namespace Backend.Tests
         /// <summary>
         /// A fresh table from the shipped schema with every seed row off
         /// </summary>
-        private static void FreshTable()
+        internal static void FreshTable()
         {
             DbEntry.ExecuteNonQuery("drop table if exists AppServicesForm");
             DbEntry.ExecuteNonQuery(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../db/AppServicesForm.sql")));
@@ -32,7 +32,7 @@ namespace Backend.Tests
         /// <summary>
         /// Sets the seed row's columns (name, value pairs)
         /// </summary>
-        private static void Row(string className, params string[] columnValues)
+        internal static void Row(string className, params string[] columnValues)
         {
             using (var conn = new SQLiteConnection(DbEntry.GetConnString()))
             {
@@ -47,7 +47,7 @@ namespace Backend.Tests
             }
         }
 
-        private static string Col(string className, string column)
+        internal static string Col(string className, string column)
         {
             return DbEntry.ExecuteScalar(string.Format("select {0} from AppServicesForm where ClassName = '{1}'", column, className));
         }
@@ -55,7 +55,7 @@ namespace Backend.Tests
         /// <summary>
         /// The service started afresh and one timer call
         /// </summary>
-        private static void Tick()
+        internal static void Tick()
         {
             WindowsServiceStatic.isFirstRunning = true;
             WindowsServiceStatic.isMethodRunning = false;
