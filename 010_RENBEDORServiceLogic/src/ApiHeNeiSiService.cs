@@ -82,7 +82,7 @@ namespace RENBEDOR.Service.Logic
 
                     number = new NumberInfo();
                     number.Date = date;
-                    number.Time = UtilForDateTime.FormatTime(timeStr, DateType._Date_YearMonthDay, timeStr);
+                    number.Time = UtilForDateTime.FormatTime(timeStr, DateType._Date_HourMinuteSecond, timeStr);
 
                     number.RankIdStr = GetRankStr(rankStr);
                     number.RankId = UtilForParse.ToInt(number.RankIdStr);

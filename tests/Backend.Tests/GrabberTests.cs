@@ -65,6 +65,8 @@ namespace Backend.Tests
                 Assert.Contains("&hour=10 ", requestLine);
                 Assert.Equal(new[] { 120, 121, 122 }, list.Select(c => c.RankId));
                 Assert.Equal(new[] { "11111", "30715", "98765" }, list.Select(c => c.Number));
+                // the draw's time of day, which TimeService compares with now
+                Assert.Equal(new[] { "10:00:00", "10:05:00", "10:10:00" }, list.Select(c => c.Time));
                 Assert.Equal(decimal.Parse(CommonStatic.currentDate + "121"), list[1].NumId);
             }
             finally
