@@ -131,7 +131,7 @@ namespace RENBEDOR.Service.WELREDEX
                 result = DbHelper.ExecuteSql(sql, "WelredexDB");
                 sql = "update protenderex set companyId = '" + WelredexSqlText.Escape(companyIdSave) + "' where companyId = '" + WelredexSqlText.Escape(companyIdRemove) + "'";
                 result = DbHelper.ExecuteSql(sql, "WelredexDB");
-                sql = "update promessage set messageRemark_1 = '" + WelredexSqlText.Escape(companyNameSave) + "',messageRemark_2='" + WelredexSqlText.Escape(companyFlagSave) + "' where messageRemark_1 = '" + WelredexSqlText.Escape(companyIdRemove) + "'";
+                sql = "update promessage set messageRemark_1 = '" + WelredexSqlText.Escape(companyNameSave) + "',messageRemark_2='" + WelredexSqlText.Escape(companyFlagSave) + "' where messageRemark_1 = '" + WelredexSqlText.Escape(companyNameRemove) + "'";
                 result = DbHelper.ExecuteSql(sql, "WelredexDB");
                 ToJsonResultOk(context);
             }

@@ -108,7 +108,7 @@ namespace RENBEDOR.Service.Logic
             if (detailsType == DetailsType.Normal)
             {
                 NoticeInfoEx noticeInfoEx = DetailsOfSingleData.GetInstance().GetNoticeInfoEx(cpType, singleNumber, positionId);
-                return GetOneNumIn345.GetInstance().GetDetails(noticeInfoEx, numberList, showMTNormal, showMTBetter, showMTBest, showDetailsTitle, showShortDetails);
+                return GetDetails(noticeInfoEx, numberList, detailsType, showMTNormal, showMTBetter, showMTBest, showDetailsTitle, showShortDetails);
             }
             else if (detailsType == DetailsType.OneNumIn3)
             {

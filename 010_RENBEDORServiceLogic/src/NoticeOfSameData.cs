@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace RENBEDOR.Service.Logic
 {
     /// <summary>
-    /// 对子数据
+    /// 大小单双数据
     /// </summary>
     public class NoticeOfSameData : NoticeOfBase
     {
@@ -22,7 +22,7 @@ namespace RENBEDOR.Service.Logic
         #endregion
 
         /// <summary>
-        /// 对子
+        /// 大小单双 对子
         /// </summary>
         public List<NoticeInfoDB> GetNotice(List<BuyTypeDB> buyTypeConfigList, List<NumberInfo> numberList, PositionType positionType, int positionIndex)
         {

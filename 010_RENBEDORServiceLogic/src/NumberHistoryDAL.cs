@@ -145,17 +145,13 @@ namespace RENBEDOR.Service.Logic
             NumberHistory newNumber = ToNumberHistory(number);
             this.Update(obj, newNumber);
         }
-        /// <summary>
-        /// The filter covers the whole type, so every history row of that type is overwritten with
-        /// this one row's values.
-        /// </summary>
         public void Update(CpTypeObj obj, NumberHistory number)
         {
             if (number == null)
                 return;
             if (obj == null)
                 obj = CpTypeService.GetInstance().GetObjByIndexStr(number.TypeIndex);
-            string where = GetWhere(obj);
+            string where = obj == null ? "" : GetWhere(obj) + string.Format(" and NumId = '{0}'", number.NumId);
             DbEntry.Update(number, true, where);
         }
 

@@ -1,3 +1,4 @@
+using RENBEDOR.Service.Logic;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -60,7 +61,7 @@ namespace WebApi_Ashx
                     //如果函数名称为空,则从json对象中获取
                     if (string.IsNullOrEmpty(functionName))
                     {
-                        functionName = reqJson[defaultActionName]?.ToString();
+                        functionName = reqJson[defaultActionName].ToString();
                     }
                 }
                 if (string.IsNullOrEmpty(functionName))

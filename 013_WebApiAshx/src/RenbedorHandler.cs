@@ -5,6 +5,7 @@ using RENBEDOR.Core.Common;
 using Newtonsoft.Json;
 using RENBEDOR.Core.Entity;
 using RENBEDOR.Service.WELREDEX;
+using RENBEDOR.Service.GalnoVia;
 using RENBEDOR.Service.DataAccess;
 using Newtonsoft.Json.Linq;
 using RENBEDOR.Service.Logic;

@@ -1,5 +1,6 @@
 using RENBEDOR.Service.CommonAshx;
 using RENBEDOR.Service.CommonUtil;
+using RENBEDOR.Service.Logic;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
@@ -9,6 +10,7 @@ using System.Security.Cryptography;
 using System.Web;
 using System.Web.Security;
 using RENBEDOR.Service.DataAccess;
+using RENBEDOR.Service.GalnoVia;
 
 namespace WebApi_Ashx
 {

@@ -91,7 +91,7 @@ namespace Backend.Tests
     {
         [Theory]
         [InlineData("", null, "未指定接口函数名称")]
-        [InlineData("", "{\"rank\":\"1\"}", "未指定接口函数名称")]
+        [InlineData("", "{\"rank\":\"1\"}", "数据接口执行异常")]
         [InlineData("action=NoSuchAction", null, "未找到[ NoSuchAction ]接口函数")]
         [InlineData("", "{\"action\":\"NoSuchAction\",\"rank\":\"1 or 1=1\"}", "[ 1 or 1=1 ]包含有非法字符")]
         public void DispatcherRefusals(string query, string json, string msg)

@@ -101,5 +101,14 @@ namespace Backend.Tests
             HistoryService.GetInstance().HistoryToTodayDB(LotteryDraws.HeNei, null);
             Assert.Equal(new[] { "99999", "12345" }, NumberBaseDAL.GetInstance().GetNumberList(LotteryDraws.HeNei).Select(c => c.Number));
         }
+
+        [Fact]
+        public void HistoryUpdateChangesOnlyThatDraw()
+        {
+            Row("RENBEDOR_NumberHistory", "20200101001", "11111");
+            Row("RENBEDOR_NumberHistory", "20200101002", "22222");
+            NumberHistoryDAL.GetInstance().Update(LotteryDraws.HeNei, new NumberHistory { TypeIndex = LotteryDraws.HeNei.EnumIndexStr, NumId = 20200101002m, Number = "55555" });
+            Assert.Equal(new[] { "55555", "11111" }, NumberHistoryDAL.GetInstance().GetList(LotteryDraws.HeNei, 10).Select(c => c.Number));
+        }
     }
 }

@@ -29,7 +29,7 @@ namespace Backend.Tests
         {
             LotteryDraws.Store("12345", "67890", "13579", "24680", "11111", "70000");
             // 7 at 前三: missed once, hit in 678, missed three times, hit in 700
-            Assert.Equal("[前三]1;3;\r\n\r\n", Details(DetailsType.Normal, "012"));
+            Assert.Equal("1;3;", Details(DetailsType.Normal, "012"));
             string in3 = Details(DetailsType.OneNumIn3);
             Assert.Contains("[中三]1;0;3;", in3);
             Assert.DoesNotContain("[前四]", in3);

@@ -144,8 +144,10 @@ namespace Backend.Tests
             Call(new { action = "UpdateCompany", companyName = "铁四院武汉分院", companyCode = "TSYWH" });
             Assert.Equal(2, ((JArray)Call(new { action = "CheckRepeatCompany", companyName = "铁四院" })["dataList"]).Count);
             Assert.True((bool)Call(new { action = "InsertCompanyEx", loginUserId = "2", proId, companyId = "2" })["isSuccess"]);
+            Call(new { action = "UpdateTalkOut", loginUserId = "2", proId, companyId = "2", talkDate = "2026-12-10" });
 
-            Assert.True((bool)Call(new { action = "MergeCompany", companyIdSave = "1", companyNameSave = "铁四院", companyIdRemove = "2" })["isSuccess"]);
+            Assert.True((bool)Call(new { action = "MergeCompany", companyIdSave = "1", companyNameSave = "铁四院", companyIdRemove = "2", companyNameRemove = "铁四院武汉分院" })["isSuccess"]);
+            Assert.Equal("铁四院", Scalar("select messageRemark_1 from proMessage where messageType = 1"));
             JObject list = Call(new { action = "GetCompanyList" });
             Assert.Single((JArray)list["dataList"]);
             Assert.Equal(1, (int)list["dataList"][0]["proCount"]);
