@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.Common;
 using System.Globalization;
 using System.Web;
 using Newtonsoft.Json.Linq;
@@ -37,11 +38,43 @@ namespace RENBEDOR.Service.GalnoVia
         }
 
         /// <summary>
-        /// 转义SQL字符串中的单引号
+        /// 带参数的查询：SQL中写 @p0、@p1…，values 依次作为命令参数传入，不拼进SQL；出错返回null
         /// </summary>
-        protected static string EscapeSqlValue(string value)
+        public DataTable SearchBySql(string sql, params object[] values)
         {
-            return value == null ? null : value.Replace("'", "''");
+            try
+            {
+                using (DbConnection conn = DbFactory.GetDBHelper(DeviceStatic.connName).GetConnetion(DeviceStatic.connName))
+                using (DbCommand cmd = conn.CreateCommand())
+                {
+                    cmd.CommandText = sql;
+                    for (int i = 0; i < values.Length; i++)
+                    {
+                        DbParameter param = cmd.CreateParameter();
+                        param.ParameterName = "@p" + i;
+                        param.Value = values[i];
+                        cmd.Parameters.Add(param);
+                    }
+                    DbDataAdapter ada = DbProviderFactories.GetFactory(conn).CreateDataAdapter();
+                    ada.SelectCommand = cmd;
+                    DataTable table = new DataTable();
+                    ada.Fill(table);
+                    return table;
+                }
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// 带参数的计数：同 SearchBySql(sql, values)，取第一行第一列，没有或无法转换时为0
+        /// </summary>
+        public int ExecuteScalarIntBySql(string sql, params object[] values)
+        {
+            DataTable table = SearchBySql(sql, values);
+            return table == null || table.Rows.Count == 0 ? 0 : UtilForParse.ToInt(table.Rows[0][0], 0);
         }
         #endregion
 

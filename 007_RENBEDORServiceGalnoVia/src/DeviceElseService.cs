@@ -76,10 +76,10 @@ namespace RENBEDOR.Service.GalnoVia
             string whereStr = "1=1";
             if (!string.IsNullOrEmpty(targetUserId))
             {
-                whereStr += " and f.userId = '" + EscapeSqlValue(targetUserId) + "'";
+                whereStr += " and f.userId = @p0";
             }
             sql = "select f.*,u.trueName,u.mobile from " + feedbackTableName + " f left join sysuser u on f.userId = u.keyId where " + whereStr + " order by f.createTime desc,f.keyId desc";
-            dt = SearchBySql(sql);
+            dt = SearchBySql(sql, targetUserId);
             ToJsonResultDt(context, dt);
         }
 
@@ -91,7 +91,7 @@ namespace RENBEDOR.Service.GalnoVia
             string onlineTime = DateTime.Now.AddMinutes(-DeviceStatic.heartMinutes).ToString("yyyy-MM-dd HH:mm:ss");
             Dictionary<string, string> dic = new Dictionary<string, string>();
             dic.Add("deviceCount", ExecuteScalarIntBySql("select count(*) from deviceRecord where isDelete = '0'").ToString());
-            dic.Add("onlineCount", ExecuteScalarIntBySql("select count(*) from deviceRecord where isDelete = '0' and lastHeartTime >= '" + onlineTime + "'").ToString());
+            dic.Add("onlineCount", ExecuteScalarIntBySql("select count(*) from deviceRecord where isDelete = '0' and lastHeartTime >= @p0", onlineTime).ToString());
             dic.Add("userCount", ExecuteScalarIntBySql("select count(*) from sysuser where isDelete = '0'").ToString());
             dic.Add("applyCount", ExecuteScalarIntBySql("select count(*) from deviceBind where canSet = 'wait'").ToString());
             ToJsonResultDic(context, null, dic);
@@ -109,8 +109,8 @@ namespace RENBEDOR.Service.GalnoVia
             dic.Add("updateUserId", GetUserId(context, jsonObj));
             dic.Add("updateTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
 
-            sql = "select count(*) from " + infoTableName + " where infoType = '" + infoType + "'";
-            if (ExecuteScalarIntBySql(sql) == 0)
+            sql = "select count(*) from " + infoTableName + " where infoType = @p0";
+            if (ExecuteScalarIntBySql(sql, infoType) == 0)
             {
                 sql = GetInsertSQLByDic(dic, infoTableName);
             }
@@ -124,8 +124,8 @@ namespace RENBEDOR.Service.GalnoVia
 
         private void GetInfo(HttpContext context, string infoType)
         {
-            sql = "select * from " + infoTableName + " where infoType = '" + infoType + "'";
-            dt = SearchBySql(sql);
+            sql = "select * from " + infoTableName + " where infoType = @p0";
+            dt = SearchBySql(sql, infoType);
             ToJsonResultDt(context, dt);
         }
     }

@@ -50,10 +50,10 @@ namespace RENBEDOR.Service.GalnoVia
             }
             string userPasswordReal = UtilForSZ.EncryptTo64(passWord, "");
 
-            string whereStr = "( us.userName = '" + EscapeSqlValue(userName) + "' or us.mobile = '" + EscapeSqlValue(userName) + "' )";
+            string whereStr = "( us.userName = @p0 or us.mobile = @p0 )";
             whereStr += " and us.isDelete = '0'";
-            whereStr += " and us.userPassword = '" + EscapeSqlValue(userPasswordReal) + "'";
-            dt = DeviceUserService.GetInstance().GetUserDT(whereStr);
+            whereStr += " and us.userPassword = @p1";
+            dt = DeviceUserService.GetInstance().GetUserDT(whereStr, userName, userPasswordReal);
             if (dt == null || dt.Rows.Count == 0)
             {
                 ToJsonResultFail(context, "账号或者密码错误");

@@ -35,19 +35,23 @@ namespace RENBEDOR.Service.GalnoVia
             string searchText = GetParamVal(context, jsonObj, "searchText");
 
             string whereStr = "1=1";
+            List<object> values = new List<object>();
             if (!string.IsNullOrEmpty(keyId))
             {
-                whereStr += " and us.keyId = '" + EscapeSqlValue(keyId) + "'";
+                whereStr += " and us.keyId = @p" + values.Count;
+                values.Add(keyId);
             }
             if (!string.IsNullOrEmpty(departmentId))
             {
-                whereStr += " and us.departmentId = '" + EscapeSqlValue(departmentId) + "'";
+                whereStr += " and us.departmentId = @p" + values.Count;
+                values.Add(departmentId);
             }
             if (!string.IsNullOrEmpty(searchText))
             {
-                whereStr += " and ( us.trueName like '%" + EscapeSqlValue(searchText) + "%' or us.mobile like '%" + EscapeSqlValue(searchText) + "%' )";
+                whereStr += " and ( us.trueName like @p" + values.Count + " or us.mobile like @p" + values.Count + " )";
+                values.Add("%" + searchText + "%");
             }
-            dt = GetUserDT(whereStr);
+            dt = GetUserDT(whereStr, values.ToArray());
             ToJsonResultDt(context, dt);
         }
 
@@ -148,12 +152,12 @@ namespace RENBEDOR.Service.GalnoVia
         /// <summary>
         /// 用户及部门名称（不含密码）
         /// </summary>
-        public DataTable GetUserDT(string whereStr)
+        public DataTable GetUserDT(string whereStr, params object[] values)
         {
             sql = "select us.keyId,us.userName,us.trueName,us.mobile,us.departmentId,d.departmentName,us.isAdmin,us.isDelete,us.createTime from sysuser us\r\n"
                 + "left join sysDepartment d on us.departmentId = d.keyId\r\n"
                 + "where " + whereStr + " order by us.keyId";
-            return SearchBySql(sql);
+            return SearchBySql(sql, values);
         }
     }
 }

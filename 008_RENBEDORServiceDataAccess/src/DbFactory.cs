@@ -3,6 +3,9 @@ using System.Configuration;
 using RENBEDOR.Core.Common;
 using RENBEDOR.Service.CommonUtil;
 
+// 设备服务(007)的带参数查询经 DbFactory 取设备库的连接
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("RENBEDOR.Service.GalnoVia")]
+
 namespace RENBEDOR.Service.DataAccess
 {
     internal class DbFactory
