@@ -45,7 +45,7 @@ namespace RENBEDOR.Service.CommonUtil
                 key = key.PadRight(32, ' ');
                 var rm = new RijndaelManaged();
 
-                rm.Key = Encoding.UTF8.GetBytes(key);
+                rm.Key = Encoding.ASCII.GetBytes(key.Substring(0, 32));
                 rm.IV = GetByteKeys();
 
                 var cTransform = rm.CreateDecryptor();
