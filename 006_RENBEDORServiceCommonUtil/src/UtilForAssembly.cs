@@ -105,8 +105,8 @@ namespace RENBEDOR.Service.CommonUtil
                     else
                     {
                         // The instance is created by full type name with case ignored, and it
-                        // needs a public parameterless constructor.
-                        serObj = ass.CreateInstance(serType.ToString(), true);
+                        // needs a public parameterless constructor. A static class gets no instance.
+                        serObj = (serType.IsAbstract && serType.IsSealed) ? null : ass.CreateInstance(serType.ToString(), true);
                         serDic.Add(className, serObj);
                     }
 
