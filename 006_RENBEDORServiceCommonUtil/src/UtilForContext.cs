@@ -102,9 +102,9 @@ namespace RENBEDOR.Service.CommonUtil
                 {
                     key = k;
                     // The value is read through request[key], which checks the query string before
-                    // the form. Both keys and values are lowercased.
+                    // the form. Keys are lowercased; values keep their case.
                     val = request[key];
-                    _request.Add(key.ToLower(), val.ToLower());
+                    _request.Add(key.ToLower(), val);
                 }
                 foreach (string k in request.QueryString.AllKeys)
                 {
@@ -112,7 +112,7 @@ namespace RENBEDOR.Service.CommonUtil
                     val = request[key];
                     // Form keys were added first, so a query key with the same name is skipped.
                     if (!_request.ContainsKey(key.ToLower()))
-                        _request.Add(key.ToLower(), val.ToLower());
+                        _request.Add(key.ToLower(), val);
                 }
                 return _request;
             }
