@@ -413,9 +413,10 @@ namespace RENBEDOR.Service.CommonUtil
 
         public static DataTable GetDataTableSort(DataTable dt, string sortColumn, SortType? sortType = SortType.Desc)
         {
-            // An empty table makes CopyToDataTable throw InvalidOperationException, and a null
-            // table throws before this point.
+            // An empty table gives the empty clone, and a null table throws before this point.
             DataTable dtRet = dt.Clone();
+            if (dt.Rows.Count == 0)
+                return dtRet;
 
             // Only ACS sorts ascending; DESC and null both sort descending. Raw column values are
             // compared, so DBNull mixed with other values can make the comparison throw.
@@ -572,8 +573,8 @@ namespace RENBEDOR.Service.CommonUtil
                 if (IsNullOrEmpty(dt))
                     return dt;
 
-                // A bad filter or sort expression ends up in the catch, which returns the
-                // unfiltered source table.
+                // A bad filter or sort expression ends up in the catch, which returns an
+                // empty clone with the same columns.
                 DataRow[] drList = dt.Select(filterStr, sortColumnStr);
                 // No matches gives an empty clone, so the schema is kept.
                 if (UtilForDataRow.IsNullOrEmpty(drList))
@@ -584,7 +585,7 @@ namespace RENBEDOR.Service.CommonUtil
             catch (Exception)
             {
 
-                return dt;
+                return dt.Clone();
             }
         }
 
@@ -603,9 +604,11 @@ namespace RENBEDOR.Service.CommonUtil
             {
                 if (IsNullOrEmpty(dt))
                     return dt;
-                // GetDataView returns null on a bad expression. The ToTable call below then
-                // throws, and the catch returns the source table unchanged.
+                // GetDataView returns null on a bad expression, which gives an empty clone
+                // with the same columns.
                 DataView dv = UtilForDataView.GetDataView(dt, filterStr, sortColumn, sortType);
+                if (dv == null)
+                    return dt.Clone();
 
                 if (RENBEDOR.Service.CommonUtil.UtilForList.IsNullOrEmpty(columnNameList))
                     return dv.ToTable();
