@@ -69,14 +69,10 @@ namespace RENBEDOR.Service.CommonUtil
                     newDt.Columns.Add(pair.Key, pair.Value);
                 }
 
-                DataRow newDr = null;
-
-                foreach (DataRow dr in dt.Rows)
+                foreach (DataRow dr in newDt.Rows)
                 {
-                    newDr = newDt.NewRow();
-                    newDr["aaaa"] = "";
-                    newDr["bbbb"] = "";
-                    newDt.Rows.Add(newDr);
+                    if (newDt.Columns.Contains("aaaa")) dr["aaaa"] = "";
+                    if (newDt.Columns.Contains("bbbb")) dr["bbbb"] = "";
 
                 }
 
