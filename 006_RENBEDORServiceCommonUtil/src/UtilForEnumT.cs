@@ -22,7 +22,7 @@ namespace RENBEDOR.Service.CommonUtil
                 // This expects T to be an enum. The field is looked up by name, so for a value
                 // that is not a defined name GetField returns null.
                 fi = i.GetType().GetField(i.ToString());
-                objAttrs = fi.GetCustomAttributes(false);
+                objAttrs = fi.GetCustomAttributes(typeof(Core.Common.EnumAttribute), false);
                 if (objAttrs == null || objAttrs.Length == 0)
                     objEnumAttr = new Core.Common.EnumAttribute();
                 else
