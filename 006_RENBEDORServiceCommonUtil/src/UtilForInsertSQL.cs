@@ -18,7 +18,7 @@ namespace RENBEDOR.Service.CommonUtil
         {
             if (string.IsNullOrEmpty(tableName)) return "";
             string colStr = string.IsNullOrEmpty(colNameStr) ? "" : $"({colNameStr})";
-            string valStr = string.IsNullOrEmpty(colValStr) ? "(NULL)" : $"('{colValStr.Replace("'", "''")}')";
+            string valStr = string.IsNullOrEmpty(colValStr) ? "(NULL)" : "(" + string.Join(",", colValStr.Split(',').Select(v => "'" + v.Replace("'", "''") + "'")) + ")";
             return $"insert into {tableName}{colStr} values {valStr}";
         }
 
