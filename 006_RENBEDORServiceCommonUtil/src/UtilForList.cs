@@ -215,9 +215,9 @@ namespace RENBEDOR.Service.CommonUtil
         public static string ToWhereStr(List<string> list)
         {
             if (list == null || list.Count == 0) return string.Empty;
-            // Values are joined as given, so a value containing a quote breaks the quoting. An
+            // Quotes inside values are doubled, so each value stays one literal. An
             // empty list gives "", which leaves "in ()" empty.
-            var str = string.Join("','", list);
+            var str = string.Join("','", list.Select(c => c == null ? c : c.Replace("'", "''")));
             return "'" + str + "'";
         }
 
@@ -227,7 +227,7 @@ namespace RENBEDOR.Service.CommonUtil
         public static string ToWhereStr<T>(List<T> list)
         {
             if (list == null || list.Count == 0) return string.Empty;
-            var str = string.Join("','", list);
+            var str = string.Join("','", list.Select(c => c == null ? string.Empty : c.ToString().Replace("'", "''")));
             return "'" + str + "'";
         }
         #endregion
