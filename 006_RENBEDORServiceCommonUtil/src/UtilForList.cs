@@ -174,8 +174,7 @@ namespace RENBEDOR.Service.CommonUtil
                 if (isSuccess)
                 {
                     // For Char the parse succeeds with a null objOut, so this unboxing cast throws
-                    // for a char result. For Int64 the boxed value is an int, and that cast throws
-                    // too.
+                    // for a char result.
                     obj = (TReturn)objOut;
                     if (canContainRepeat) listReturn.Add(obj);
                     else

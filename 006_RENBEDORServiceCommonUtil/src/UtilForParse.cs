@@ -294,8 +294,14 @@ namespace RENBEDOR.Service.CommonUtil
                 if (typeCode == TypeCode.String) objOut = ToString(obj);
                 else if (typeCode == TypeCode.Object) objOut = obj;
             }
-            else if (typeCode == TypeCode.Int32 || typeCode == TypeCode.Int64)
+            else if (typeCode == TypeCode.Int32)
                 isSuccess = TryParseInt(obj, out objOut);
+            else if (typeCode == TypeCode.Int64)
+            {
+                long numLong = 0;
+                isSuccess = long.TryParse(ToStringTrim(obj, ""), out numLong);
+                objOut = numLong;
+            }
             else if (typeCode == TypeCode.Double)
                 isSuccess = TryParseDouble(obj, out objOut);
             else if (typeCode == TypeCode.Decimal)
