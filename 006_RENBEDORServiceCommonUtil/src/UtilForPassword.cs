@@ -48,7 +48,7 @@ namespace RENBEDOR.Service.CommonUtil
         public static bool CheckPasswrod(string pwdStr, string pwdStrEncrypt)
         {
             string tempStr = Decrypt(pwdStrEncrypt);
-            return pwdStr.Equals(tempStr);
+            return pwdStr.Replace(" ", "").Equals(tempStr);
         }
     }
 }
