@@ -72,7 +72,7 @@ namespace RENBEDOR.Service.CommonUtil
 
             if (endWithSplitStr && !edWithSplitStr)
                 tempStr = tempStr + splitStr;
-            if (!endWithSplitStr && edWithSplitStr)
+            if (!endWithSplitStr && edWithSplitStr && tempStr.EndsWith(splitStr))
                 tempStr = tempStr.Substring(0, tempStr.Length - splitStrLength);
 
             return tempStr;
@@ -442,14 +442,14 @@ namespace RENBEDOR.Service.CommonUtil
             // character.
             byte[] bytRead = new byte[len]; //这里更改为你要截取字符串的大小
 
-            if (start < 0 && bytStr.Length < len)
+            if (start < 0 || start > bytStr.Length)
             {
                 return "";
             }
             else
             {
-                if (bytStr.Length < len)
-                    len = bytStr.Length;
+                if (bytStr.Length - start < len)
+                    len = bytStr.Length - start;
 
                 for (int i = 0; i < len; i++)
                 {
