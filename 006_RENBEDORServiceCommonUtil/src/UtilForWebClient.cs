@@ -41,9 +41,8 @@ namespace RENBEDOR.Service.CommonUtil
 
                 //【3】发送请求并获取返回的数据
                 byte[] postData = webClient.DownloadData(url);
-                // The response is always decoded as UTF-8. webClient.Encoding does not affect
-                // DownloadData, so the encodeStr setting has no effect on the reply.
-                string responseString = Encoding.UTF8.GetString(postData);
+                // The response is decoded with the encoding chosen from encodeStr.
+                string responseString = webClient.Encoding.GetString(postData);
 
                 return responseString;
             }
@@ -96,7 +95,7 @@ namespace RENBEDOR.Service.CommonUtil
 
                 //【3】发送请求并获取返回的数据
                 byte[] postData = webClient.UploadData(url, "POST", bytes);
-                string responseString = Encoding.UTF8.GetString(postData);
+                string responseString = webClient.Encoding.GetString(postData);
 
                 return responseString;
             }
@@ -129,9 +128,8 @@ namespace RENBEDOR.Service.CommonUtil
                     {
                         postDataStr.Append("&");
                     }
-                    // Keys and values are joined as they are, without URL encoding, so a value
-                    // containing '&' or '=' splits into extra fields.
-                    postDataStr.Append(item.Key + "=" + item.Value);
+                    // Keys are joined as they are; values are URL-encoded.
+                    postDataStr.Append(item.Key + "=" + WebUtility.UrlEncode(item.Value));
                     i = i + 1;
                 }
 
@@ -155,7 +153,7 @@ namespace RENBEDOR.Service.CommonUtil
 
                 //【3】发送请求并获取返回的数据
                 byte[] postData = webClient.UploadData(url, "POST", bytes);
-                string responseString = Encoding.UTF8.GetString(postData);
+                string responseString = webClient.Encoding.GetString(postData);
 
                 return responseString;
             }
