@@ -127,8 +127,11 @@ namespace RENBEDOR.Service.GalnoVia
                     sql = GetInsertSQLByDic(dic, "DeviceBind");
                     this.result = ExecuteBySql(sql);
 
-                    ToJsonResultFail(context, "无权查看设备，请先申请授权");
-                    return;
+                    if (!userEntity.IsAdmin)
+                    {
+                        ToJsonResultFail(context, "无权查看设备，请先申请授权");
+                        return;
+                    }
                 }
                 else
                 {

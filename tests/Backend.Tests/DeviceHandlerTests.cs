@@ -70,8 +70,8 @@ namespace Backend.Tests
         [Fact]
         public void BindAskAndGrant()
         {
-            // the admin's first scan makes the device and its bind row, the second shows it
-            Assert.Equal("无权查看设备，请先申请授权", (string)Call(new { action = "BindDevice", loginUserId = "1", BarCode = "RPCA100002L" })["msg"]);
+            // the admin's first scan makes the device and its bind row and shows it, as the second does
+            Assert.Equal("1", (string)Call(new { action = "BindDevice", loginUserId = "1", BarCode = "RPCA100002L" })["deviceKeyId"]);
             JObject device = Call(new { action = "ScanCode", loginUserId = "1", barCode = "RPCA100002L" });
             Assert.Equal("0002", (string)device["deviceIdHex"]);
             Assert.Equal("A1", (string)device["deviceType"]);
