@@ -48,7 +48,7 @@ namespace RENBEDOR.Service.GalnoVia
             int deviceId10 = UtilForParse16.To_10(deviceIdHex);
             string deviceId10_bak = deviceId10.ToString();
 
-            if (deviceId10_bak.Length >= 4)
+            if (deviceId10_bak.Length >= 5)
             {
                 return deviceId10_bak;
             }
