@@ -18,6 +18,10 @@ namespace RENBEDOR.Service.GalnoVia
             }
 
             List<string> items = UtilForList.ToList(recvMessage, " ");
+            if (items == null || items.Count < 4)
+            {
+                return false;
+            }
 
             string deviceIdHex1 = items[2] + items[3];
 
