@@ -34,6 +34,11 @@ namespace RENBEDOR.Service.DataAccess
             {
                 int index = Math.Max(connString.LastIndexOf("\\"), connString.LastIndexOf("/"));
                 v = connString.Remove(0, index + 1);
+                int end = v.IndexOf(";");
+                if (end >= 0)
+                {
+                    v = v.Substring(0, end);
+                }
                 v = v.Replace(".db", "");
                 v = v.Replace(".DB", "");
                 return v;
