@@ -17,10 +17,9 @@ namespace RENBEDOR.Service.DataAccess
         /// <returns></returns>
         private DataTable GetCreateTableSQL(string whereStr, string connName)
         {
-            string dbName = "TestDB";
             whereStr = UtilForWhereStr.GetWhereStr(whereStr, false);
 
-            string sql = string.Format(@"select * from information_schema.tables where table_schema = '{0}' and ({1})", dbName, whereStr);
+            string sql = string.Format(@"select * from information_schema.tables where table_schema = database() and ({0})", whereStr);
             return DbHelperService.GetInstance().GetDataTable(sql, connName);
         }
     }
