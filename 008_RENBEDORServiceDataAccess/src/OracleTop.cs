@@ -14,7 +14,7 @@ namespace RENBEDOR.Service.DataAccess
             if (string.IsNullOrEmpty(whereStr)) { whereStr = "1=1"; }
             showColNameStr = string.IsNullOrEmpty(showColNameStr) ? "*" : showColNameStr;
 
-            return string.Format("select {4} from {0} where rownum <= {1} and {2} {3}", tableName, topCount, whereStr, orderByStr, showColNameStr);
+            return string.Format("select * from (select {4} from {0} where {2} {3}) where rownum <= {1}", tableName, topCount, whereStr, orderByStr, showColNameStr);
         }
     }
 
