@@ -153,17 +153,10 @@ namespace RENBEDOR.Service.DataAccess
             string columnLength = RENBEDOR.Service.CommonUtil.UtilForDataTable.GetColumnVal(drs[0], "ColumnLength");
             string isNull = RENBEDOR.Service.CommonUtil.UtilForDataTable.GetColumnVal(drs[0], "IsNull");
 
-            bool isIdentity = DbEntry.IsIdentityColumn(tableName, columnName, connName, connString);
-            string identityStr = "";
-            if (isIdentity)
-            {
-                identityStr = "Identity(1,1)";
-            }
-
+            // No identity text is given, since alter column cannot set identity.
             string joinStr = DbFactory.GetColumnTypeMapInstance(connName).GetColumnJoinStr(columnName,
-                columnType, columnLength, null, identityStr, null, isNull);
+                columnType, columnLength, null, null, null, isNull);
 
-            // The identity text from IsIdentityColumn is included in the alter column definition.
             string alterStr = string.Format("alter table {0} alter column {1};", tableName, joinStr);
             if (!appendExistStr)
             {
