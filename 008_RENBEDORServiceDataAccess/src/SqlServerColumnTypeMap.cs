@@ -9,8 +9,8 @@ namespace RENBEDOR.Service.DataAccess
     internal class SqlServerColumnTypeMap: IColumnTypeMapImp
     {
         /// <summary>
-        /// A length of -1 always gives varchar(max), before the type is looked at; oldColumnType
-        /// must not be null.
+        /// A length of -1 gives the type with (max) for character and binary types, otherwise
+        /// varchar(max); oldColumnType must not be null.
         /// </summary>
         public override string GetColumnType(string oldColumnType, string columnLength)
         {
@@ -18,12 +18,16 @@ namespace RENBEDOR.Service.DataAccess
 
             if (columnLength.Equals("-1"))
             {
+                if (upperStr.Contains("CHAR") || upperStr.Contains("BINARY"))
+                {
+                    return string.Format("{0}(max)", oldColumnType);
+                }
                 return "varchar(max)";
             }
 
-            // Any type containing CHAR gets its length, e.g. nvarchar with 50 gives nvarchar(50);
+            // Any type containing CHAR or BINARY gets its length, e.g. nvarchar with 50 gives nvarchar(50);
             // other types drop the length.
-            if (upperStr.Contains("CHAR"))
+            if (upperStr.Contains("CHAR") || upperStr.Contains("BINARY"))
             {
                 return string.Format("{0}({1})", oldColumnType, columnLength);
             }
