@@ -846,7 +846,7 @@ namespace RENBEDOR.Service.WELREDEX
                     String type_2 = EscapeSql(GetParamVal(context, jsonObj, "type_2")); // 分为双筋混凝土板、弹性垫层板
                     if (!String.IsNullOrEmpty(type_2))
                     {
-                        condition_P += " 1=1 and isDelete = '0' and productId in ( select keyId from product where type_1 = '" + type_2 + "' )";
+                        condition_P += (String.IsNullOrEmpty(condition_P) ? "" : " and") + " 1=1 and isDelete = '0' and productId in ( select keyId from product where type_2 = '" + type_2 + "' )";
                     }
 
                     if (!String.IsNullOrEmpty(condition_P))
