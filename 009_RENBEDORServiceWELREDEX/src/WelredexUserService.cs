@@ -82,8 +82,12 @@ namespace RENBEDOR.Service.WELREDEX
         public void UpdateUserPassword(HttpContext context, JObject jsonObj)
         {
             string keyId = GetParamVal(context, jsonObj, "targetUserId"); //现定为：重置的目标人员id
+            string currentUserId = GetUserId(context, jsonObj);
             if (string.IsNullOrEmpty(keyId)) {
-                keyId = GetUserId(context, jsonObj); //更新为当前用户
+                keyId = currentUserId; //更新为当前用户
+            } else if (!keyId.Equals(currentUserId) && !GetUserEntity(context, jsonObj).IsAdmin) {
+                ToJsonResultFail(context);
+                return;
             }
             string password = GetParamVal(context, jsonObj, "password"); //新的密码
             if (string.IsNullOrEmpty(password)) {

@@ -80,7 +80,8 @@ namespace Backend.Tests
         [Fact]
         public void UsersAndLogin()
         {
-            Assert.True((bool)Call(new { action = "UpdateUserPassword", targetUserId = "2", password = "abc123" })["isSuccess"]);
+            Assert.True((bool)Call(new { action = "UpdateUserPassword", loginUserId = "2", targetUserId = "2", password = "abc123" })["isSuccess"]);
+            Assert.False((bool)Call(new { action = "UpdateUserPassword", loginUserId = "3", targetUserId = "2", password = "xyz789" })["isSuccess"]);
             Assert.Equal("账号或者密码错误", (string)Call(new { action = "CheckLogin", userName = "13800000002", passWord = "123456" })["msg"]);
             JObject login = Call(new { action = "CheckLogin", userName = "李四", passWord = "abc123" });
             string webToken = (string)login["webToken"];
