@@ -71,7 +71,7 @@ namespace RENBEDOR.Service.Logic
             }
 
             // Any row with a rank below startRank is dropped.
-            list = list.Where(c=>c.RankId>= startRank).OrderBy(c=>c.NumId).ToList();
+            list = list.Where(c=>!startRank.HasValue || c.RankId>= startRank.Value).OrderBy(c=>c.NumId).ToList();
 
 
             return list;
