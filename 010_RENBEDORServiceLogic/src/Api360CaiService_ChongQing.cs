@@ -79,9 +79,8 @@ namespace RENBEDOR.Service.Logic
                 tmpInfo.TypeText = typeText;
                 numberList.Add(tmpInfo);
             }
-            // With a null startRank the comparison is false for every item, so the result is
-            // empty; callers must pass a value.
-            numberList = numberList.Where(c => c.RankId >= startRank).OrderBy(c => c.NumId).ToList();
+            // With a null startRank every item is kept.
+            numberList = numberList.Where(c => startRank == null || c.RankId >= startRank).OrderBy(c => c.NumId).ToList();
             return numberList;
         }
     }
