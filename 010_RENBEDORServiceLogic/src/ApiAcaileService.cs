@@ -93,8 +93,8 @@ namespace RENBEDOR.Service.Logic
                 tmpInfo.TypeText = typeText;
                 numberList.Add(tmpInfo);
             }
-            // A null startRank makes every comparison false and returns an empty list.
-            numberList = numberList.Where(c => c.RankId >= startRank).OrderBy(c => c.NumId).ToList();
+            // A null startRank keeps every item.
+            numberList = numberList.Where(c => startRank == null || c.RankId >= startRank).OrderBy(c => c.NumId).ToList();
             return numberList;
         }
     }
