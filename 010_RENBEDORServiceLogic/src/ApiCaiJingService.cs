@@ -199,13 +199,12 @@ namespace RENBEDOR.Service.Logic
                 tt1 = array[i].Length;
                 if (tt1 < 5)// 如：10014 或 0253
                     continue;
-                // A token of five or more characters at index 0 would read array[-1] and throw
-                // unless the first condition already holds.
-                if (array[i].StartsWith(reg) || array[i - 1].StartsWith(reg))
+                // A token at index 0 has no previous token, so only the token itself is tested.
+                if (array[i].StartsWith(reg) || (i > 0 && array[i - 1].StartsWith(reg)))
                     strList.Add(array[i]);
                 // Seven-character tokens are treated as issue numbers too; a token meeting both
-                // tests is added twice.
-                if (array[i].Length == 7 || array[i - 1].Length == 7)
+                // tests is added once.
+                else if (array[i].Length == 7 || (i > 0 && array[i - 1].Length == 7))
                     strList.Add(array[i]);
             }
             return strList;
