@@ -61,10 +61,10 @@ namespace RENBEDOR.Service.Logic
             for (int tbIndex = 0; tbIndex < tbodys.Count; tbIndex++)
             {
                 // Row text is split on spaces; index 1 is the time, 2 the issue, 3 the numbers, so
-                // rows with fewer than 3 tokens are skipped.
+                // rows with fewer than 4 tokens are skipped.
                 numInfoStr = tbodys[tbIndex].Children.Text;
                 numInfoList = UtilForList.ToList(numInfoStr, " ");
-                if (numInfoList == null || numInfoList.Count < 3)
+                if (numInfoList == null || numInfoList.Count < 4)
                     continue;
                 issue = numInfoList[2];
                 // int.Parse throws on a non-numeric issue token, whereas RankId below falls back
@@ -78,8 +78,7 @@ namespace RENBEDOR.Service.Logic
                 number.RankIdStr = NumberService.GetInstance().HandleRankType(number.RankId, false);
                 number.Date = currentDateStr;
                 number.NumId = NumIdService.GetInstance().GetNumId(currentDateStr + number.RankIdStr);
-                // Index 3 is read even though only 3 tokens were checked, so a 3-token row throws
-                // here.
+                // Index 3 is present because rows with fewer than 4 tokens were skipped above.
                 number.Number = NumberService20_5.GetInstance().GetNumberForArray(numInfoList[3]," ");
                 var t = HandleTimeStr(numInfoList[1]);
                 number.Time = UtilForDateTime.FormatTime(t, DateType._Date_HourMinuteSecond, numInfoList[1]);
