@@ -40,8 +40,7 @@ namespace RENBEDOR.Service.Logic
             numberList = new List<NumberInfo>();
             try
             {
-                // A null startRank fetches from rank 1, but the filter below still drops every
-                // row.
+                // A null startRank fetches from rank 1, and the filter below keeps every row.
                 int q = startRank.HasValue ? startRank.Value : 1;
                 var obj = CpTypeService.GetInstance().GetObjByCpType(cpType);
 
@@ -95,7 +94,7 @@ namespace RENBEDOR.Service.Logic
                     // A row ranked 288 is never added.
                     if (number.RankId == 288) continue;
 
-                    if (startRank.HasValue && number.RankId >= startRank.Value)
+                    if (!startRank.HasValue || number.RankId >= startRank.Value)
                     numberList.Add(number);
                 }
 

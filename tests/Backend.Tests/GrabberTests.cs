@@ -68,6 +68,13 @@ namespace Backend.Tests
                 // the draw's time of day, which TimeService compares with now
                 Assert.Equal(new[] { "10:00:00", "10:05:00", "10:10:00" }, list.Select(c => c.Time));
                 Assert.Equal(decimal.Parse(CommonStatic.currentDate + "121"), list[1].NumId);
+
+                // with no start rank, as the history grab asks, every row is kept
+                server = new Thread(() => ServeOnce(listener, page));
+                server.Start();
+                list = ApiHeNeiSiService.GetInstance().ToNumberList(CpType.HeNeiWu, "", null);
+                server.Join(10000);
+                Assert.Equal(new[] { 119, 120, 121, 122 }, list.Select(c => c.RankId));
             }
             finally
             {
