@@ -74,8 +74,8 @@ namespace RENBEDOR.Service.Logic
                 tempInfo.TypeText = typeText;
                 numberList.Add(tempInfo);
             }
-            // A null startRank makes every comparison false and returns an empty list.
-            numberList = numberList.Where(c => c.RankId >= startRank).OrderBy(c => c.NumId).ToList();
+            // A null startRank keeps every parsed draw.
+            numberList = numberList.Where(c => startRank == null || c.RankId >= startRank).OrderBy(c => c.NumId).ToList();
             return numberList;
         }
     }
