@@ -69,6 +69,11 @@ namespace RENBEDOR.Service.Logic
                 return list;
             }
 
+            if (SampleList.Count < m)
+            {
+                return list;
+            }
+
             string firstSample = SampleList[0];
             SampleList.RemoveAt(0);
 
