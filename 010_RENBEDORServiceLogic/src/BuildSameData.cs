@@ -26,7 +26,7 @@ namespace RENBEDOR.Service.Logic
             if (positionType == PositionType._1)
             {
                 numberCount = 10;
-                return "000 111 222 333 444 555 666 777 888 999 ";
+                return "0 1 2 3 4 5 6 7 8 9 ";
             }
             if (positionType == PositionType._2)
             {
