@@ -53,7 +53,7 @@ namespace RENBEDOR.Service.Logic
             if (cpType != null)
                 maxRank = cpType.CpTypeConfig.MaxRank;
 
-            int tempRank = list[0].RankId;
+            int tempRank = list[0].RankId == 1 ? (maxRank + 1) : list[0].RankId;
             int currentRank = 0;
             int distinct = 0;
             int maxCount = list.Count <= checkLatestCount ? list.Count : checkLatestCount;
