@@ -170,6 +170,7 @@ namespace RENBEDOR.Service.Logic
             var compareNum = 0;
             string detailsStr = string.Empty;
 
+            var originalPositionId = info.PositionId;
             for (int i = 0; i < ids.Length; i++)
             {
                 info.PositionId = ids[i];
@@ -210,6 +211,7 @@ namespace RENBEDOR.Service.Logic
 
                 list.Add(model);
             }
+            info.PositionId = originalPositionId;
 
             return list;
         }
