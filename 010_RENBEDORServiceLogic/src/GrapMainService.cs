@@ -194,6 +194,10 @@ namespace RENBEDOR.Service.Logic
                     }
 
                 }
+                else if (index == cpTypeList.Count - 1)
+                {
+                    this.ExeInGrapOver();
+                }
 
 
 
