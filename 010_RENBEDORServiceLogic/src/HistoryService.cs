@@ -40,8 +40,7 @@ namespace RENBEDOR.Service.Logic
         {
             tableNameBase = UtilForDbMapper.GetDbTableName<NumberInfo>();
             tableNameHistory = UtilForDbMapper.GetDbTableName<NumberHistory>();
-            // Yesterday is fixed when the singleton is built, so a long-running process keeps
-            // using the same default day.
+            // Initial value of yesterday; it is refreshed each time the default day is used.
             yesterdayStr = UtilForDateTime.FormatTime(DateTime.Now.AddDays(-1), DateType._Str_YearMonthDay);
         }
         #endregion
@@ -57,7 +56,10 @@ namespace RENBEDOR.Service.Logic
 
             // With no dates given, only yesterday is copied.
             if (dateList.Count == 0)
+            {
+                yesterdayStr = UtilForDateTime.FormatTime(DateTime.Now.AddDays(-1), DateType._Str_YearMonthDay);
                 dateList.Add(yesterdayStr);
+            }
 
 
             //所属彩票
