@@ -104,7 +104,7 @@ namespace RENBEDOR.Service.Logic
         {
             if (rank.Length >= 4)
             {
-                return UtilForParse.ToInt(rank, 0);
+                return UtilForParse.ToDecimal(rank, 0);
             }
             string currentDateStr = string.Empty;
             string formatDateStr = UtilForDateTime.FormatTime(date, DateType._Str_YearMonthDay, null);
