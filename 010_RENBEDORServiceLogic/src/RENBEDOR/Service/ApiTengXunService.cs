@@ -68,13 +68,13 @@ namespace RENBEDOR.Service
 
                 item.TypeIndex = typeIndex;
                 item.TypeText = typeText;
-                // When startRank is null nothing is added, so the list comes back empty.
-                if (startRank != null && item.RankId >= startRank.Value)
+                // When startRank is null every row is added.
+                if (startRank == null || item.RankId >= startRank.Value)
                     ret.Add(item);
             }
 
             // This repeats the filter above and then sorts by NumId ascending.
-            ret = ret.Where(c => c.RankId >= startRank).OrderBy(c => c.NumId).ToList();
+            ret = ret.Where(c => startRank == null || c.RankId >= startRank).OrderBy(c => c.NumId).ToList();
             return ret;
         }
 
@@ -142,12 +142,12 @@ namespace RENBEDOR.Service
                 item.TypeIndex = typeIndex;
                 item.TypeText = typeText;
 
-                // A null startRank adds nothing, as in ToNumberList.
-                if (startRank != null && item.RankId >=startRank.Value)
+                // A null startRank adds every period, as in ToNumberList.
+                if (startRank == null || item.RankId >=startRank.Value)
                     ret.Add(item);
             }
 
-            ret = ret.Where(c => c.RankId >= startRank).OrderBy(c => c.NumId).ToList();
+            ret = ret.Where(c => startRank == null || c.RankId >= startRank).OrderBy(c => c.NumId).ToList();
 
             return ret;
         }
