@@ -281,8 +281,8 @@ namespace RENBEDOR.Service.Logic
             //枚举转换为字符串
             string enumName = cpType.ToString();
             EnumAttrCpType cpInfo = StaticEntity.cpTypeList.Find(c => c.CpTypeConfig.EnumName == enumName);
-            DateTime dt = DateTime.Now;
-            // The date argument is ignored, so the start time always falls on today's date.
+            DateTime dt = date.HasValue ? date.Value : DateTime.Now;
+            // The start time falls on the requested date, or on today's date when none is given.
             // StartTime is expected as "HH:mm", and ":00" is appended to it.
             if (cpInfo != null) { dt = DateTime.Parse(dt.ToShortDateString() + " " + cpInfo.CpTypeConfig.StartTime + ":00"); }
             else  { dt = dt.Date; }
