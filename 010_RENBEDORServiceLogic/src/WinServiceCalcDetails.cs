@@ -79,7 +79,13 @@ namespace RENBEDOR.Service.Logic
             // three parts.
             List<string> listDC = UtilForList.ToList(DetailsCode, "_");
 
-            if (listDC == null || listDC.Count == 0) return;
+            if (listDC == null || listDC.Count < 3)
+            {
+                sqlStr = string.Format("update {0} set NeedReCalc = 'N' where DetailsCode = '{1}'", tableName,
+                                       (DetailsCode ?? "").Replace("'", "''"));
+                DbEntry.ExecuteNonQuery(sqlStr);
+                return;
+            }
 
             CpTypeObj cpObj = CpTypeObjService.GetInstance().GetObjByText(listDC[0]);
             string numId = listDC[1];
