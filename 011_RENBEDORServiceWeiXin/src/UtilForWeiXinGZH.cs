@@ -97,13 +97,24 @@ namespace RENBEDOR.Service.WeiXin
                 list.AddRange(cur);
                 List<string> next = new List<string>();
                 //判断是否返回数量超过1W条
-                if (!string.IsNullOrEmpty(jEntity.next_openid))
+                string nextOpenId = jEntity.next_openid;
+                while (!string.IsNullOrEmpty(nextOpenId))
                 {
-                    // Fetches only one more page, and that call does not look at its own
-                    // next_openid. For example, 25,000 followers come back as at most two pages,
-                    // never the third.
-                    next = GetBindOpenIdList(accessToken, jEntity.next_openid);
+                    // Fetches further pages until next_openid is empty, does not move, or a page
+                    // comes back without openids.
+                    string nextUrl = getOpenIdListUrl + "&next_openid=" + nextOpenId;
+                    BindOpenIdEntity nextEntity = JsonConvert.DeserializeObject<BindOpenIdEntity>(UtilForWebClient.GetHtmlString(nextUrl, null, ""));
+                    if (nextEntity == null || nextEntity.data == null || nextEntity.data.openid == null || nextEntity.data.openid.Count == 0)
+                    {
+                        break;
+                    }
+                    next = nextEntity.data.openid;
                     list.AddRange(next);
+                    if (nextEntity.next_openid == nextOpenId)
+                    {
+                        break;
+                    }
+                    nextOpenId = nextEntity.next_openid;
                 }
                 return list;
             }
@@ -267,13 +278,18 @@ namespace RENBEDOR.Service.WeiXin
             {
                 return false;
             }
+            // A reply with a non-zero errcode, such as a send to a user who does not follow, is a
+            // failure.
+            if (msgxx.Contains("errcode:") && !msgxx.Contains("errcode:0,"))
+            {
+                return false;
+            }
             if (msgxx.Contains("errmsg:ok,"))
             {
                 return true;
             }
 
-            // Any response without a failure marker counts as success, whatever the errmsg check
-            // above found.
+            // Any other response without a failure marker, such as user data, counts as success.
             return true;
         }
         #endregion
@@ -364,10 +380,8 @@ namespace RENBEDOR.Service.WeiXin
             {
                 return "";
             }
-            // Takes the first tag whose name contains tagName, not an exact match; an empty
-            // tagName matches the first tag. A tag with a null name throws, and that exception is
-            // not caught here.
-            TagItem tag = tagAll.Find(c => c.name.Contains(tagName));
+            // Takes the first tag whose name equals tagName exactly.
+            TagItem tag = tagAll.Find(c => c.name == tagName);
             if (tag == null)
             {
                 return "";
