@@ -175,6 +175,11 @@ namespace Backend.Tests
             JToken sent = wx.Get("/stub/status")["sent"].Single();
             Assert.Equal("oFollower4", (string)sent["touser"]);
             Assert.Equal("消息提醒", (string)sent["msg"]["data"]["keyword1"]["value"]);
+
+            // quotes in a value reach the follower as written
+            entity.Remark = "张三's \"桥\"";
+            Assert.True(WeiXinServiceBase.GetInstance().SendMessageByEx(newToken, "oFollower4", WeiXinTemplateBase.GetInstance().GetSendDataStr(entity), out returnMsg, out newToken, Conn, AppId, Secret));
+            Assert.Equal(entity.Remark, (string)wx.Get("/stub/status")["sent"].Last()["msg"]["data"]["remark"]["value"]);
         }
 
         [Fact]
