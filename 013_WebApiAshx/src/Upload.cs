@@ -130,6 +130,10 @@ namespace WebApi_Ashx
                         realFileName = this.HandleFileName(realFileName);
 
                         realFileExtName = GetFileType(realFileName);
+                        if (IsBlockedExtension(realFileExtName))
+                        {
+                            continue;
+                        }
                         fileGuideName = System.Guid.NewGuid().ToString();
                         fileGuidName = realFileExtName.Equals("无") ? fileGuideName : fileGuideName + "." + realFileExtName;
                         fileAllPath = currUploadFilePath + fileGuidName;
@@ -164,6 +168,18 @@ namespace WebApi_Ashx
             {
                 return null;
             }
+        }
+
+        private static readonly HashSet<string> BlockedExtensions = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
+        {
+            "asp", "aspx", "ashx", "asmx", "asax", "ascx", "axd", "cer", "asa", "cdx", "cshtml", "vbhtml",
+            "svc", "soap", "rem", "shtml", "shtm", "stm", "php", "jsp"
+        };
+
+        private static bool IsBlockedExtension(string extName)
+        {
+            string ext = (extName ?? "").Split(':')[0].Trim().TrimEnd('.', ' ');
+            return BlockedExtensions.Contains(ext);
         }
 
         /// <summary>
