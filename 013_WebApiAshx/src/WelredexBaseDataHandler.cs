@@ -85,7 +85,7 @@ namespace WebApi_Ashx {
                     whereStr = "1 = 1";
                     dt = WelredexProductService.GetInstance().GetDataTable("product", whereStr, "keyId", "asc");
                     productList = GetJsonStr(dt);
-                    sqlStr = "select distinct type_1 from product order by keyId";
+                    sqlStr = "select type_1 from product group by type_1 order by min(keyId)";
                     dt = DbEntry.GetDataTable(sqlStr, connName);
                     productTypeOneList = GetJsonStr(dt);
                 }
