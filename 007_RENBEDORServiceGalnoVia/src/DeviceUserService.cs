@@ -91,9 +91,15 @@ namespace RENBEDOR.Service.GalnoVia
         public void UpdateUserPassword(HttpContext context, JObject jsonObj)
         {
             string keyId = GetParamVal(context, jsonObj, "targetUserId");
+            string currentUserId = GetUserId(context, jsonObj);
             if (string.IsNullOrEmpty(keyId))
             {
-                keyId = GetUserId(context, jsonObj);
+                keyId = currentUserId;
+            }
+            else if (!keyId.Equals(currentUserId) && !GetUserEntity(context, jsonObj).IsAdmin)
+            {
+                ToJsonResultFail(context);
+                return;
             }
             if (string.IsNullOrEmpty(keyId))
             {
