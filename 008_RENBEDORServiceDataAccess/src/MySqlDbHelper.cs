@@ -26,7 +26,7 @@ namespace RENBEDOR.Service.DataAccess
         {
               if (!string.IsNullOrEmpty(connString)) { return connString; }
 
-            if (UtilForAppConfig.GetAppSettingVal("DbConnSource", "").Equals("appConfig") || connName.Equals("MainDB"))
+            if (UtilForAppConfig.GetAppSettingVal("DbConnSource", "").Equals("appConfig") || "MainDB".Equals(connName))
             {
                 return UtilForAppConfig.GetConnectionVal(connName);
             }
