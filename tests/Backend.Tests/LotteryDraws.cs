@@ -8,7 +8,7 @@ namespace Backend.Tests
 {
     /// <summary>
     /// Today's HeNeiWu draws (ranks 1, 2, … in the given order) and bet-type rows for the tests of
-    /// the lottery library (issue 11, groups 1-4).
+    /// the lottery library.
     /// </summary>
     internal static class LotteryDraws
     {

@@ -10,7 +10,7 @@ using Xunit;
 namespace Backend.Tests
 {
     /// <summary>
-    /// Issue 11 group 7: TimeService's open times, GrapTargetDataService on pages of the draw-site stand-in
+    /// TimeService's open times, GrapTargetDataService on pages of the draw-site stand-in
     /// (stubs/DrawSites), and what ComputerService and ServicesMscService do on Mono. GrapNewsMainService
     /// runs in LotteryTasksTests (the WinServiceGrapNews row).
     /// </summary>
