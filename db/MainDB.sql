@@ -1,6 +1,6 @@
 -- MainDB (SQLite): the lottery and app tables, one per entity in 002 (table name from [DbTable]
 -- or the class name, columns = the mapped properties). Seed rows after the tables.
--- 013_WebApiAshx/host.sh creates App_Data/MainDB.db from this file when it is missing.
+-- WebApi_Ashx/host.sh creates App_Data/MainDB.db from this file when it is missing.
 
 -- AppParams: settings read by InitBaseService / BasicConfigService
 CREATE TABLE IF NOT EXISTS AppParams (KeyID text, ParamKey text, ParamValue text, Remarks text, ParamType text);

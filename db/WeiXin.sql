@@ -1,7 +1,7 @@
 -- WeChat tables (SQLite), in the default connection (DefaultDbName, MainDB here): 011's
 -- WeiXinServiceToken/GongZhongHaoUserDal write them under WeiXinServiceDefault.GetConnName("")
 -- and 013's wxinterface reads the token there. Columns are those the code's SQL uses.
---   sqlite3 013_WebApiAshx/App_Data/MainDB.db < db/WeiXin.sql
+--   sqlite3 WebApi_Ashx/App_Data/MainDB.db < db/WeiXin.sql
 
 -- GongZhongHaoToken: one row per account (AppId), the access token and when it was fetched
 -- (WeiXinServiceToken refreshes it after 110 minutes); Code = the account's name

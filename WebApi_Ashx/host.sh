@@ -1,8 +1,8 @@
 #!/usr/bin/env bash
 # Starts or stops the web API: nginx on 127.0.0.1 in front of fastcgi-mono-server4 (this folder is
 # the web root; build first with `dotnet build Backend.sln`, which puts the dlls in bin/).
-#   013_WebApiAshx/host.sh start   -- http://127.0.0.1:$WEBAPI_PORT/<Handler>.ashx
-#   013_WebApiAshx/host.sh stop    -- stops both by their pids
+#   WebApi_Ashx/host.sh start   -- http://127.0.0.1:$WEBAPI_PORT/<Handler>.ashx
+#   WebApi_Ashx/host.sh stop    -- stops both by their pids
 # WEBAPI_PORT (default 8080) chooses the port. Config, pids and logs go to run/ (ignored by git).
 set -eu
 root=$(cd "$(dirname "$0")" && pwd)
