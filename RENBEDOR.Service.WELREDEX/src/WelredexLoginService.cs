@@ -25,6 +25,8 @@ namespace RENBEDOR.Service.WELREDEX
         }
 
         private string tableName = "sysuser";
+        //微信确认过、尚未用于登录的手机号(每个号码只可免密登录一次)
+        private static readonly System.Collections.Concurrent.ConcurrentDictionary<string, bool> verifiedMobiles = new System.Collections.Concurrent.ConcurrentDictionary<string, bool>();
         private WelredexLoginService()
         {
 
@@ -50,6 +52,7 @@ namespace RENBEDOR.Service.WELREDEX
                     return;
                 }
                 string phoneNumber = entity.phone_info.phoneNumber;
+                verifiedMobiles[phoneNumber] = true;
                 //返回数据
                 ToJsonResultOk(context, phoneNumber);
             }
@@ -71,14 +74,12 @@ namespace RENBEDOR.Service.WELREDEX
                 passWord = UtilForBase64.Decrypt(passWord);
             }
             string userPasswordReal = UtilForSZ.EncryptTo64(passWord, "");
-            if (!string.IsNullOrEmpty(loginByMobile) && loginByMobile.Equals("true"))
-            {
-                passWord = "@@**147";
-            }
+            //手机号登录只对 GetWeiXinMobile 刚确认过的号码免密
+            bool loginByVerifiedMobile = !string.IsNullOrEmpty(loginByMobile) && loginByMobile.Equals("true") && verifiedMobiles.TryRemove(userName, out _);
             string whereStr = "1=1";
             whereStr += " and ( us.userName = '" + WelredexSqlText.Escape(userName) + "' || us.trueName = '" + WelredexSqlText.Escape(userName) + "' || us.mobile = '" + WelredexSqlText.Escape(userName) + "' )";
             whereStr += " and us.IsDelete = '0'";
-            if (!passWord.Equals("@@**147"))
+            if (!loginByVerifiedMobile)
             {
                 whereStr += " and us.userPassword = '" + WelredexSqlText.Escape(userPasswordReal) + "'";
             }

@@ -192,14 +192,24 @@ namespace Backend.Tests
         }
 
         [Fact]
-        public void WelredexMiniProgramCodeGivesThePhoneNumber()
+        public void WelredexMiniProgramCodeGivesThePhoneNumberThatLogsInOnce()
         {
-            string code = (string)wx.Get("/stub/phonecode?appid=" + GongZhongHaoStatic.mini_AppId_GalreRo + "&phone=13800000009")["code"];
-            var req = new FakeRequest("", JsonConvert.SerializeObject(new { action = "GetWeiXinMobile", code = code }));
-            new WelredexHandler().ProcessRequest(req.Context);
-            JObject answer = req.Answer();
+            Func<object, JObject> call = body =>
+            {
+                var req = new FakeRequest("", JsonConvert.SerializeObject(body));
+                new WelredexHandler().ProcessRequest(req.Context);
+                return req.Answer();
+            };
+            new WelredexHandlerTests();  // WelredexTestDB, 李四's mobile is 13800000002
+            var mobileLogin = new { action = "CheckLogin", userName = "13800000002", loginByMobile = "true" };
+            Assert.Equal("账号或者密码错误", (string)call(mobileLogin)["msg"]);
+
+            string code = (string)wx.Get("/stub/phonecode?appid=" + GongZhongHaoStatic.mini_AppId_GalreRo + "&phone=13800000002")["code"];
+            JObject answer = call(new { action = "GetWeiXinMobile", code = code });
             Assert.True((bool)answer["isSuccess"]);
-            Assert.Equal("13800000009", (string)answer["msg"]);
+            Assert.Equal("13800000002", (string)answer["msg"]);
+            Assert.Equal(2, (int)call(mobileLogin)["dataList"][0]["keyId"]);
+            Assert.Equal("账号或者密码错误", (string)call(mobileLogin)["msg"]);
         }
 
         [Theory]
