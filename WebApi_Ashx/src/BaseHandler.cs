@@ -382,7 +382,7 @@ namespace WebApi_Ashx
 
             if (inputData.Contains("--")) return false;
 
-            bool bl = Regex.IsMatch(inputData.ToLower(), "/response|group_concat|cmd|sysdate|xor|declare|db_name|char| and| or|truncate| asc| desc|drop |table|from|create|database|select|insert|update|delete|union|into|load_file|outfile/");
+            bool bl = Regex.IsMatch(inputData.ToLower(), @"(\bresponse|\bgroup_concat|\bcmd|\bsysdate|\bxor|\bdeclare|\bdb_name|\bchar| and| or|\btruncate| asc| desc|\bdrop |\btable|\bfrom|\bcreate|\bdatabase|\bselect|\binsert|\bupdate|\bdelete|\bunion|\binto|\bload_file|\boutfile)\b");
             if (bl) return false;
 
             string pattern = @"<[^>]+?style=[\w]+?:expression\(|\b(alert|confirm|prompt)\b|^\+/v(8|9)|<[^>]*?=[^>]*?&#[^>]*?>|\b(and|or)\b.{1,6}?(=|>|<|\bin\b|\blike\b)|/\*.+?\*/|<\s*script\b|<\s*img\b|\bEXEC\b|UNION.+?SELECT|UPDATE.+?SET|INSERT\s+INTO.+?VALUES|(SELECT|DELETE).+?FROM|(CREATE|ALTER|DROP|TRUNCATE)\s+(TABLE|DATABASE)";

@@ -94,6 +94,7 @@ namespace Backend.Tests
         [InlineData("", "{\"rank\":\"1\"}", "数据接口执行异常")]
         [InlineData("action=NoSuchAction", null, "未找到[ NoSuchAction ]接口函数")]
         [InlineData("", "{\"action\":\"NoSuchAction\",\"rank\":\"1 or 1=1\"}", "[ 1 or 1=1 ]包含有非法字符")]
+        [InlineData("", "{\"action\":\"NoSuchAction\",\"remark\":\"updated description, stable charge\"}", "未找到[ NoSuchAction ]接口函数")]
         public void DispatcherRefusals(string query, string json, string msg)
         {
             var req = new FakeRequest(query, json);
