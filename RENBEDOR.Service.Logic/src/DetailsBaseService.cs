@@ -50,7 +50,7 @@ namespace RENBEDOR.Service.Logic
         {
             if (string.IsNullOrEmpty(detailsStr)) return 0;
             List<string> list = UtilToBaseService.GetInstance().ToStrList(detailsStr, ";");
-            // Number of entries, which includes a trailing miss run when one was written.
+            // Number of entries, the closing miss run included.
             return list.Count;
         }
 
@@ -60,8 +60,8 @@ namespace RENBEDOR.Service.Logic
         public int GetResultForOpenTimes(string detailsStr, bool canContainRepeat = false)
         {
             int count = GetResultForSplitCount(detailsStr);
-            // One less than the entry count. This matches hits only when the history ends in
-            // misses, e.g. "0;2;" counts 1 while holding two hits.
+            // One less than the entry count, as the last entry is the closing miss run (0 after a
+            // hit): "0;2;0;" holds two hits.
             return count == 0 ? 0 : count - 1;
         }
         /// <summary>
@@ -90,8 +90,7 @@ namespace RENBEDOR.Service.Logic
                 strOne = strOne.Remove(0, index + 1);
             }
            
-            // The last entry is the current gap only when it is a trailing miss run. If the
-            // history ends on a hit, this returns the run before that hit.
+            // The last entry is the closing miss run, 0 when the history ends on a hit.
             return int.Parse(strOne);
         }
         /// <summary>

@@ -22,8 +22,8 @@ namespace RENBEDOR.Service.Logic
         /// <returns></returns>
         public string GetDetails(List<NumberInfo> numberList, string positionId,string fixData_1, string fixData_2)
         {
-            // Same gap-history format as the other details: misses before each hit, then any
-            // trailing misses, each followed by ";".
+            // Same gap-history format as the other details: misses before each hit, then the
+            // misses since the last hit, each followed by ";".
             if (numberList == null || numberList.Count == 0) return null;
             int maxNum = 0;
             bool isOk = false;
@@ -43,12 +43,9 @@ namespace RENBEDOR.Service.Logic
                 }
                 else maxNum++;
             }
-            // Skipped when the last draw checked was a hit, so the string then ends with that
-            // hit's entry.
-            if (maxNum != 0)
-            {
-                sb.Append(maxNum.ToString() + ";");
-            }
+            // The closing run of misses is always written, 0 when the last draw hit, so the last
+            // entry is the current gap.
+            sb.Append(maxNum.ToString() + ";");
             return sb.ToString();
         }
     }

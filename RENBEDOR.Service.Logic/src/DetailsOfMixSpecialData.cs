@@ -22,8 +22,8 @@ namespace RENBEDOR.Service.Logic
         /// <returns></returns>
         public string GetDetails(List<NumberInfo> numberList, string positionId, string mixSpecialTypeName)
         {//大小单双
-            // Empty or null input returns null. Otherwise returns ";"-ended miss runs between hits
-            // of the mixed rule.
+            // Empty or null input returns null. Otherwise returns ";"-ended miss runs before each
+            // hit of the mixed rule, then the misses since the last hit.
             if (numberList == null || numberList.Count == 0) return null;
             int maxNum = 0;
             bool isOk = false;
@@ -44,12 +44,9 @@ namespace RENBEDOR.Service.Logic
                 }
                 else maxNum++;
             }
-            // A closing run of misses is written only if nonzero, so the string ends at the last
-            // hit otherwise.
-            if (maxNum != 0)
-            {
-                sb.Append(maxNum.ToString() + ";");
-            }
+            // The closing run of misses is always written, 0 when the last draw hit, so the last
+            // entry is the current gap.
+            sb.Append(maxNum.ToString() + ";");
             return sb.ToString();
         }
 

@@ -41,18 +41,15 @@ namespace RENBEDOR.Service.Logic
                
                 if (isOk)
                 {
-                    // Consecutive hits produce 0. Example: hit, miss, miss, hit gives "0;2;".
+                    // Consecutive hits produce 0. Example: hit, miss, miss, hit gives "0;2;0;".
                     sb.Append(maxNum.ToString() + ";");
                     maxNum = 0;
                 }
                 else maxNum++;
             }
-            // Trailing misses are appended only when there are some. A history ending in a hit has
-            // no 0 after its last entry.
-            if (maxNum != 0)
-            {
-                sb.Append(maxNum.ToString() + ";");
-            }
+            // The closing run of misses is always written, 0 when the last draw hit, so the last
+            // entry is the current gap.
+            sb.Append(maxNum.ToString() + ";");
             return sb.ToString();
         }
     }

@@ -37,19 +37,16 @@ namespace RENBEDOR.Service.Logic
                 isOk = rul.ContainData(numberList[index].Number, positionId, singleNumber);
                 if (isOk)
                 {
-                    // Example: miss, hit, hit, miss, miss gives "1;0;2;". The trailing 2 comes
-                    // from the check after the loop.
+                    // Example: miss, hit, hit, miss, miss gives "1;0;2;". The last 2 is the closing
+                    // run written after the loop.
                     sb.Append(maxNum.ToString() + ";");
                     maxNum = 0;
                 }
                 else maxNum++;
             }
-            // A zero run after the last hit is not written, so a trailing 0 always means two hits
-            // in a row.
-            if (maxNum != 0)
-            {
-                sb.Append(maxNum.ToString() + ";");
-            }
+            // The closing run of misses is always written, 0 when the last draw hit, so the last
+            // entry is the current gap.
+            sb.Append(maxNum.ToString() + ";");
             return sb.ToString();
         }
 

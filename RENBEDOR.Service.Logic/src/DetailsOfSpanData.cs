@@ -42,12 +42,9 @@ namespace RENBEDOR.Service.Logic
                 }
                 else maxNum++;
             }
-            // Trailing misses count only when nonzero, so "" is possible for a single-draw list
-            // that hits... no, it gives "0;"; a list with no hits gives just the total count.
-            if (maxNum != 0)
-            {
-                sb.Append(maxNum.ToString() + ";");
-            }
+            // The closing run of misses is always written, 0 when the last draw hit, so the last
+            // entry is the current gap.
+            sb.Append(maxNum.ToString() + ";");
             return sb.ToString();
         }
     }

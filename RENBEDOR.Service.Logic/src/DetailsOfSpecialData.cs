@@ -42,12 +42,9 @@ namespace RENBEDOR.Service.Logic
                 }
                 else maxNum++;
             }
-            // Misses after the last hit are appended only when nonzero. If nothing ever hits, the
-            // result is the draw count alone, e.g. "5;".
-            if (maxNum != 0)
-            {
-                sb.Append(maxNum.ToString() + ";");
-            }
+            // The closing run of misses is always written, 0 when the last draw hit, so the last
+            // entry is the current gap.
+            sb.Append(maxNum.ToString() + ";");
             return sb.ToString();
         }
     }

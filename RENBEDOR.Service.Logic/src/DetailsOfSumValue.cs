@@ -43,12 +43,9 @@ namespace RENBEDOR.Service.Logic
                 }
                 else maxNum++;
             }
-            // Trailing misses after the last hit are added only if there are any, e.g. hit, miss,
-            // miss gives "0;2;".
-            if (maxNum != 0)
-            {
-                sb.Append(maxNum.ToString() + ";");
-            }
+            // The closing run of misses is always written, 0 when the last draw hit, so the last
+            // entry is the current gap.
+            sb.Append(maxNum.ToString() + ";");
             return sb.ToString();
         }
     }

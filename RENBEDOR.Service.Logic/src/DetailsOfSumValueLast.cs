@@ -43,12 +43,9 @@ namespace RENBEDOR.Service.Logic
                 }
                 else maxNum++;
             }
-            // Only nonzero trailing runs are added. A list that never hits yields its length, e.g.
-            // "4;".
-            if (maxNum != 0)
-            {
-                sb.Append(maxNum.ToString() + ";");
-            }
+            // The closing run of misses is always written, 0 when the last draw hit, so the last
+            // entry is the current gap.
+            sb.Append(maxNum.ToString() + ";");
             return sb.ToString();
         }
     }

@@ -70,6 +70,10 @@ namespace Backend.Tests
             NoticeInfoExMany seven = ranking.Single(c => c.Details == "7" && c.PositionName == "中三");
             Assert.Equal("1;0;3;", seven.DetailsStr);
             Assert.Equal("006", seven.LostEndRank);
+            // a history that ends on a hit closes with a 0 run: one hit, no current gap
+            NoticeInfoExMany zero = ranking.Single(c => c.Details == "0" && c.PositionName == "中三");
+            Assert.Equal("5;0;", zero.DetailsStr);
+            Assert.Equal("01", zero.TodayAllOpenTimes);
         }
 
         [Fact]

@@ -28,24 +28,24 @@ namespace Backend.Tests
         public void GetDetailsGivesTheMissRunsBeforeEachHitPerReport()
         {
             LotteryDraws.Store("12345", "67890", "13579", "24680", "11111", "70000");
-            // 7 at 前三: missed once, hit in 678, missed three times, hit in 700
-            Assert.Equal("1;3;", Details(DetailsType.Normal, "012"));
+            // 7 at 前三: missed once, hit in 678, missed three times, hit in 700, the last draw
+            Assert.Equal("1;3;0;", Details(DetailsType.Normal, "012"));
             string in3 = Details(DetailsType.OneNumIn3);
             Assert.Contains("[中三]1;0;3;", in3);
             Assert.DoesNotContain("[前四]", in3);
-            Assert.Contains("[前四]1;0;2;", Details(DetailsType.OneNumIn4));
-            Assert.Equal("[五星]1;0;2;\r\n", Details(DetailsType.OneNumIn5));
+            Assert.Contains("[前四]1;0;2;0;", Details(DetailsType.OneNumIn4));
+            Assert.Equal("[五星]1;0;2;0;\r\n", Details(DetailsType.OneNumIn5));
             string in345 = Details(DetailsType.OneNumIn345);
             Assert.Contains("[中三]1;0;3;", in345);
-            Assert.EndsWith("[五星]1;0;2;", in345);
+            Assert.EndsWith("[五星]1;0;2;0;", in345);
             // every digit's report over all positions, 7's among them
             string[] ten = Details(DetailsType.TenNumIn345).Split(new[] { "\r\n\r\n\r\n\r\n" }, System.StringSplitOptions.None);
             Assert.Equal(11, ten.Length);
             Assert.Equal(in345, ten[7]);
-            Assert.Contains("[五星7]1;0;2;", Details(DetailsType.TenNumIn5));
+            Assert.Contains("[五星7]1;0;2;0;", Details(DetailsType.TenNumIn5));
             // a 大小 pair (one digit 0-4, the other 5-9) at 万千 first comes in 70000
             var mix = new NoticeInfoEx { BuyKindObj = BuyKindObjService.GetInstance().GetObjByType(BuyKind.MixSpecialData), PositionId = "01", Details = "大小", CpTypeObj = LotteryDraws.HeNei };
-            Assert.Equal("5;", GetDetailsMainService.GetInstance().GetDetails(mix, null, DetailsType.Normal));
+            Assert.Equal("5;0;", GetDetailsMainService.GetInstance().GetDetails(mix, null, DetailsType.Normal));
         }
 
         [Fact]

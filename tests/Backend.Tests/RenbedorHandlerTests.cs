@@ -65,9 +65,10 @@ namespace Backend.Tests
             Call("action=InsertNumber&rank=1&number=12345");
             Call("action=InsertNumber&rank=3&number=13579");
             string details = (string)Call("action=GetDetailList&singleNumber=7")["msg"];
-            // 7 is missing from 123 and 135 (前三), and from 234 before it comes in 357 (中三)
-            Assert.StartsWith("[前三]2;\r\n[中三]1;\r\n", details);
-            Assert.EndsWith("[五星]1;", details);
+            // 7 is missing from 123 and 135 (前三), and from 234 before it comes in 357 (中三),
+            // the last draw, so no miss follows
+            Assert.StartsWith("[前三]2;\r\n[中三]1;0;\r\n", details);
+            Assert.EndsWith("[五星]1;0;", details);
         }
 
         [Fact]
