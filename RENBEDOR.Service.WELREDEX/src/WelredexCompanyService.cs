@@ -119,20 +119,27 @@ namespace RENBEDOR.Service.WELREDEX
                 string companyIdRemove = GetParamVal(context, jsonObj, "companyIdRemove");
                 string companyNameRemove = GetParamVal(context, jsonObj, "companyNameRemove");
                 string companyFlagRemove = GetParamVal(context, jsonObj, "companyFlagRemove");
-                //标记删除
+                //标记删除(与以下相关表的更新同在一个事务中，一处失败则全部回滚)
+                List<string> sqlList = new List<string>();
                 sql = "update procompany set isDelete = '1' where keyId = '" + WelredexSqlText.Escape(companyIdRemove) + "'";
-                result = DbHelper.ExecuteSql(sql, "WelredexDB");
+                sqlList.Add(sql);
                 //更新相关表
                 sql = "update procompanyex set companyId = '" + WelredexSqlText.Escape(companyIdSave) + "' where companyId = '" + WelredexSqlText.Escape(companyIdRemove) + "'";
-                result = DbHelper.ExecuteSql(sql, "WelredexDB");
+                sqlList.Add(sql);
                 sql = "update procompanyuser set companyId = '" + WelredexSqlText.Escape(companyIdSave) + "' where companyId = '" + WelredexSqlText.Escape(companyIdRemove) + "'";
-                result = DbHelper.ExecuteSql(sql, "WelredexDB");
+                sqlList.Add(sql);
                 sql = "update protalkout set companyId = '" + WelredexSqlText.Escape(companyIdSave) + "' where companyId = '" + WelredexSqlText.Escape(companyIdRemove) + "'";
-                result = DbHelper.ExecuteSql(sql, "WelredexDB");
+                sqlList.Add(sql);
                 sql = "update protenderex set companyId = '" + WelredexSqlText.Escape(companyIdSave) + "' where companyId = '" + WelredexSqlText.Escape(companyIdRemove) + "'";
-                result = DbHelper.ExecuteSql(sql, "WelredexDB");
+                sqlList.Add(sql);
                 sql = "update promessage set messageRemark_1 = '" + WelredexSqlText.Escape(companyNameSave) + "',messageRemark_2='" + WelredexSqlText.Escape(companyFlagSave) + "' where messageRemark_1 = '" + WelredexSqlText.Escape(companyNameRemove) + "'";
-                result = DbHelper.ExecuteSql(sql, "WelredexDB");
+                sqlList.Add(sql);
+                result = DbHelper.ExecuteNonQueryBulk(sqlList, "WelredexDB");
+                if (result == 0)
+                {
+                    ToJsonResultFail(context);
+                    return;
+                }
                 ToJsonResultOk(context);
             }
             catch (Exception ex)
