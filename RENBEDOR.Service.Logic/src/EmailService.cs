@@ -112,8 +112,8 @@ namespace RENBEDOR.Service.Logic
             smtpClient.Port = 25;
             //替换成对应的邮箱SMTP官方指向的服务器
             smtpClient.Host = "smtp.163.com";
-            // Plain port 25 with SSL off is the STARTTLS-capable setup described above.
-            smtpClient.EnableSsl = false;
+            // With EnableSsl on port 25, SmtpClient upgrades the connection by STARTTLS before it logs in.
+            smtpClient.EnableSsl = true;
 
             //第四步：执行发送操作
             try
@@ -163,7 +163,8 @@ namespace RENBEDOR.Service.Logic
             smtpClient.Port = UtilForParse.ToInt(UtilForAppConfig.GetAppSettingVal("SmtpPort", "25"), 25);
             //替换成对应的邮箱SMTP官方指向的服务器
             smtpClient.Host = UtilForAppConfig.GetAppSettingVal("SmtpHost", "smtp.163.com");
-            smtpClient.EnableSsl = false;
+            //STARTTLS，除非 appSettings 的 SmtpEnableSsl 为 N(如本机不支持 STARTTLS 的 SMTP 替身)
+            smtpClient.EnableSsl = UtilForAppConfig.CheckAppSettingBy("SmtpEnableSsl", true);
 
             //第四步：执行发送操作
             try
