@@ -112,29 +112,27 @@ namespace RENBEDOR.Service.CommonUtil
             }
             else if (type == DateType._Date_WeekFirstDay)
             {
-                // GetWeekInt counts Monday as 1 and Sunday as 7, so subtracting it lands on the
-                // Sunday before. For Wednesday 2024-05-15 (3) the result is 2024-05-12.
-                int dayToFirst = GetWeekInt(date);
+                // A week runs Sunday..Saturday: GetWeekInt counts Monday as 1 and Sunday as 7, and
+                // % 7 makes Sunday 0. For Wednesday 2024-05-15 (3) the result is 2024-05-12.
+                int dayToFirst = GetWeekInt(date) % 7;
                 return date.AddDays(-dayToFirst).ToString("yyyy-MM-dd");
             }
             else if (type == DateType._Date_WeekFirstDayAndStartTime)
             {
-                int dayToFirst = GetWeekInt(date);
+                int dayToFirst = GetWeekInt(date) % 7;
                 return date.AddDays(-dayToFirst).ToString("yyyy-MM-dd " + startTimeStr);
             }
             else if (type == DateType._Date_WeekLastDay)
             {
-                int dayToFirst = GetWeekInt(date);
-                // With Monday=1 a week runs Sunday..Saturday, so 6 - dayToFirst reaches Saturday.
-                // Sunday gives 7, so 6 - 7 = -1 and the result is the Saturday before. The 0
-                // branch is only hit by a DayOfWeek value outside the switch.
-                int dayToLast = dayToFirst == 0 ? 0 : 6 - dayToFirst;
+                int dayToFirst = GetWeekInt(date) % 7;
+                // With Sunday=0 a week runs Sunday..Saturday, so 6 - dayToFirst reaches Saturday.
+                int dayToLast = 6 - dayToFirst;
                 return date.AddDays(dayToLast).ToString("yyyy-MM-dd");
             }
             else if (type == DateType._Date_WeekLastDayAndEndTime)
             {
-                int dayToFirst = GetWeekInt(date);
-                int dayToLast = dayToFirst == 0 ? 0 : 6 - dayToFirst;
+                int dayToFirst = GetWeekInt(date) % 7;
+                int dayToLast = 6 - dayToFirst;
                 return date.AddDays(dayToLast).ToString("yyyy-MM-dd " + endTimeStr);
             }
             //字符串格式
@@ -153,7 +151,7 @@ namespace RENBEDOR.Service.CommonUtil
             else if (type == DateType._Str_HourMinuteSecondMilSecond_4)
                 return date.ToString("HHmmssffff");
             else if (type == DateType._Str_TimeStamp)
-                return GetTimeStamp();
+                return GetTimeStamp(date);
             else
                 return defaultStr;
         }
@@ -179,13 +177,12 @@ namespace RENBEDOR.Service.CommonUtil
         /// </summary>
         public static string GetTimeStamp(DateTime? date = null)
         {
-            // Seconds since 1970-01-01 are taken from local time, not UTC, so the value is shifted
-            // by the machine's offset. Fractions are rounded by Convert.ToInt64, e.g. 1.6 s gives
-            // 2.
+            // Seconds since 1970-01-01 UTC. Fractions are rounded by Convert.ToInt64, e.g. 1.6 s
+            // gives 2.
             DateTime dt = DateTime.Now;
             if (date.HasValue && date != null)
                 dt = date.Value;
-            return Convert.ToInt64((dt - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds).ToString();
+            return Convert.ToInt64((dt.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds).ToString();
         }
 
         #endregion
@@ -307,14 +304,15 @@ namespace RENBEDOR.Service.CommonUtil
         // 获取10天以内日期的将条件
         public static string GetDateWhereStr(string columnName, int? days)
         {
-            // "1=1" is a match-all predicate, so callers can always append the result after WHERE.
+            // "1=1" is a match-all predicate and "1=0" (no day in the window) a match-none one, so
+            // callers can always append the result after WHERE.
             if (!days.HasValue || string.IsNullOrEmpty(columnName))
                 return "1=1";
 
             int tempDays = days.Value;
             // The window is capped at 10. The loop starts at 1 and stops before tempDays, so
-            // days=3 covers yesterday and the day before, not today. With days <= 1 the result is
-            // an empty string.
+            // days=3 covers yesterday and the day before, not today. With days <= 1 no day is
+            // left and the result is "1=0".
             if (tempDays >= 10) tempDays = 10;
 
             string tempDateString = string.Empty;
@@ -332,7 +330,7 @@ namespace RENBEDOR.Service.CommonUtil
                     sb.Append(" or");
             }
 
-            return sb.ToString();
+            return sb.Length > 0 ? sb.ToString() : "1=0";
         }
 
         #endregion
