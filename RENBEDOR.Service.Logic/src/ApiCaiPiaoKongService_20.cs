@@ -36,7 +36,8 @@ namespace RENBEDOR.Service.Logic
         /// </summary>
         public override List<NumberInfo> ToNumberList(CpType cpType, string htmlStr, int? startRank)
         {
-           
+                //单例跨过零点后仍取当天日期
+                _currentDate = CommonStatic.currentDate;
                 Document doc = NSoupClient.Parse(htmlStr);
 
                 Elements wrapper = doc.Body.GetElementsByClass("pg");

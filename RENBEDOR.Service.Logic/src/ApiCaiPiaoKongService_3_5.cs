@@ -39,8 +39,8 @@ namespace RENBEDOR.Service.Logic
         NumberInfo number = null;
 
         /// <summary>
-        /// _currentDate is read once here, so a singleton created yesterday keeps stamping
-        /// yesterday's date on every draw.
+        /// _currentDate is read here and again at each ToNumberList, so a singleton created
+        /// yesterday stamps today's date.
         /// </summary>
         private ApiCaiPiaoKongService_3_5()
         {
@@ -50,7 +50,7 @@ namespace RENBEDOR.Service.Logic
 
         public override List<NumberInfo> ToNumberList(CpType cpType, String htmlStr, int? startRank)
         {
-            
+            _currentDate = CommonStatic.currentDate;
             //获取主体body
             Document doc = NSoupClient.Parse(htmlStr);        
             // GetElementsByClass returns an empty collection rather than null, so when no "pg"
