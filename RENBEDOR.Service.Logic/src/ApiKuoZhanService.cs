@@ -54,9 +54,8 @@ namespace RENBEDOR.Service.Logic
 
                 kuozhanRank = rank / span;
 
-                // Nothing is added when startRank is null, so a null start always yields an empty
-                // list.
-                if(startRank.HasValue && kuozhanRank >=startRank.Value)
+                // A null startRank keeps every derived draw, as in the other grabbers.
+                if(!startRank.HasValue || kuozhanRank >=startRank.Value)
                 {
                     kuozhanNum = new NumberInfo();
                     kuozhanNum.Date=sourceList[i].Date;
@@ -74,7 +73,7 @@ namespace RENBEDOR.Service.Logic
             }
 
             // Sorting by NumId puts the draws in the same order the other services return.
-            kuozhanList = kuozhanList.Where(c=>c.RankId>= startRank).OrderBy(c=>c.NumId).ToList();
+            kuozhanList = kuozhanList.Where(c=>!startRank.HasValue || c.RankId>= startRank).OrderBy(c=>c.NumId).ToList();
 
             return kuozhanList;
         }
