@@ -623,9 +623,9 @@ namespace RENBEDOR.Service.WinService
                 {
                     return 0;
                 }
-                // Sorting is on the string, which is chronological only when every value uses the
-                // same zero-padded "yyyy-MM-dd HH:mm:ss" format.
-                configParamsList = configParamsList.OrderBy(c => c.NextExecuteTime).ToList();
+                // Sorting is on the parsed time, so "7:00:00" (as a target time may be written)
+                // comes before "10:00:00".
+                configParamsList = configParamsList.OrderBy(c => UtilForDateTime.ToDateTime(c.NextExecuteTime)).ToList();
                 bool isLessThan = UtilForDateTime.IsLessThan(configParamsList[0].NextExecuteTime, DateTime.Now.ToString());
                 if (isLessThan)
                 {
