@@ -230,20 +230,21 @@ namespace RENBEDOR.Service.Logic
                 try
                 {
                     serviceController = new ServiceController(serviceList[i]);
-                    // A running service is restarted; any other state is simply started.
-                    // WaitForStatus here has no timeout, so a stuck service blocks the loop.
+                    // A running service is restarted; any other state is simply started. A service
+                    // that does not reach the state within 30 seconds throws a TimeoutException,
+                    // which the catch below passes over, so the loop goes on to the next service.
                     if (serviceController.Status == ServiceControllerStatus.Running)
                     {
                         serviceController.Stop();
-                        serviceController.WaitForStatus(ServiceControllerStatus.Stopped);
+                        serviceController.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(30));
                         serviceController.Start();
-                        serviceController.WaitForStatus(ServiceControllerStatus.Running);
+                        serviceController.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
                         serviceController.Close();
                     }
                     else
                     {
                         serviceController.Start();
-                        serviceController.WaitForStatus(ServiceControllerStatus.Running);
+                        serviceController.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
                         serviceController.Close();
                     }
                 }
