@@ -261,10 +261,10 @@ namespace RENBEDOR.Service.CommonUtil
         /// </summary>
         public static List<T> SortBy<T>(this List<T> list, SortType sortType = SortType.Asc)
         {
-            // Sorting is by text, not value. Example: 10 sorts before 9. The caller's list is left
-            // unchanged and a new one is returned.
-            if (sortType == SortType.Asc) list = list.OrderBy(c => c.ToString()).ToList();
-            else list = list.OrderByDescending(c => c.ToString()).ToList();
+            // Sorting is by value, so 9 sorts before 10. The caller's list is left unchanged and a
+            // new one is returned.
+            if (sortType == SortType.Asc) list = list.OrderBy(c => c).ToList();
+            else list = list.OrderByDescending(c => c).ToList();
             return list;
         }
         #endregion
