@@ -175,10 +175,10 @@ namespace RENBEDOR.Service.CommonUtil
         {
             var valOld = val.ToString() ?? "";
             int i = (int) val;
-            // Removes the integer part plus a "." as found in ToString. Under a culture with a
-            // comma separator, the full text is returned instead. Example: 1.23 gives "23", and
-            // 1.0 prints as "1", giving "1".
-            var valRight = valOld.Replace(i + ".", "");
+            // Removes the integer part plus a "." as found in ToString; text with no "." (a whole
+            // number, or a culture with a comma separator) gives "". Example: 1.23 gives "23", and
+            // 1.0 prints as "1", giving "".
+            var valRight = valOld.Contains(".") ? valOld.Replace(i + ".", "") : "";
             // Pads only; a longer fraction is not shortened.
             if(bitCount.HasValue && bitCount.HasValue) valRight = valRight.PadRight(bitCount.Value, '0');
             return valRight;
