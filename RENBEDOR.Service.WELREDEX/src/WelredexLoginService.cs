@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
@@ -26,7 +27,7 @@ namespace RENBEDOR.Service.WELREDEX
 
         private string tableName = "sysuser";
         //微信确认过、尚未用于登录的手机号(每个号码只可免密登录一次)
-        private static readonly System.Collections.Concurrent.ConcurrentDictionary<string, bool> verifiedMobiles = new System.Collections.Concurrent.ConcurrentDictionary<string, bool>();
+        private static readonly ConcurrentDictionary<string, bool> verifiedMobiles = new ConcurrentDictionary<string, bool>();
         private WelredexLoginService()
         {
 
