@@ -238,20 +238,20 @@ namespace RENBEDOR.Service.Logic
                 tempSingle.Number = topList[i].Number;
                 tempSingle.TypeIndex = cpTypeId;
                 tempSingle.TypeText = cpTypeName;
-                // With a null start rank nothing is added, so the result is an empty list.
-                if (startRank != null && tempSingle.RankId >= startRank.Value)
+                // A null start rank keeps every derived draw.
+                if (startRank == null || tempSingle.RankId >= startRank.Value)
                     subList.Add(tempSingle);
             }
             subList = subList
-                .Where(c => c.RankId >= startRank)
+                .Where(c => startRank == null || c.RankId >= startRank)
                 .OrderBy(c => c.NumId)
                 .ToList();
             return subList;
         }
 
         /// <summary>
-        /// Reads the tokens in pairs (issue, draw number); an odd-length array throws on the last
-        /// issue.
+        /// Reads the tokens in pairs (issue, draw number); a last issue without its draw number is
+        /// left out.
         /// </summary>
         private List<NumberInfo> ToNumberList(string[] array, CpType cpType, bool isCalcOpenTime, int? startRank)
         {
@@ -262,7 +262,7 @@ namespace RENBEDOR.Service.Logic
             numberList = new List<NumberInfo>();
 
             var hasFourRank = NumberService.GetInstance().HasFourRank(cpType);
-            for (var i = 0; i < array.Length; i += 2)// 1,12345  3,67890
+            for (var i = 0; i + 1 < array.Length; i += 2)// 1,12345  3,67890
             {
                 if (array[i].Equals(" ")) continue;
                 // Dashes are removed so an issue such as "20190729-001" becomes a plain digit
