@@ -60,6 +60,10 @@ namespace RENBEDOR.Service
                 // The date always comes from the current date, never from the page.
                 item.Date = RENBEDOR.Core.Common.CommonStatic.currentDate;
                 item.Time = TimeBaseService.GetInstance().FormatTime(arry[i+1], DateType._Date_Standard);
+                // A draw time still ahead of now is one of yesterday's late draws (e.g. 23:58 listed
+                // at 00:05); only today's draws are kept.
+                if (UtilForDateTime.ToDateTime(item.Time) > DateTime.Now)
+                    continue;
                 // The rank is minutes since midnight, e.g. 13:25 gives 13*60+25 = 805.
                 item.RankId = GetRank(item.Time);
                 item.RankIdStr = NumberService.GetInstance().HandleRankType(item.RankId, hasFourRank);
