@@ -310,14 +310,13 @@ namespace RENBEDOR.Service.CommonUtil
                 return "1=1";
 
             int tempDays = days.Value;
-            // The window is capped at 10. The loop starts at 1 and stops before tempDays, so
-            // days=3 covers yesterday and the day before, not today. With days <= 1 no day is
-            // left and the result is "1=0".
+            // The window is capped at 10 and starts today, so days=3 covers today, yesterday and
+            // the day before. With days <= 0 no day is left and the result is "1=0".
             if (tempDays >= 10) tempDays = 10;
 
             string tempDateString = string.Empty;
             StringBuilder sb = new StringBuilder();
-            for (int i = 1; i < tempDays; i++)
+            for (int i = 0; i < tempDays; i++)
             {
                 tempDateString = FormatTime(DateTime.Now.AddDays(-i), DateType._Str_YearMonthDay, null);
                 // Each term matches yyyyMMdd anywhere in the column text, e.g. "col like
